@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Politics
+{
+    public class UIModel2 : MonoBehaviour
+    {
+        public Image Image;
+        public Text Name, Value;
+        public Image Icon;
+    }
+}

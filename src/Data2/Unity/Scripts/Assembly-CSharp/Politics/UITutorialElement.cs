@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Politics
+{
+	public class UITutorialElement : MonoBehaviour
+	{
+		public RectTransform Arrow;
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Politics
+{
+	public class UIWorldPopulation : UIElement
+	{
+		public UIWorld Window;
+
+		public Image Button;
+
+		public Text Title;
+
+		public Transform Vertical;
+
+		public UIWorldRankElement Element;
+
+		private List<UIWorldRankElement> Elements;
+
+		internal override void RefreshStart()
+		{
+			if (this.Elements != null)
+			{
+				foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+				{
+					UnityEngine.Object.Destroy(uiworldRankElement.gameObject);
+				}
+			}
+			this.Elements = new List<UIWorldRankElement>();
+			foreach (_Country country in Instance.World.Countries)
+			{
+				UIWorldRankElement uiworldRankElement2 = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
+				uiworldRankElement2.Country = country;
+				uiworldRankElement2.Mode = 2;
+				uiworldRankElement2.RefreshStart();
+				this.Elements.Add(uiworldRankElement2);
+			}
+			this.Refresh();
+		}
+
+		internal override void RefreshLanguage()
+		{
+			this.Title.text = Language.System.Population;
+			this.Title.font = Language.Bold;
+		}
+
+		internal override void Refresh()
+		{
+			this.Order();
+			foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+			{
+				uiworldRankElement.Rank.text = uiworldRankElement.Country.RankPopulation + ".";
+				uiworldRankElement.Refresh();
+			}
+		}
+
+		internal void Order()
+		{
+			int count = Instance.World.Countries.Count;
+			for (int i = 0; i < count; i++)
+			{
+				this.Elements.Find((UIWorldRankElement x) => x.Country.ID == Instance.World.RankPopulationChange[i].ID).transform.SetSiblingIndex(i);
+			}
+		}
+
+		internal override void Focus()
+		{
+			this.Window.SetHelp(53);
+			this.Button.rectTransform.sizeDelta = new Vector3(95f, 0f, 0f);
+			this.Button.sprite = this.Window.Selected;
+			if (!this.RefreshStarted)
+			{
+				this.RefreshStart();
+				return;
+			}
+			this.Refresh();
+		}
+
+		internal override void Unfocus()
+		{
+			this.Button.rectTransform.sizeDelta = new Vector3(80f, 0f, 0f);
+			this.Button.sprite = this.Window.Normal;
+		}
+	}
+}

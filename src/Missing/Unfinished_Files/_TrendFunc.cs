@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Politics
+{
+    internal delegate void _TrendFunc (_Trend trend);
+}

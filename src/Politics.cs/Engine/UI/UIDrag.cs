@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Politics
+{
+    public class UIDrag : UIWindow
+    {
+        public GameObject Drag;
+    }
+}

@@ -1,0 +1,250 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using UnityEngine;
+
+namespace Politics
+{
+	[Serializable]
+	public class _Election : _Element
+	{
+		[Serializable]
+		internal class _Data
+		{
+			internal int partyID;
+
+			internal int Lawmakers;
+
+			internal float Percent;
+
+			internal float PercentPast;
+
+			internal _Data(_Party party)
+			{
+				partyID = party.ID;
+				Percent = party.Voters;
+				PercentPast = party.VotersElection;
+				Lawmakers = party.Lawmakers.Count;
+			}
+
+			internal _Party Party
+			{
+				get
+				{
+					return Instance.World.Parties.Find((_Party x) => x.ID == partyID);
+				}
+			}
+		}
+
+		internal int Population;
+
+		internal int Suffrage;
+
+		internal int Turnout;
+
+		internal List<_Data> Data;
+
+		[NonSerialized]
+		internal List<float> displayVotes;
+
+		[NonSerialized]
+		internal float displayTurnout;
+
+		[NonSerialized]
+		internal int displayStatus;
+
+		internal bool votersPaid;
+
+		internal override int uiID => 1;
+
+		internal int votersCost => 70;
+
+		[OnDeserializing]
+		private void SetCountryRegionDefault(StreamingContext sc)
+		{
+		}
+
+		public _Election()
+		{
+			Icon = new _Icon(16, 2);
+		}
+
+		internal override void Open(int id)
+		{
+			switch (id)
+			{
+			case 2:
+			{
+				Checked = true;
+				routine_begin();
+				int num = 0;
+				switch (Instance.Country.CheckAmendment(3))
+				{
+				case 5:
+				default:
+					num = 25;
+					break;
+				case 6:
+					num = 30;
+					break;
+				case 9:
+					num = 35;
+					break;
+				case 19:
+					num = 40;
+					break;
+				}
+				Instance.Country.Calendar.Add(new _Election(), Instance.Turn + num, _Calendar.Mode.Replace);
+				Instance.Country.Calendar.Add(new _VotePerson(), Instance.Turn + num + 2, _Calendar.Mode.Replace);
+				break;
+			}
+			case 4:
+				displayTurnout = Turnout;
+				break;
+			}
+		}
+
+		internal override void routine_begin()
+		{
+			if (votersPaid)
+			{
+				float num = _Random.Range(0.8f, 1.5f);
+				Instance.Party.AddVoters(num);
+				Instance.Party.RemoveVotersQueue(0.5f, 0f, num / 3f, num / 3f, num / 3f);
+			}
+			Instance.Country.Parliament.currentRoutine = this;
+			if (Instance.Country.AmendmentSeats != Instance.Country.Constitution.Find((_Law x) => x.ID == 1).Amendments[0])
+			{
+				Instance.Country.AmendmentSeats = Instance.Country.Constitution.Find((_Law x) => x.ID == 1).Amendments[0];
+				Instance.Country.Parliament.Plenary.Recreate();
+			}
+			Instance.Country.Parliament.Plenary.Empty();
+			Population = Instance.Country.Population;
+			Suffrage = Instance.Country.SuffrageCitizens.Count;
+			Turnout = Instance.Country.TurnoutElectionCitizens.Count;
+			Data = new List<_Data>();
+			int threshold = 0;
+			switch (Instance.Country.CheckAmendment(77))
+			{
+			case 21:
+				threshold = 3;
+				break;
+			case 22:
+				threshold = 4;
+				break;
+			case 23:
+				threshold = 5;
+				break;
+			case 24:
+				threshold = 6;
+				break;
+			case 25:
+				threshold = 7;
+				break;
+			case 26:
+				threshold = 8;
+				break;
+			case 27:
+				threshold = 10;
+				break;
+			}
+			List<_Party> list = Instance.Country.PartiesActive.FindAll((_Party x) => x.Voters >= (float)threshold).OrderByDescending((_Party x) => x.Voters).ToList();
+			List<List<float>> list2 = new List<List<float>>();
+			int seatNumber = Instance.Country.Parliament.Plenary.SeatNumber;
+			foreach (_Party item in list)
+			{
+				int num2 = _Math.RoundDown((float)seatNumber / 100f * item.Voters);
+				List<List<float>> list3 = list2;
+				List<float> obj = new List<float>
+				{
+					item.ID,
+					item.Voters,
+					num2
+				};
+				list3.Add(obj);
+			}
+			int num3 = seatNumber - Mathf.RoundToInt(list2.Sum((List<float> x) => x[2]));
+			float num4 = 100f / (float)seatNumber;
+			if (num3 > 0)
+			{
+				list2 = list2.OrderByDescending((List<float> x) => x[1] % num4).ThenByDescending((List<float> x) => x[1]).ToList();
+				for (int i = 0; i < num3; i++)
+				{
+					list2[i % list2.Count][2] += 1f;
+				}
+			}
+			else if (num3 < 0)
+			{
+				list2 = list2.OrderBy((List<float> x) => x[1] % num4).ToList();
+				for (int j = 0; j < Mathf.Abs(num3); j++)
+				{
+					list2[j % list2.Count][2] -= 1f;
+				}
+			}
+			foreach (List<float> item2 in list2)
+			{
+				for (int k = 0; k < item2[2]; k++)
+				{
+					list.Find((_Party x) => x.ID == item2[0]).AddLawmaker();
+				}
+			}
+			foreach (_Party item3 in Instance.Country.PartiesActive)
+			{
+				Data.Add(new _Data(item3));
+				item3.VotersElection = item3.Voters;
+				item3.LawmakersElection = item3.Lawmakers.Count;
+				item3.ActivistsElection = item3.Activists.Count;
+			}
+			Data = Data.OrderBy((_Data x) => x.Party.Acronym).ToList();
+			Instance.Game.Refresh();
+			Main.Engine.StartCoroutine(routine_data = routine_run());
+		}
+
+		protected override IEnumerator routine_run()
+		{
+			float max = Data.OrderByDescending((_Data x) => x.Percent).FirstOrDefault().Percent;
+			displayTurnout = 0f;
+			displayVotes = new List<float>();
+			for (int i = 0; i < Data.Count; i++)
+			{
+				displayVotes.Add(0f);
+			}
+			float count = 0f;
+			yield return _Routine.Wait01;
+			while (count < max)
+			{
+				float num = Time.deltaTime * 10f;
+				for (int j = 0; j < Data.Count; j++)
+				{
+					if (Data[j].Percent > displayVotes[j])
+					{
+						displayVotes[j] += num;
+					}
+					else
+					{
+						displayVotes[j] = Data[j].Percent;
+					}
+				}
+				displayTurnout = count / max * (float)Turnout;
+				count += num;
+				Instance.Game.Calendar.currentWindow.currentPage.Refresh();
+				yield return null;
+			}
+			displayStatus = 1;
+			displayTurnout = Turnout;
+			Instance.Game.Calendar.currentWindow.currentPage.Refresh();
+			routine_end();
+		}
+
+		protected override void routine_end()
+		{
+			Instance.Country.Parliament.Plenary.Refresh();
+			Instance.Country.Parliament.currentRoutine = null;
+			routine_data = null;
+			_Mission.OnElection();
+			Instance.Save(Instance._Type.Auto);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+namespace Politics
+{
+	public class UIMobile : MonoBehaviour
+	{
+	}
+}

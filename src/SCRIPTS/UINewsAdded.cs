@@ -1,0 +1,9 @@
+using UnityEngine.UI;
+
+namespace Politics
+{
+    public class UINewsAdded : UIElement
+    {
+        public Text Text;
+    }
+}
