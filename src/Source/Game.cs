@@ -346,6 +346,10 @@ namespace Politics
 			Normal,
 			Fix,
 		}
+		internal static class Code
+		{
+			internal const int Parliament1 = 15, Parliament2 = 16, Parliament3 = 19, Elections3 = 20, Presidential1 = 21, Revolution3 = 33;
+		}
 		//BOOLEAN
 		internal static bool isActive;
 		//REFERENCES

@@ -9,6 +9,9 @@ namespace Politics
     [Serializable]
     public class _Icon
     {
+        internal enum Media { TrendResearch = 0, Research = 1 }
+        internal enum Menu { TurnVictory = 1, TurnFailure = 1, TurnEmpty = 2, TurnActive = 3, TurnLocked = 4 }
+
         public int ID;
 
         public int Position;

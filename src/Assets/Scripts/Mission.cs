@@ -196,7 +196,7 @@ break;
 default: Log.WARNING("No mission id found"); break;
 }
 
-var Interviews = Party.Country.Calendar.GetElements<_Interview>(Turn-50, Turn-1).Select(x => x.Mission).ToList();
+var Interviews = Party.Country.Calendar.GetElements<_Interview>(Instance.Turn-50, Instance.Turn-1).Select(x => x.Mission).ToList();
 
 for(int i = 0; i < Interviews.Count(x => x.Status == _Status.Active); i++)v *= .85f;
 for(int i = 0; i < Interviews.Count(x => x.ID == m.ID); i++)v *= .85f;
@@ -373,7 +373,7 @@ break;
 }
 
 m.Status = _Status.Completed;
-m.turnCompleted = Turn;
+m.turnCompleted = Instance.Turn;
 Add(m);
 }
 

@@ -31,7 +31,7 @@ Ideologies = new List<_Ideology>();
 Ideologies.Add(new _Ideology(0, _RandomExtension.Random<_IdeologyData>(Lib.Ideologies)));
 
 Persons = new List<_Person>();
-Persons.Add(new _Person(this, _RandomExtension.Random<_CountryData>(Lib.Countries)));
+Persons.Add(new _Person(this, _RandomExtension.Random<_CountryData>(Lib.Countries.Values)));
 }
 
 }}

@@ -52,8 +52,10 @@ namespace Politics
 		[NonSerialized]
 		internal float displayTurnout;
 
+		internal enum DisplayStatus { Drawing, Results }
+
 		[NonSerialized]
-		internal int displayStatus;
+		internal DisplayStatus displayStatus;
 
 		internal bool votersPaid;
 
@@ -232,7 +234,7 @@ namespace Politics
 				Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 				yield return null;
 			}
-			displayStatus = 1;
+			displayStatus = DisplayStatus.Results;
 			displayTurnout = Turnout;
 			Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 			routine_end();

@@ -38,8 +38,10 @@ namespace Politics
 		[NonSerialized]
 		internal List<float> displayMoney;
 
+		internal enum DisplayStatus { Drawing, Results }
+
 		[NonSerialized]
-		internal int displayStatus;
+		internal DisplayStatus displayStatus;
 
 		internal bool washPaid;
 
@@ -131,7 +133,7 @@ namespace Politics
 				Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 				yield return null;
 			}
-			displayStatus = 1;
+			displayStatus = DisplayStatus.Results;
 			Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 			routine_end();
 		}

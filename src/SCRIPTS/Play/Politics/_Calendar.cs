@@ -26,7 +26,7 @@ public class _Calendar
     {
         get
         {
-            return Years[Game.Instance.Year - 1];
+            return Years[Instance.Year - 1];
         }
     }
 
@@ -35,32 +35,32 @@ public class _Calendar
     {
         get
         {
-            return Year.Weeks[Game.Instance.Week - 1];
+            return Year.Weeks[Instance.Week - 1];
         }
     }
 
     /** Plan some elements depending on game mode. */
     internal void Plan()
     {
-        switch (Game.Instance.Data.Mode)
+        switch (Instance.Data.Mode)
         {
-        case _Game._Mode.Random:
-        case _Game._Mode.Standard:            
-        case _Game._Mode.Advanced:
-            if (Game.Instance.Year == 1)
+        case Instance._Mode.Random:
+        case Instance._Mode.Standard:            
+        case Instance._Mode.Advanced:
+            if (Instance.Year == 1)
                 PlanStart();
 
             PlanYear();
             break;
 
-        case _Game._Mode.Benchmark:
+        case Instance._Mode.Benchmark:
             Add(new _Election(), 10, Mode.Force);
             Add(new _VotePerson(), 12, Mode.Force);
             Add(new _VoteResearch(), 20, Mode.Force);
 
             break;
 
-        case _Game._Mode.Tutorial:
+        case Instance._Mode.Tutorial:
             Add(new _Election(), 6, Mode.Force);
             Add(new _VotePerson(), 12, Mode.Force);
             Add(new _VoteResearch(), 20, Mode.Force);
@@ -72,25 +72,25 @@ public class _Calendar
     /** Plan starting elements at the begining of the game */
     internal void PlanStart()
     {
-        switch (Game.Instance.Country.CheckAmendment(3))
+        switch (Instance.Country.CheckAmendment(3))
         {
         case 5:
         default:
             Add(new _Election(), 8, Mode.Force);
             Add(new _VotePerson(), 10, Mode.Force);
-            if (Game.Instance.Country.ResearchesAvailable.Count > 0)
+            if (Instance.Country.ResearchesAvailable.Count > 0)
                 Add(new _VoteResearch(), 18, Mode.Force);
             break;
         case 6:
             Add(new _Election(), 10, Mode.Force);
             Add(new _VotePerson(), 12, Mode.Force);
-            if (Game.Instance.Country.ResearchesAvailable.Count > 0)
+            if (Instance.Country.ResearchesAvailable.Count > 0)
                 Add(new _VoteResearch(), 20, Mode.Force);
             break;
         case 9:
             Add(new _Election(), 12, Mode.Force);
             Add(new _VotePerson(), 14, Mode.Force);
-            if (Game.Instance.Country.ResearchesAvailable.Count > 0)
+            if (Instance.Country.ResearchesAvailable.Count > 0)
                 Add(new _VoteResearch(), 22, Mode.Force);
             break;
         }
@@ -116,7 +116,7 @@ public class _Calendar
 
         // Polls
         if (_Random.Probability(0.7f))
-            Add(new _Poll(Game.Instance.Country.Polls.Random <_PollData>()), index + _Random.Range(3, 52), Mode.Shift);
+            Add(new _Poll(Instance.Country.Polls.Random <_PollData>()), index + _Random.Range(3, 52), Mode.Shift);
     }
 
     /** Add an element at the turn scheduled. 'Force' can replace current element, 'Shift' can shift element to the next free turn, 'Eventually' doesn't add element if the week is already taken. */
@@ -129,7 +129,7 @@ public class _Calendar
     }
     internal bool Add(_Element e, int turn, Mode mode = Mode.Force)
     {
-        if (turn < Game.Instance.Turn)
+        if (turn < Instance.Turn)
         {
             Log.ERROR("insert element in the past not allowed: " + turn);
             return false;
@@ -177,7 +177,7 @@ public class _Calendar
         }
 
         // refresh the view
-        Game.Instance.Game.Calendar.Simple.Refresh(week.ID);
+        Instance.Game.Calendar.Simple.Refresh(week.ID);
 
         return true;
     }
@@ -212,13 +212,13 @@ public class _Calendar
         }
 
         // refresh the view
-        Game.Instance.Game.Calendar.Simple.RefreshAll();
+        Instance.Game.Calendar.Simple.RefreshAll();
     }
 
     /** Get number years after and include the current one. */
     internal List<_Year> Next(int number = 0)
     {
-        int index = Game.Instance.Year - 1;
+        int index = Instance.Year - 1;
 
         if(number > 0)
             return Years.GetRange(index, Years.Count - index).Take(number).ToList();
@@ -230,8 +230,8 @@ public class _Calendar
     internal List<_Year> Past(int number = 0)
     {
         if (number > 0)
-            return Years.GetRange(0, Game.Instance.Year - 1).OrderByDescending(x => x.ID).Take(number).ToList();
-        return Years.GetRange(0, Game.Instance.Year - 1);
+            return Years.GetRange(0, Instance.Year - 1).OrderByDescending(x => x.ID).Take(number).ToList();
+        return Years.GetRange(0, Instance.Year - 1);
     }
 
     /** Get the week depending on specific turn number. */
@@ -273,7 +273,7 @@ public class _Calendar
     {
         List<T> elements = new List<T>();
 
-        foreach(_Week w in GetPastWeeks(Game.Instance.Turn))
+        foreach(_Week w in GetPastWeeks(Instance.Turn))
         {
             if (w.Element != null && w.Element is T)
                 elements.Add((T)System.Convert.ChangeType(w.Element, typeof(T)));
@@ -295,7 +295,7 @@ public class _Calendar
     /** Get current and future weeks. */
     internal List<_Week> GetNextWeeks()
     {
-        return GetNextWeeks(Game.Instance.Turn);
+        return GetNextWeeks(Instance.Turn);
     }
 
     /** Get current and future weeks, at a specific turn. */
@@ -327,7 +327,7 @@ public class _Week
     {
         get
         {
-            return (Turn < Game.Instance.Turn ? true : false);
+            return (Turn < Instance.Turn ? true : false);
         }
     }
 
@@ -336,7 +336,7 @@ public class _Week
     {
         get
         {
-            return Game.Instance.Country.Calendar.Years[yearID - 1];
+            return Instance.Country.Calendar.Years[yearID - 1];
         }
     }
 
@@ -386,7 +386,7 @@ public class _Year
     {
         get
         {
-            return Game.Instance.Data.startYear + ID - 1;
+            return Instance.Data.startYear + ID - 1;
         }
     }
 
@@ -395,14 +395,14 @@ public class _Year
     {
         get
         {
-            return ((Game.Instance.Data.startYear + ID - 1).ToString());
+            return ((Instance.Data.startYear + ID - 1).ToString());
         }
     }
 
     /** Get number weeks after and include the current one. */
     internal List<_Week> Next(int number = 0)
     {
-        int index = Game.Instance.Week - 1;
+        int index = Instance.Week - 1;
 
         if (number > 0)
             return Weeks.GetRange(index, Weeks.Count - index).Take(number).ToList();
@@ -414,8 +414,8 @@ public class _Year
     internal List<_Week> Past(int number = 0)
     {
         if (number > 0)
-            return Weeks.GetRange(0, Game.Instance.Week - 1).OrderByDescending(x => x.Turn).Take(number).ToList();
-        return Weeks.GetRange(0, Game.Instance.Week - 1);
+            return Weeks.GetRange(0, Instance.Week - 1).OrderByDescending(x => x.Turn).Take(number).ToList();
+        return Weeks.GetRange(0, Instance.Week - 1);
     }
 
     /** Get all elements of type T in weeks from this year. */

@@ -83,7 +83,7 @@ namespace Politics
 
         public _Party() { }
 
-        public _Party(_PartyData data, _Country c)
+        public _Party(_PartyData data, _Country c = null)
         {
             ID = data.ID;
             ColorID = data.Color.ID;

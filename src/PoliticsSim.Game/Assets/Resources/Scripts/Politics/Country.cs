@@ -329,7 +329,7 @@ namespace Politics {
     internal List<_EventData> AvailableEvents {
       get {
         return Lib.Events
-          .Where(x => x.Type == _EventData._Type.NEWS)
+          .Where(x => x.Type == _Event._Type.System)
           .Where(x => x.Countries.Any(y => y.ID == this.ID))
           .Where(x => Researches.Any(y => y.ID == x.Science.ID))
           .ToList();
@@ -1516,7 +1516,7 @@ namespace Politics {
         if (Parliament.Members[i] != null) {
           if (Parliament.Members[i].Status == _Person._Status.Dead) {
             var person = Parliament.Members[i];
-            var elementUI = Instance.Game.Windows.Find(x => x.Person == person);
+            var elementUI = Instance.Game.Windows.OfType<UIPerson>().FirstOrDefault(x => x.Person == person);
 
             if (elementUI != null)
               elementUI.Close();
@@ -1954,8 +1954,8 @@ namespace Politics {
             Country.AddParty(element);
 
             _Message.Add(
-              next: 11,
-              elements: element.ID
+              id: 11,
+              idData: element.ID
             );
 
             element.AddVotersQueue(0.7f,
@@ -2038,7 +2038,7 @@ namespace Politics {
                   if (l == null) l = Country.AvailableLawsRemove.FindAll(x => (int)x.Data.Change == level);
                 }
 
-                l = l.FindAll(x => x.Data.Plan == _Law._Plan.Free || x.Data.Plan == _Law._Plan.Parties);
+                l = l.FindAll(x => x.Data.Plan == _Law._Plan.All || x.Data.Plan == _Law._Plan.Parties);
                 if (l.Count == 0) return;
 
                 var person = party.Lawmakers.Where(x => x.Busy == 0).RandomOrDefault();
@@ -2297,7 +2297,7 @@ namespace Politics {
       #region Budget
       private void set_messageBudget(_Trend trend) {
         if (Country.Budget < -50) {
-          _Message.Add(next: 5);
+          _Message.Add(id: 5);
 
           trend.Cooldown = 25;
         }
@@ -2312,8 +2312,8 @@ namespace Politics {
 
             Instance.Party.AddMoney(amount);
             _Message.Add(
-              next: 6,
-              elements: amount
+              id: 6,
+              idData: amount
             );
 
             trend.Cooldown = _Random.Range(30, 70);

@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+// Names the files import and use nothing from.
+namespace Lanratra.Engine { }
+namespace UTJ { }
+public static class Obvitia { }
+namespace Politics
+{
+	public static class _DataHelp { }
+}
+
+namespace Dorranix
+{
+	public static class _Color
+	{
+		/// <summary>
+		/// Colour of a hex text "RRGGBBAA" (or "RRGGBB", opaque).
+		/// </summary>
+		internal static Color ToColor(string hex)
+		{
+			float Part(int i) => Convert.ToByte(hex.Substring(i * 2, 2), 16) / 255f;
+			return new Color(Part(0), Part(1), Part(2), hex.Length >= 8 ? Part(3) : 1f);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Politics
+{
+    [Serializable]
+    public class _Trait
+    {
+    }
+}

@@ -1,0 +1,458 @@
+// Stands in for the Unity player: it loads the scene, runs the frames, shows the screen as text and delivers
+// the presses typed on standard input. It does Unity's part and no more.
+//
+// The scene: a GameObject "Engine" with Politics.Engine. Every serialized field (public or [SerializeField], not
+// static, not [NonSerialized]) of a game component that is still null is filled: a component type takes the
+// nearest object of that type up the parent chain, else a new child named after the field with that component,
+// itself filled the same way; a GameObject, Transform or RectTransform field a new child; a Sprite, Texture2D,
+// Font or AudioClip a blank placeholder; a TextAsset stays null; arrays and lists are empty, text is "" (as Unity's
+// serializer leaves them). A new Button, Toggle, Slider or InputField gets what Unity's "UI" menu gives it: an
+// Image as its target graphic, and for an InputField a child Text that shows its text. The objects of
+// Engine.Prefabs are templates kept out of the running scene (no messages; their copies are live). At start
+// only the main menu is active among the windows (UIWindow) and the UIDebug overlay is inactive.
+//
+// The screen lists each active window (path and class), the texts showing in it, its inputs and its buttons.
+// A button is a public void method of an active game component in the window (no parameter, or one int, float,
+// bool, string or Toggle), named Class.Method, or path:Class.Method when the short name is not unique (the path
+// of the component's object below Engine, "[i]" numbering siblings of the same name); a Button whose onClick has
+// listeners added in code is a button named Class.Field of the component that holds it. The Button or GameObject
+// field named like the method (Hint, HintButton, ButtonHint; else the one name beginning the other: Loadgame for
+// ButtonLoad) is taken as the control that shows it: when that object is inactive the button is not on the screen,
+// when that Button is not interactable the button is listed "(disabled)" and cannot be pressed. An element's
+// button shows its first text ("-- text") to tell the elements of a list apart.
+//
+// A press is one line:
+//   UIMain.Newgame                        call a button
+//   UIStandard.SetDifficulty 2            with its argument (int, float, bool as on/off/true/false, string)
+//   UISettings.Hint on                    a Toggle argument: the component's Toggle field named like the method
+//                                         (HintToggle) is set on/off (flipped when no argument) and passed
+//   UIStandard.TimeSlider = 1990          set an input: a Slider's value, an InputField's text (it takes the
+//                                         focus), a Toggle's state; what Unity's scene wired to the control is
+//                                         then pressed as its own button (e.g. UIStandard.RefreshSlider)
+// A suffix of the full name also works (Main:UIMain.Newgame). UIMain.Exit (Application.Quit) or the end of
+// the input ends the program.
+//
+// API for tests (one scene at a time, in the same process):
+//   Player.Load()                  destroys any scene, resets the frame loop and Time, loads the scene, settles
+//   Player.Settle(int cap = 2000)  runs frames (at least one) until no coroutine or destroy is pending (a download
+//                                  is waited for in real time); returns the frames run
+//   Player.Frames(int n)           runs n frames
+//   Player.Press(string line)      delivers a press as typed (above), then settles; throws ArgumentException
+//                                  when the line names no button or input, or more than one
+//   Player.Buttons()               the names a press can use now (buttons and inputs)
+//   Player.Screen()                the screen as text
+//   Player.Errors                  the exceptions and errors logged since Load (Unity logs them and goes on)
+//   Player.Quit                    true once Application.Quit was called
+//   Player.Engine                  the scene's Politics.Engine
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Politics;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Player
+{
+	static GameObject root;
+	static InputField focused;
+
+	public static Engine Engine { get; private set; }
+
+	public static IReadOnlyList<string> Errors => Loop.errors;
+
+	public static bool Quit => Loop.quit;
+
+	public static int Main(string[] args)
+	{
+		Load();
+		Console.WriteLine(Screen());
+		while (!Quit)
+		{
+			if (!Console.IsInputRedirected) Console.Write("> ");
+			string line = Console.ReadLine();
+			if (line == null) break;
+			if (line.Trim().Length == 0) continue;
+			try { Press(line); }
+			catch (ArgumentException e)
+			{
+				Console.WriteLine(e.Message);
+				continue;
+			}
+			if (!Quit) Console.WriteLine(Screen());
+		}
+		return 0;
+	}
+
+	#region Scene
+	public static void Load()
+	{
+		foreach (GameObject g in Loop.objects.ToList())
+			if (!g.destroyed && g.transform.parentT == null) Loop.DestroyNow(g);
+		Loop.Reset();
+		Screen_Reset();
+		focused = null;
+
+		Loop.loading = true;
+		root = new GameObject("Engine");
+		Engine = root.AddComponent<Engine>();
+		Fill(Engine, 0);
+		Engine.Prefabs.gameObject.template = true;
+		foreach (GameObject g in Loop.objects)
+			if (g.InScene && g.components.Any(c => c is UIWindow || c is UIDebug) && g != Engine.Windows.Main.gameObject)
+				g.activeSelf = false;
+		Loop.loading = false;
+		Loop.Refresh(root);
+		Settle();
+	}
+
+	static void Screen_Reset()
+	{
+		UnityEngine.Screen.SetResolution(600, 800, false);
+	}
+
+	static void Fill(Component c, int depth)
+	{
+		if (depth > 30) throw new InvalidOperationException("The scene nests deeper than 30 objects at " + Path(c.gameObject));
+		foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
+		{
+			Type t = f.FieldType;
+			object v = f.GetValue(c);
+			if (t == typeof(string)) { if (v == null) f.SetValue(c, ""); continue; }
+			if (t.IsArray) { if (v == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0)); continue; }
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(c, Activator.CreateInstance(t)); continue; }
+			if (!typeof(Object).IsAssignableFrom(t) || (Object)v != null) continue;
+
+			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
+			else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
+			else if (t == typeof(Sprite)) f.SetValue(c, new Sprite(f.Name));
+			else if (t == typeof(Texture2D)) f.SetValue(c, new Texture2D(f.Name, null));
+			else if (t == typeof(Font)) f.SetValue(c, new Font(f.Name));
+			else if (t == typeof(AudioClip)) f.SetValue(c, new AudioClip(f.Name));
+			else if (typeof(Component).IsAssignableFrom(t))
+			{
+				Component found = null;
+				for (Transform p = c.transform.parentT; p != null && found == null; p = p.parentT)
+					found = p.gameObject.components.FirstOrDefault(x => t.IsInstanceOfType(x));
+				if (found == null && !t.IsAbstract)
+				{
+					found = Child(c.gameObject, f.Name).AddComponent(t);
+					Setup(found, depth + 1);
+				}
+				f.SetValue(c, found);
+			}
+		}
+	}
+
+	/// <summary>A component the scene creates: a game component is filled, a UI control set up as Unity's UI menu does.</summary>
+	static void Setup(Component c, int depth)
+	{
+		if (c is Selectable s) s.targetGraphic = c.gameObject.AddComponent<Image>();
+		if (c is InputField i) i.textComponent = Child(c.gameObject, "Text").AddComponent<Text>();
+		if (c.GetType().Assembly == typeof(Engine).Assembly) Fill(c, depth);
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name, true);
+		g.transform.SetParentQuiet(parent.transform);
+		RectTransform r = (RectTransform)g.transform;
+		r.anchorMin = new Vector2(0F, 0F);
+		r.anchorMax = new Vector2(1F, 1F);
+		r.sizeDelta = new Vector2(0F, 0F);
+		return g;
+	}
+	#endregion
+
+	#region Frames
+	public static int Settle(int cap = 2000)
+	{
+		int n = 0;
+		do
+		{
+			// A download takes real time: while one is awaited, frames take real time too.
+			if (Loop.routines.Any(r => !r.done && r.waitFor is WWW w && !w.isDone)) System.Threading.Thread.Sleep(5);
+			Loop.Frame();
+			n++;
+		}
+		while (n < cap && !Loop.quit && (Loop.routines.Count > 0 || Loop.pendingDestroy.Count > 0 || Loop.pendingStart.Count > 0));
+		return n;
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Loop.quit; i++) Loop.Frame();
+	}
+	#endregion
+
+	#region Screen
+	/// <summary>The path of an object below Engine, "[i]" numbering siblings of the same name.</summary>
+	static string Path(GameObject g)
+	{
+		List<string> parts = new List<string>();
+		for (Transform t = g.transform; t != null && t.parentT != null; t = t.parentT)
+		{
+			string part = t.gameObject.name;
+			List<Transform> same = t.parentT.children.Where(x => x.gameObject.name == part).ToList();
+			if (same.Count > 1) part += "[" + same.IndexOf(t) + "]";
+			parts.Insert(0, part);
+		}
+		return string.Join("/", parts);
+	}
+
+	static bool Live(GameObject g) { return !g.destroyed && g.activeInHierarchy && g.InScene; }
+
+	static bool Game(Component c) { return c.GetType().Assembly == typeof(Engine).Assembly; }
+
+	/// <summary>The active windows in scene order, each with the objects it shows (not those of windows inside it).</summary>
+	static List<(UIWindow window, List<GameObject> objects)> Windows()
+	{
+		List<(UIWindow, List<GameObject>)> list = new List<(UIWindow, List<GameObject>)>();
+		void Walk(GameObject g, List<GameObject> current)
+		{
+			if (!Live(g)) return;
+			UIWindow w = g.GetComponent<UIWindow>();
+			if (w != null)
+			{
+				current = new List<GameObject>();
+				list.Add((w, current));
+			}
+			current?.Add(g);
+			foreach (Transform t in g.transform.children.ToList()) Walk(t.gameObject, current);
+		}
+		if (root != null) Walk(root, null);
+		return list;
+	}
+
+	class Control
+	{
+		internal string Short, Full, Hint;
+		internal Component Owner;
+		internal MethodInfo Method;
+		internal FieldInfo Field;
+		internal bool Input, Disabled;
+	}
+
+	static readonly HashSet<string> messages = new HashSet<string> { "Awake", "Start", "Update", "OnEnable", "OnDisable", "OnDestroy" };
+	static readonly Type[] arguments = { typeof(int), typeof(float), typeof(bool), typeof(string), typeof(Toggle) };
+
+	static List<Control> Controls(List<GameObject> objects)
+	{
+		List<Control> list = new List<Control>();
+		foreach (GameObject g in objects)
+			foreach (Component c in g.components.ToList())
+			{
+				if (!Game(c) || (c is Behaviour b && !b.enabled)) continue;
+				string hint = g.GetComponent<UIWindow>() == null ? Texts(new List<GameObject> { g }.Concat(Below(g)).ToList()).FirstOrDefault() : null;
+				HashSet<string> seen = new HashSet<string>();
+				for (Type t = c.GetType(); t != null && t.Assembly == typeof(Engine).Assembly; t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+					{
+						ParameterInfo[] p = m.GetParameters();
+						if (m.IsSpecialName || m.IsGenericMethod || m.ReturnType != typeof(void) || messages.Contains(m.Name) || p.Length > 1) continue;
+						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType)) continue;
+						if (!seen.Add(m.Name)) continue;
+						Object gate = Gate(c, m);
+						if (gate is GameObject o ? !Live(o) : gate is Button gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
+						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Button d && !d.interactable });
+					}
+				foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
+				{
+					Object v = f.GetValue(c) as Object;
+					if (v == null || !(v is Selectable s) || !Live(s.gameObject) || !s.enabled) continue;
+					if (v is Button button && button.onClick.Count > 0)
+						list.Add(new Control { Owner = c, Field = f, Short = c.GetType().Name + "." + f.Name, Hint = hint, Disabled = !button.interactable });
+					else if (v is Toggle || v is Slider || v is InputField)
+						list.Add(new Control { Owner = c, Field = f, Short = c.GetType().Name + "." + f.Name, Input = true });
+				}
+			}
+		return list;
+	}
+
+	/// <summary>The Button or GameObject field of c that shows the button of method m: the same name but for
+	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad).</summary>
+	static Object Gate(Component c, MethodInfo m)
+	{
+		string Bare(string n) { return n.Replace("Button", "").ToLowerInvariant(); }
+		string name = Bare(m.Name);
+		if (name.Length == 0) return null;
+		List<FieldInfo> fields = Object.SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject)).ToList();
+		List<FieldInfo> found = fields.Where(f => Bare(f.Name) == name).ToList();
+		if (found.Count == 0) found = fields.Where(f => Bare(f.Name).Length > 0 && (Bare(f.Name).StartsWith(name) || name.StartsWith(Bare(f.Name)))).ToList();
+		return found.Count == 1 ? found[0].GetValue(c) as Object : null;
+	}
+
+	static IEnumerable<GameObject> Below(GameObject g)
+	{
+		foreach (Transform t in g.transform.children)
+			if (Live(t.gameObject))
+			{
+				yield return t.gameObject;
+				foreach (GameObject x in Below(t.gameObject)) yield return x;
+			}
+	}
+
+	static IEnumerable<string> Texts(List<GameObject> objects)
+	{
+		foreach (GameObject g in objects)
+			if (Live(g))
+				foreach (Component c in g.components)
+					if (c is Text t && t.enabled && t.text.Trim().Length > 0) yield return t.text.Trim().Replace("\r", "").Replace("\n", " / ");
+	}
+
+	static List<Control> AllControls()
+	{
+		List<Control> all = Windows().SelectMany(w => Controls(w.objects)).ToList();
+		foreach (Control c in all)
+			c.Full = all.Count(x => x.Short == c.Short) > 1 ? Path(c.Owner.gameObject) + ":" + c.Short : c.Short;
+		return all;
+	}
+
+	public static IReadOnlyList<string> Buttons()
+	{
+		return AllControls().Select(x => x.Full).ToList();
+	}
+
+	public static string Screen()
+	{
+		StringBuilder s = new StringBuilder();
+		List<Control> all = AllControls();
+		foreach ((UIWindow window, List<GameObject> objects) in Windows())
+		{
+			s.AppendLine("== " + Path(window.gameObject) + " (" + window.GetType().Name + ")");
+			foreach (string t in Texts(objects)) s.AppendLine("  \"" + t + "\"");
+			foreach (Control c in all.Where(x => objects.Contains(x.Owner.gameObject)))
+			{
+				if (c.Input) s.AppendLine("  [" + c.Full + " = " + Value(c) + "]");
+				else s.AppendLine("  > " + c.Full + Parameter(c) + (c.Disabled ? " (disabled)" : "") + (c.Hint != null ? "   -- " + c.Hint : ""));
+			}
+		}
+		return s.ToString();
+	}
+
+	static string Parameter(Control c)
+	{
+		if (c.Method == null || c.Method.GetParameters().Length == 0) return "";
+		ParameterInfo p = c.Method.GetParameters()[0];
+		return " <" + (p.ParameterType == typeof(Toggle) ? "on|off" : p.ParameterType.Name.ToLowerInvariant()) + ">";
+	}
+
+	static string Value(Control c)
+	{
+		switch (c.Field.GetValue(c.Owner))
+		{
+			case Toggle t: return t.isOn ? "on" : "off";
+			case Slider s: return s.value.ToString(CultureInfo.InvariantCulture) + " (" + s.minValue.ToString(CultureInfo.InvariantCulture) + ".." + s.maxValue.ToString(CultureInfo.InvariantCulture) + ")";
+			case InputField i: return "\"" + i.text + "\"";
+		}
+		return "";
+	}
+	#endregion
+
+	#region Press
+	public static void Press(string line)
+	{
+		line = line.Trim();
+		List<Control> all = AllControls();
+		int eq = line.IndexOf('=');
+		Control input = eq > 0 ? Find(all.Where(x => x.Input), line.Substring(0, eq).Trim(), false) : null;
+		if (input != null)
+		{
+			Set(input, line.Substring(eq + 1).Trim());
+		}
+		else
+		{
+			int space = line.IndexOfAny(new[] { ' ', '\t' });
+			string name = space < 0 ? line : line.Substring(0, space);
+			string arg = space < 0 ? null : line.Substring(space + 1).Trim();
+			Control c = Find(all.Where(x => !x.Input), name, true);
+			if (c.Disabled) throw new ArgumentException(c.Full + " is disabled.");
+			try
+			{
+				if (c.Field != null) ((Button)c.Field.GetValue(c.Owner)).onClick.Invoke();
+				else c.Method.Invoke(c.Owner, Arguments(c, arg));
+			}
+			catch (Exception e) when (!(e is ArgumentException)) { Loop.Exception(e); }
+		}
+		Settle();
+	}
+
+	static Control Find(IEnumerable<Control> controls, string name, bool required)
+	{
+		List<Control> found = controls.Where(x => x.Full == name).ToList();
+		if (found.Count == 0) found = controls.Where(x => x.Short == name).ToList();
+		if (found.Count == 0) found = controls.Where(x => x.Full.EndsWith(name) && name.Contains(':')).ToList();
+		if (found.Count == 1) return found[0];
+		if (!required && found.Count == 0) return null;
+		if (found.Count == 0) throw new ArgumentException("No button " + name + " on the screen.");
+		throw new ArgumentException("Button " + name + " is ambiguous: " + string.Join(", ", found.Select(x => x.Full)));
+	}
+
+	static object[] Arguments(Control c, string arg)
+	{
+		ParameterInfo[] p = c.Method.GetParameters();
+		if (p.Length == 0) return new object[0];
+		Type t = p[0].ParameterType;
+		if (t == typeof(Toggle))
+		{
+			Toggle toggle = ToggleFor(c);
+			toggle.isOn = arg == null ? !toggle.isOn : Bool(arg);
+			return new object[] { toggle };
+		}
+		if (arg == null) throw new ArgumentException(c.Full + " takes a " + t.Name.ToLowerInvariant() + ".");
+		try
+		{
+			if (t == typeof(int)) return new object[] { int.Parse(arg, CultureInfo.InvariantCulture) };
+			if (t == typeof(float)) return new object[] { float.Parse(arg, CultureInfo.InvariantCulture) };
+			if (t == typeof(bool)) return new object[] { Bool(arg) };
+		}
+		catch (FormatException) { throw new ArgumentException(c.Full + " takes a " + t.Name.ToLowerInvariant() + ", not " + arg + "."); }
+		return new object[] { arg };
+	}
+
+	static bool Bool(string arg)
+	{
+		switch (arg.ToLowerInvariant())
+		{
+			case "on": case "true": case "1": case "yes": return true;
+			case "off": case "false": case "0": case "no": return false;
+		}
+		throw new ArgumentException("Expected on or off, not " + arg + ".");
+	}
+
+	/// <summary>The component's Toggle field named like the method (HintToggle for Hint), else its only Toggle.</summary>
+	static Toggle ToggleFor(Control c)
+	{
+		List<FieldInfo> toggles = Object.SerializedFields(c.Owner.GetType()).Where(f => f.FieldType == typeof(Toggle) && (Toggle)f.GetValue(c.Owner) != null).ToList();
+		FieldInfo named = toggles.FirstOrDefault(f =>
+		{
+			string n = f.Name.EndsWith("Toggle") ? f.Name.Substring(0, f.Name.Length - 6) : f.Name;
+			return n.Length > 0 && (c.Method.Name.Contains(n) || n.Contains(c.Method.Name));
+		});
+		if (named == null && toggles.Count == 1) named = toggles[0];
+		if (named == null) throw new ArgumentException(c.Full + ": no toggle of " + c.Owner.GetType().Name + " matches.");
+		return (Toggle)named.GetValue(c.Owner);
+	}
+
+	static void Set(Control c, string value)
+	{
+		switch (c.Field.GetValue(c.Owner))
+		{
+			case Toggle t: t.isOn = Bool(value); break;
+			case Slider s:
+				if (!float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) throw new ArgumentException(c.Full + " takes a number, not " + value + ".");
+				s.value = f;
+				break;
+			case InputField i:
+				if (focused != null) focused.focused = false;
+				focused = i;
+				i.focused = true;
+				i.text = value;
+				break;
+		}
+	}
+	#endregion
+}
