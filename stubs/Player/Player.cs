@@ -5,32 +5,37 @@
 // static, not [NonSerialized]) of a game component that is still null is filled: a component type takes the
 // nearest object of that type up the parent chain, else a new child named after the field with that component,
 // itself filled the same way; a GameObject, Transform or RectTransform field a new child; a Sprite, Texture2D,
-// Font or AudioClip a blank placeholder; a TextAsset stays null; arrays and lists are empty, text is "" (as Unity's
-// serializer leaves them). A new Button, Toggle, Slider or InputField gets what Unity's "UI" menu gives it: an
-// Image as its target graphic, and for an InputField a child Text that shows its text. The objects of
-// Engine.Prefabs are templates kept out of the running scene (no messages; their copies are live). At start
-// only the main menu is active among the windows (UIWindow) and the UIDebug overlay is inactive.
+// Font or AudioClip a blank placeholder; a TextAsset stays null. As Unity's serializer leaves them, arrays and
+// lists are empty, text is "" and a [Serializable] class (RectOffset) is a new instance. A new Button, Toggle,
+// Slider or InputField gets what Unity's UI menu gives it: an Image as its target graphic, and for an InputField
+// a child Text that shows its text. The objects of Engine.Prefabs are templates kept out of the running scene
+// (no messages; their copies are live). At start only the main menu is active among the windows (UIWindow); the
+// overlays that the code opens itself, UIDebug and UIDesktop (UIDesktop.Set), are inactive; canvases stay active.
+// What that rule cannot give is read off the code that uses the scene and listed in the Scene region below: the
+// fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
+// objects the code asks for one more component, and the arrays the code indexes, with their length.
 //
 // The screen lists each active window (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
 // bool, string or Toggle), named Class.Method, or path:Class.Method when the short name is not unique (the path
-// of the component's object below Engine, "[i]" numbering siblings of the same name); a Button whose onClick has
-// listeners added in code is a button named Class.Field of the component that holds it. The Button or GameObject
-// field named like the method (Hint, HintButton, ButtonHint; else the one name beginning the other: Loadgame for
-// ButtonLoad) is taken as the control that shows it: when that object is inactive the button is not on the screen,
-// when that Button is not interactable the button is listed "(disabled)" and cannot be pressed. An element's
-// button shows its first text ("-- text") to tell the elements of a list apart.
+// of the component's object below Engine, "[i]" numbering siblings of the same name). A Button whose onClick has
+// listeners added in code is a button named Class.Field of the component that holds it. The control that shows
+// a method is the Button or GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose
+// name begins the other: Loadgame for ButtonLoad), else the Button on the component's own object: when that
+// object is inactive the button is not on the screen; when that Button is not interactable the button is listed
+// "(disabled)" and cannot be pressed. An element's button shows its first text ("-- text") to tell the elements
+// of a list apart. Unity's messages (Awake, Start, Update, OnEnable, OnDisable, OnDestroy) are not buttons.
 //
 // A press is one line:
-//   UIMain.Newgame                        call a button
+//   UIMain.Newgame                        press a button
 //   UIStandard.SetDifficulty 2            with its argument (int, float, bool as on/off/true/false, string)
 //   UISettings.Hint on                    a Toggle argument: the component's Toggle field named like the method
 //                                         (HintToggle) is set on/off (flipped when no argument) and passed
 //   UIStandard.TimeSlider = 1990          set an input: a Slider's value, an InputField's text (it takes the
 //                                         focus), a Toggle's state; what Unity's scene wired to the control is
 //                                         then pressed as its own button (e.g. UIStandard.RefreshSlider)
-// A suffix of the full name also works (Main:UIMain.Newgame). UIMain.Exit (Application.Quit) or the end of
-// the input ends the program.
+// A suffix of the full name also works (Country(Clone)[1]:UICountriesElement.Button). UIMain.Exit
+// (Application.Quit) or the end of the input ends the program. A name that is no button prints why and waits.
 //
 // API for tests (one scene at a time, in the same process):
 //   Player.Load()                  destroys any scene, resets the frame loop and Time, loads the scene, settles
@@ -38,7 +43,7 @@
 //                                  is waited for in real time); returns the frames run
 //   Player.Frames(int n)           runs n frames
 //   Player.Press(string line)      delivers a press as typed (above), then settles; throws ArgumentException
-//                                  when the line names no button or input, or more than one
+//                                  when the line names no button or input, or more than one, or a disabled one
 //   Player.Buttons()               the names a press can use now (buttons and inputs)
 //   Player.Screen()                the screen as text
 //   Player.Errors                  the exceptions and errors logged since Load (Unity logs them and goes on)
@@ -93,7 +98,7 @@ public static class Player
 		foreach (GameObject g in Loop.objects.ToList())
 			if (!g.destroyed && g.transform.parentT == null) Loop.DestroyNow(g);
 		Loop.Reset();
-		Screen_Reset();
+		UnityEngine.Screen.SetResolution(600, 800, false);
 		focused = null;
 
 		Loop.loading = true;
@@ -102,17 +107,61 @@ public static class Player
 		Fill(Engine, 0);
 		Engine.Prefabs.gameObject.template = true;
 		foreach (GameObject g in Loop.objects)
-			if (g.InScene && g.components.Any(c => c is UIWindow || c is UIDebug) && g != Engine.Windows.Main.gameObject)
+			if (g.InScene && g.components.Any(c => c is UIWindow || c is UIDebug || c is UIDesktop) && g != Engine.Windows.Main.gameObject)
 				g.activeSelf = false;
 		Loop.loading = false;
 		Loop.Refresh(root);
 		Settle();
 	}
 
-	static void Screen_Reset()
+	// What the rule cannot give, read off the code that uses the scene.
+	// The fields whose object the code copies with Instantiate (Unity's prefabs): kept out of the running scene.
+	static readonly HashSet<string> templates = new HashSet<string>
 	{
-		UnityEngine.Screen.SetResolution(600, 800, false);
-	}
+		"UIAlerts.Element", "UICalendarElection.ElementPrefab", "UICalendarFundraise.ElementPrefab", "UICalendarPerson.PersonElement",
+		"UICalendarPoll.ElementPrefab", "UICalendarSimple.Element", "UICalendarWindow.Prefabs", "UICountries.Country",
+		"UICountryBudget.Model2", "UICountryHappiness.Element", "UICountryHappiness.Model2", "UICountryPopulation.Element",
+		"UICountryResearch.Model2", "UICustomParty.Ideology", "UIDesktop.Background", "UIFormat.Image", "UIFormat.Line",
+		"UIFormat.Text", "UIGame.Panel", "UIGame.Seat", "UILanguages.Language", "UILaw.UILawVote", "UILoadgame.Savegame",
+		"UIMissions.Mission", "UINews.Added", "UINews.Changed", "UINews.Fixed", "UINews.Image", "UINews.Link", "UINews.Message",
+		"UINews.Version", "UIParties.Party", "UIPartyMoney.Model2", "UIPartyRelations.Element", "UIWorldHappiness.Element",
+		"UIWorldPopulation.Element", "UIWorldRank.Element"
+	};
+
+	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
+	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
+	{
+		{ "UICalendarSimple.Element", new[] { typeof(Button) } },
+		{ "UICalendar.Elements", new[] { typeof(Button) } },
+		{ "UIGame.Seat", new[] { typeof(Image) } },
+		{ "UICountries.Country", new[] { typeof(UICountriesElement) } },
+		{ "UIMissions.Mission", new[] { typeof(UIMissionsElement) } },
+		{ "UIFormat.Line", new[] { typeof(HorizontalLayoutGroup) } },
+		{ "UIFormat.Text", new[] { typeof(Text) } },
+		{ "UIFormat.Image", new[] { typeof(Image) } },
+		// the calendar pages by their uiID (UICalendarWindow.Open); 0 is the menu
+		{ "UICalendarWindow.Prefabs", new[] { null, typeof(UICalendarElection), typeof(UICalendarEvent), typeof(UICalendarLaw), typeof(UICalendarPerson),
+			typeof(UICalendarResearch), typeof(UICalendarInterview), typeof(UICalendarPoll), typeof(UICalendarReferendum), typeof(UICalendarFundraise) } },
+	};
+
+	// The arrays the code indexes: their length.
+	static Dictionary<string, int> sizes;
+
+	static Dictionary<string, int> Sizes() => sizes ??= new Dictionary<string, int>
+	{
+		{ "UIStandard.DifficultyImages", Enum.GetValues(typeof(_Difficulty._Main)).Length },
+		{ "UIStandard.DifficultyValues", Enum.GetValues(typeof(_Difficulty._Main)).Length },
+		{ "UICalendar.Elements", (int)typeof(_Year).GetField("WeekNumber", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) },
+		{ "UICalendarLaw.Votes", 3 },
+		{ "UICalendarResearch.Votes", 3 },
+		{ "UICalendarResearch.Researches", 3 },
+		{ "UICalendarResearch.ResearchesObject", 3 },
+		{ "UICustomParty.IdeologyObjects", 2 },
+		{ "UICustomParty.IdeologyValue", 2 },
+		{ "UICustomParty.IdeologyIcon", 2 },
+		{ "UIPartyMain.ideologyIcon", 2 },
+		{ "UIRelationElement.Ideology", 2 },
+	};
 
 	static void Fill(Component c, int depth)
 	{
@@ -121,30 +170,50 @@ public static class Player
 		{
 			Type t = f.FieldType;
 			object v = f.GetValue(c);
+			string key = f.DeclaringType.Name + "." + f.Name;
+			carries.TryGetValue(key, out Type[] carry);
 			if (t == typeof(string)) { if (v == null) f.SetValue(c, ""); continue; }
-			if (t.IsArray) { if (v == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0)); continue; }
+			if (t.IsArray)
+			{
+				if (v != null && ((Array)v).Length > 0) continue;
+				int n = Sizes().TryGetValue(key, out int size) ? size : carry != null ? carry.Length : 0;
+				Array a = Array.CreateInstance(t.GetElementType(), n);
+				for (int i = 0; i < n; i++)
+					a.SetValue(New(c, t.GetElementType(), f.Name + "[" + i + "]", carry == null ? null : carry[carry.Length == 1 ? 0 : i], templates.Contains(key), depth), i);
+				f.SetValue(c, a);
+				continue;
+			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(c, Activator.CreateInstance(t)); continue; }
+			if (v == null && t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)) f.SetValue(c, Activator.CreateInstance(t, true));
 			if (!typeof(Object).IsAssignableFrom(t) || (Object)v != null) continue;
 
-			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-			else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
-			else if (t == typeof(Sprite)) f.SetValue(c, new Sprite(f.Name));
+			if (t == typeof(Sprite)) f.SetValue(c, new Sprite(f.Name));
 			else if (t == typeof(Texture2D)) f.SetValue(c, new Texture2D(f.Name, null));
 			else if (t == typeof(Font)) f.SetValue(c, new Font(f.Name));
 			else if (t == typeof(AudioClip)) f.SetValue(c, new AudioClip(f.Name));
-			else if (typeof(Component).IsAssignableFrom(t))
+			else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && t != typeof(RectTransform))
 			{
 				Component found = null;
 				for (Transform p = c.transform.parentT; p != null && found == null; p = p.parentT)
 					found = p.gameObject.components.FirstOrDefault(x => t.IsInstanceOfType(x));
-				if (found == null && !t.IsAbstract)
-				{
-					found = Child(c.gameObject, f.Name).AddComponent(t);
-					Setup(found, depth + 1);
-				}
-				f.SetValue(c, found);
+				f.SetValue(c, found ?? (t.IsAbstract ? null : New(c, t, f.Name, carry?[0], templates.Contains(key), depth)));
 			}
+			else if (t == typeof(GameObject) || t == typeof(Transform) || t == typeof(RectTransform))
+				f.SetValue(c, New(c, t, f.Name, carry?[0], templates.Contains(key), depth));
 		}
+	}
+
+	/// <summary>A new child of c named name, as a value of type t (GameObject, Transform or component), carrying a component.</summary>
+	static object New(Component c, Type t, string name, Type carry, bool template, int depth)
+	{
+		GameObject g = Child(c.gameObject, name);
+		g.template = template;
+		if (carry != null) Setup(g.AddComponent(carry), depth + 1);
+		if (t == typeof(GameObject)) return g;
+		if (t == typeof(Transform) || t == typeof(RectTransform)) return g.transform;
+		Component made = g.AddComponent(t);
+		Setup(made, depth + 1);
+		return made;
 	}
 
 	/// <summary>A component the scene creates: a game component is filled, a UI control set up as Unity's UI menu does.</summary>
@@ -273,7 +342,8 @@ public static class Player
 	}
 
 	/// <summary>The Button or GameObject field of c that shows the button of method m: the same name but for
-	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad).</summary>
+	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad),
+	/// else the Button on c's own object.</summary>
 	static Object Gate(Component c, MethodInfo m)
 	{
 		string Bare(string n) { return n.Replace("Button", "").ToLowerInvariant(); }
@@ -282,7 +352,7 @@ public static class Player
 		List<FieldInfo> fields = Object.SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject)).ToList();
 		List<FieldInfo> found = fields.Where(f => Bare(f.Name) == name).ToList();
 		if (found.Count == 0) found = fields.Where(f => Bare(f.Name).Length > 0 && (Bare(f.Name).StartsWith(name) || name.StartsWith(Bare(f.Name)))).ToList();
-		return found.Count == 1 ? found[0].GetValue(c) as Object : null;
+		return found.Count == 1 ? found[0].GetValue(c) as Object : c.GetComponent<Button>();
 	}
 
 	static IEnumerable<GameObject> Below(GameObject g)

@@ -1,5 +1,5 @@
-// Stands in for the Unity engine: the platform (Application, Screen, QualitySettings, SystemInfo, Input, LayerMask)
-// and the WWW download.
+// Stands in for the Unity engine: the platform (Application, Screen, QualitySettings, SystemInfo, Handheld, Input,
+// LayerMask) and the WWW download.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,7 +75,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
+	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 
 	public struct Resolution
 	{
@@ -86,7 +86,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		static int width_ = 600, height_ = 800;
-		static bool fullScreen;
 
 		public static int width => width_;
 
@@ -101,7 +100,6 @@ namespace UnityEngine
 		{
 			width_ = width;
 			height_ = height;
-			fullScreen = fullscreen;
 		}
 	}
 
@@ -121,6 +119,12 @@ namespace UnityEngine
 		public static string deviceModel => RuntimeInformation.ProcessArchitecture.ToString();
 
 		public static string operatingSystem => RuntimeInformation.OSDescription;
+	}
+
+	public static class Handheld
+	{
+		/// <summary>There is no device to vibrate: nothing happens.</summary>
+		public static void Vibrate() { }
 	}
 
 	public static class Input
@@ -155,21 +159,10 @@ namespace UnityEngine
 
 		byte[] bytes => isDone && task.Status == TaskStatus.RanToCompletion ? task.Result : new byte[0];
 
-		internal string error => isDone && task.Exception != null ? task.Exception.InnerException.Message : null;
-
 		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 
 		public int bytesDownloaded => bytes.Length;
 
 		public Texture2D texture => new Texture2D(url, bytes);
-	}
-}
-
-namespace UnityEngine
-{
-	public static class Handheld
-	{
-		/// <summary>There is no device to vibrate: nothing happens.</summary>
-		public static void Vibrate() { }
 	}
 }

@@ -52,8 +52,11 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
 		{
-			GameObject copy = new GameObject(map.Count == 0 ? source.name + "(Clone)" : source.name, source.transform is RectTransform);
+			bool root = map.Count == 0;
+			GameObject copy = new GameObject(root ? source.name + "(Clone)" : source.name, source.transform is RectTransform);
 			copy.activeSelf = source.activeSelf;
+			// a template inside the copied tree (a prefab that a prefab refers to) stays a template
+			copy.template = !root && source.template;
 			map[source] = copy;
 			source.transform.CopyTo(copy.transform);
 			map[source.transform] = copy.transform;
