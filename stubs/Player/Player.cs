@@ -13,11 +13,13 @@
 // overlays that the code opens itself, UIDebug and UIDesktop (UIDesktop.Set), are inactive; canvases stay active.
 // What that rule cannot give is read off the code that uses the scene and listed in the Scene region below: the
 // fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
-// objects the code asks for one more component, and the arrays the code indexes, with their length.
+// objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
+// overlays that the code only ever hides (inactive, as only a locked item shows its lock).
 //
 // The screen lists each active window (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
-// bool, string or Toggle), named Class.Method, or path:Class.Method when the short name is not unique (the path
+// bool, string or Toggle, or a component: the name of the field of the component that holds it, as a scene wires a
+// tab to UICountry.Open), named Class.Method, or path:Class.Method when the short name is not unique (the path
 // of the component's object below Engine, "[i]" numbering siblings of the same name). A Button whose onClick has
 // listeners added in code is a button named Class.Field of the component that holds it. The control that shows
 // a method is the Button or GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose
@@ -29,6 +31,7 @@
 // A press is one line:
 //   UIMain.Newgame                        press a button
 //   UIStandard.SetDifficulty 2            with its argument (int, float, bool as on/off/true/false, string)
+//   UICountry.Open Budget                 a component argument: the field of UICountry that holds it
 //   UISettings.Hint on                    a Toggle argument: the component's Toggle field named like the method
 //                                         (HintToggle) is set on/off (flipped when no argument) and passed
 //   UIStandard.TimeSlider = 1990          set an input: a Slider's value, an InputField's text (it takes the
@@ -128,6 +131,9 @@ public static class Player
 		"UIWorldPopulation.Element", "UIWorldRank.Element"
 	};
 
+	// The lock overlays that the code only ever hides: inactive.
+	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock" };
+
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
 	{
@@ -199,7 +205,10 @@ public static class Player
 				f.SetValue(c, found ?? (t.IsAbstract ? null : New(c, t, f.Name, carry?[0], templates.Contains(key), depth)));
 			}
 			else if (t == typeof(GameObject) || t == typeof(Transform) || t == typeof(RectTransform))
+			{
 				f.SetValue(c, New(c, t, f.Name, carry?[0], templates.Contains(key), depth));
+				if (hidden.Contains(key)) ((GameObject)f.GetValue(c)).activeSelf = false;
+			}
 		}
 	}
 
@@ -322,7 +331,7 @@ public static class Player
 					{
 						ParameterInfo[] p = m.GetParameters();
 						if (m.IsSpecialName || m.IsGenericMethod || m.ReturnType != typeof(void) || messages.Contains(m.Name) || p.Length > 1) continue;
-						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType)) continue;
+						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType) && !typeof(Component).IsAssignableFrom(p[0].ParameterType)) continue;
 						if (!seen.Add(m.Name)) continue;
 						Object gate = Gate(c, m);
 						if (gate is GameObject o ? !Live(o) : gate is Button gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
@@ -473,6 +482,12 @@ public static class Player
 			return new object[] { toggle };
 		}
 		if (arg == null) throw new ArgumentException(c.Full + " takes a " + t.Name.ToLowerInvariant() + ".");
+		if (typeof(Component).IsAssignableFrom(t))
+		{
+			FieldInfo f = Object.SerializedFields(c.Owner.GetType()).FirstOrDefault(x => x.Name == arg && t.IsAssignableFrom(x.FieldType));
+			if (f == null) throw new ArgumentException(c.Full + " takes the name of a " + t.Name + " field of " + c.Owner.GetType().Name + ", not " + arg + ".");
+			return new object[] { f.GetValue(c.Owner) };
+		}
 		try
 		{
 			if (t == typeof(int)) return new object[] { int.Parse(arg, CultureInfo.InvariantCulture) };

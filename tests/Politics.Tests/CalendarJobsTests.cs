@@ -7,17 +7,19 @@ namespace Politics.Tests
 {
 	public class CalendarJobsTests
 	{
-		readonly ITestOutputHelper o;
-		public CalendarJobsTests(ITestOutputHelper o) { this.o = o; }
-
 		[Fact]
 		public void Probe()
 		{
-			TestGame.NewStandardGame();
-			System.IO.File.WriteAllText("/tmp/probe/screen.txt", Player.Screen() + "\n----\n" + string.Join("\n", Player.Buttons()));
-			var c = Instance.Country.Calendar;
-			var s = string.Join("\n", c.Years.SelectMany(y => y.Weeks).Where(w => w.Element != null).Select(w => w.Turn + " " + w.Element.GetType().Name));
-			System.IO.File.WriteAllText("/tmp/probe/cal.txt", s + "\nlawmakers " + Instance.Party.Lawmakers.Count + " seats " + Instance.Country.Parliament.Plenary.SeatNumber + " money " + Instance.Party.Money + " black " + Instance.Party.Black);
+			var sw = System.Diagnostics.Stopwatch.StartNew();
+			var log = new System.Text.StringBuilder();
+			TestGame.NewStandardGame(); log.AppendLine("new " + sw.ElapsedMilliseconds);
+			TestGame.Press("UIGame.OpenCalendar"); log.AppendLine("cal " + sw.ElapsedMilliseconds);
+			TestGame.Press("Elements[2]:UICalendarElement.Open"); log.AppendLine("el " + sw.ElapsedMilliseconds);
+			var s = Player.Screen(); log.AppendLine("screen " + sw.ElapsedMilliseconds);
+			TestGame.Press("UICalendarWindow.Close"); log.AppendLine("close " + sw.ElapsedMilliseconds);
+			TestGame.Turns(3); log.AppendLine("turns3 " + sw.ElapsedMilliseconds);
+			TestGame.NewStandardGame(); log.AppendLine("new2 " + sw.ElapsedMilliseconds);
+			System.IO.File.WriteAllText("/tmp/probe/time.txt", log.ToString());
 		}
 	}
 }
