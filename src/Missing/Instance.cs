@@ -87,12 +87,19 @@ namespace Politics
             if (index < 0)
             {
                 Saves.Add(data);
-                Lib.UI.Loadgame.Create(data);
             }
             else
             {
                 Saves[index] = data;
+            }
+
+            if (Lib.UI.Loadgame.Elements.Any(x => x.Data.ID == data.ID))
+            {
                 Lib.UI.Loadgame.RefreshElement(data);
+            }
+            else
+            {
+                Lib.UI.Loadgame.Create(data);
             }
         }
 

@@ -16,7 +16,7 @@
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
 // overlays that the code only ever hides (inactive, as only a locked item shows its lock).
 //
-// The screen lists each active window (path and class), the texts showing in it, its inputs and its buttons.
+// The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
 // bool, string or Toggle, or a component: the name of the field of the component that holds it, as a scene wires a
 // tab to UICountry.Open), named Class.Method, or path:Class.Method when the short name is not unique (the path
@@ -285,14 +285,14 @@ public static class Player
 
 	static bool Game(Component c) { return c.GetType().Assembly == typeof(Engine).Assembly; }
 
-	/// <summary>The active windows in scene order, each with the objects it shows (not those of windows inside it).</summary>
-	static List<(UIWindow window, List<GameObject> objects)> Windows()
+	/// <summary>The active windows and overlays (UIDebug, UIDesktop) in scene order, each with the objects it shows (not those of windows inside it).</summary>
+	static List<(MonoBehaviour window, List<GameObject> objects)> Windows()
 	{
-		List<(UIWindow, List<GameObject>)> list = new List<(UIWindow, List<GameObject>)>();
+		List<(MonoBehaviour, List<GameObject>)> list = new List<(MonoBehaviour, List<GameObject>)>();
 		void Walk(GameObject g, List<GameObject> current)
 		{
 			if (!Live(g)) return;
-			UIWindow w = g.GetComponent<UIWindow>();
+			MonoBehaviour w = (MonoBehaviour)g.GetComponent<UIWindow>() ?? (MonoBehaviour)g.GetComponent<UIDebug>() ?? g.GetComponent<UIDesktop>();
 			if (w != null)
 			{
 				current = new List<GameObject>();
@@ -399,7 +399,7 @@ public static class Player
 	{
 		StringBuilder s = new StringBuilder();
 		List<Control> all = AllControls();
-		foreach ((UIWindow window, List<GameObject> objects) in Windows())
+		foreach ((MonoBehaviour window, List<GameObject> objects) in Windows())
 		{
 			s.AppendLine("== " + Path(window.gameObject) + " (" + window.GetType().Name + ")");
 			foreach (string t in Texts(objects)) s.AppendLine("  \"" + t + "\"");

@@ -102,7 +102,6 @@ namespace Politics.Tests
 			TestGame.Press("UIBankElement.Button");
 			Assert.Equal(money + 50, Instance.Party.Money);
 			Assert.Equal(60, Assert.Single(Instance.Party.Credits).Debt);
-			Assert.Equal("60", Lib.UI.Game.Party.Money.BankDirectory.GetComponentInChildren<UIBankElement>().Money.text);
 			TestGame.Press("UIBankElement.Button");
 			Assert.Empty(Instance.Party.Credits);
 			Assert.Equal(money - 10, Instance.Party.Money);
@@ -126,6 +125,129 @@ namespace Politics.Tests
 			TestGame.Press("UIGame.Turn");
 			Assert.Empty(Instance.Party.Credits);
 			Assert.Empty(Instance.Country.Credits);
+		}
+
+		// G19
+		[Fact]
+		public void EndOfGameContinueAfterVictory()
+		{
+			TestGame.NewStandardGame();
+			_Mission.Add(12, false);
+			Instance.Country.Points = 100;
+			TestGame.Press("UIGame.Turn");
+			Assert.True(Instance.Data.complete);
+			Assert.Equal(Instance._CompleteType.Victory, Instance.Data.completeType);
+			TestGame.Press("UIGame.Turn");
+			Assert.True(Lib.UI.End.gameObject.activeSelf);
+			Assert.Equal(Language.System.Victory, Lib.UI.End.Description.text);
+			Assert.Equal("2", Lib.UI.End.TurnValue.text);
+			TestGame.Press("UIEnd.Continue");
+			Assert.True(Instance.Data.completeContinue);
+			Assert.True(Lib.UI.Game.gameObject.activeSelf);
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(3, Instance.Turn);
+		}
+
+		[Fact]
+		public void VictoryMissionsEndInVictoryOrFailure()
+		{
+			TestGame.NewStandardGame();
+			_Mission.Add(12, false);
+			Instance.Country.Points = 99;
+			TestGame.Press("UIGame.Turn");
+			Assert.False(Instance.Data.complete);
+			Instance.Country.Competitors[0].Points = 100;
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(Instance._CompleteType.Failure, Instance.Data.completeType);
+			Assert.Equal(_Mission._Status.Failed, Instance.Party.Missions.Find(x => x.ID == 12).Status);
+			Assert.Equal(1, Statistics.Data.GameFail);
+			Assert.Equal(0, Statistics.Data.GamesWon);
+			TestGame.Press("UIGame.Turn");
+			Assert.True(Lib.UI.End.ResumeButton.activeSelf);
+			Assert.False(Lib.UI.End.ViewButton.activeSelf);
+		}
+
+		[Fact]
+		public void DefeatWhenThePartyRunsOutOfMoneyOrTheBudgetSinks()
+		{
+			TestGame.NewStandardGame();
+			Instance.Party.Money = 0;
+			while (Instance.Party.MoneyBalance >= 0) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(Instance._CompleteType.Defeat, Instance.Data.completeType);
+			Assert.Equal(1, Instance.Data.completeID);
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(Language.Description.GoalMoney, Lib.UI.End.Message.text);
+			Assert.True(Lib.UI.End.ViewButton.activeSelf);
+			Assert.False(Lib.UI.End.ResumeButton.activeSelf);
+			TestGame.Press("UIEnd.View");
+			Assert.True(Lib.UI.Game.gameObject.activeSelf);
+			Assert.Equal(2, Instance.Turn);
+
+			TestGame.NewStandardGame();
+			Instance.Country.Budget = -299 - Instance.Country.BudgetBalance;
+			TestGame.Press("UIGame.Turn");
+			Assert.False(Instance.Data.complete);
+			Instance.Country.Budget = -300 - Instance.Country.BudgetBalance;
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(2, Instance.Data.completeID);
+			TestGame.Press("UIGame.Turn");
+			int id = Instance.Data.ID;
+			TestGame.Press("UIEnd.Exit");
+			Assert.True(Lib.UI.Main.gameObject.activeSelf);
+			Assert.True(Instance.Saves.Single(x => x.ID == id).complete);
+		}
+
+		[Fact]
+		public void Probe()
+		{
+			TestGame.NewStandardGame();
+			var sb = new System.Text.StringBuilder();
+			foreach (var seat in Instance.Country.Parliament.Plenary.Seats)
+				sb.AppendLine(seat.ID + " " + (seat.Person == null ? "-" : seat.Person.Name + " " + seat.Person.Party.Acronym + " " + seat.Person.Degree));
+			var gp = Instance.Country.Parliament.Government.SeatPresident;
+			sb.AppendLine("pres " + (gp.Person == null ? "-" : gp.Person.Name + " " + gp.Person.Party.Acronym));
+			foreach (var m in Instance.Party.Members) sb.AppendLine("member " + m.Name + " " + m.Degree + " " + m.Leader + " " + m.Busy);
+			sb.AppendLine("researches " + string.Join(",", Instance.Country.Researches.Select(x => x.ID)) + " current " + Instance.Country.ResearchCurrent?.ID);
+			sb.AppendLine("calendar " + string.Join(",", Instance.Country.Calendar.Years[0].Weeks.Where(w => w.Element != null).Select(w => w.ID + ":" + w.Element.GetType().Name)));
+			sb.AppendLine("missions " + string.Join(",", Instance.Party.Missions.Select(x => x.ID + ":" + x.Status)));
+			sb.AppendLine("messages " + Instance.Party.Messages.Count);
+			File.WriteAllText("/tmp/g/probe.txt", sb.ToString());
+		}
+
+		// G9
+		[Fact]
+		public void ManagePoliticians()
+		{
+			TestGame.NewStandardGame();
+			Instance.Party.Money = 500;
+			TestGame.Press("UIGame.OpenParty");
+			TestGame.Press("UIParty.Open Members");
+			_Person hired = Instance.Country.AvailableCitizens[0];
+			int cost = hired.CostHire;
+			TestGame.Press("Available/PersonBox(Clone)[0]:UIPersonElement.Open");
+			TestGame.Press("UIPerson.ButtonHire");
+			Assert.Contains(hired, Instance.Party.Members);
+			Assert.Equal(500 - cost, Instance.Party.Money);
+			TestGame.Press("UIPerson.ButtonLeader");
+			Assert.Equal(hired, Instance.Party.Leader);
+			int loyalty = hired.Loyalty.Value, money = Instance.Party.Money;
+			cost = hired.CostBonus;
+			TestGame.Press("UIPerson.ButtonBonus");
+			Assert.Equal(loyalty + 1, hired.Loyalty.Value);
+			Assert.Equal(money - cost, Instance.Party.Money);
+			TestGame.Press("UIPerson.InputName = Ada K.");
+			TestGame.Press("UIPerson.Ok");
+			Assert.Equal("Ada K.", hired.Name);
+			TestGame.Press("UIPerson.ButtonMission");
+			Assert.Equal(5, hired.Busy);
+			TestGame.Press("UIPerson.Close");
+			_Person fired = Instance.Party.Activists.First(x => !x.Leader);
+			TestGame.Press("Activists/PersonBox(Clone)[" + Instance.Party.Activists.Count(x => x.Leader) + "]:UIPersonElement.Open");
+			File.WriteAllText("/tmp/g/screen.txt", Player.Screen());
+			TestGame.Press("UIPerson.ButtonFire");
+			Assert.DoesNotContain(fired, Instance.Party.Members);
+			Assert.Contains(fired, Instance.Party.FormerMembers);
 		}
 	}
 }

@@ -7,6 +7,13 @@ namespace Politics.Tests
 	// The program's start, new game, and the saved games: written, listed, loaded and deleted.
 	public class InstanceEngineTests
 	{
+		// Presses Turn until the given week; a week holding an event is opened by one press and passed by the next.
+		static void TurnTo(int turn)
+		{
+			for (int i = 0; i < 10 && Instance.Turn < turn; i++)
+				TestGame.Press("UIGame.Turn");
+		}
+
 		static string[] SaveFiles => Directory.Exists(Path.Combine(TestGame.Data, "Saves")) ? Directory.GetFiles(Path.Combine(TestGame.Data, "Saves"), "*.locgame") : new string[0];
 
 		[Fact]
@@ -44,10 +51,26 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void AdvancedGameStartsWithTheChosenVictoryMission()
+		{
+			TestGame.Start();
+			TestGame.Press("UIMain.Newgame");
+			TestGame.Press("UINewgame.AdvancedGame");
+			TestGame.Press("UIAdvanced.ButtonMissions");
+			TestGame.Press("Mission(Clone)[1]:UIMissionsElement.Select");
+			TestGame.Press("UIAdvanced.ButtonStart");
+
+			int victory = Lib.Missions.Values.Where(x => x.Type == _Mission._Type.Victory).OrderBy(x => x.Order).ElementAt(1).ID;
+			Assert.Equal(Instance._Mode.Advanced, Instance.Data.Mode);
+			Assert.Contains(Instance.Party.MissionsActive, x => x.ID == victory);
+		}
+
+		[Fact]
 		public void SavedGameLoadsAtItsWeekWithTheSameStateAndGoesOn()
 		{
 			TestGame.NewStandardGame();
-			TestGame.Turns(3);
+			TurnTo(4);
+			Assert.Equal(4, Instance.Turn);
 			int turn = Instance.Turn, country = Instance.Country.ID, party = Instance.Party.ID, money = Instance.Party.Money;
 			int[] laws = Instance.Country.Laws.Select(x => x.ID).ToArray();
 			TestGame.Press("UIGame.Pause");
@@ -60,13 +83,12 @@ namespace Politics.Tests
 			TestGame.Press("UISavegame.Load");
 
 			Assert.True(Lib.UI.Game.gameObject.activeSelf);
-			Assert.Equal(4, turn);
 			Assert.Equal(turn, Instance.Turn);
 			Assert.Equal(country, Instance.Country.ID);
 			Assert.Equal(party, Instance.Party.ID);
 			Assert.Equal(money, Instance.Party.Money);
 			Assert.Equal(laws, Instance.Country.Laws.Select(x => x.ID));
-			TestGame.Turns(1);
+			TurnTo(turn + 1);
 			Assert.Equal(turn + 1, Instance.Turn);
 		}
 

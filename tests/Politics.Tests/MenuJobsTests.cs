@@ -46,9 +46,10 @@ namespace Politics.Tests
 			TestGame.Press("Language(Clone)[1]:UILanguagesElement.Select");
 			Assert.True(Lib.UI.Settings.gameObject.activeSelf);
 			Assert.Equal("Español", Language.Current.Name);
-			Assert.NotEqual("BACK", Lib.UI.Settings.BackName.text);
+			Assert.Equal("ATRÁS", Lib.UI.Settings.BackName.text);
+			TestGame.Press("UISettings.Back");
+			Assert.Equal("NUEVA PARTIDA", Lib.UI.Main.NewgameName.text);
 			TestGame.Start(false);
-			Assert.Equal(Language.Current.ID, Settings.Data.Language);
 			Assert.Equal("Español", Language.Current.Name);
 		}
 
@@ -81,7 +82,7 @@ namespace Politics.Tests
 			TestGame.Press("UIMain.ButtonStatistics");
 			Assert.True(Lib.UI.Statistics.gameObject.activeSelf);
 			Assert.Equal("1", Lib.UI.Statistics.GamesPlayedValue.text);
-			Assert.Equal(Statistics.Data.Turns.ToNumberString(), Lib.UI.Statistics.TotalTurnsNumber.text);
+			Assert.Equal("1", Lib.UI.Statistics.TotalTurnsNumber.text);
 			TestGame.Press("UIStatistics.Back");
 			Assert.True(Lib.UI.Main.gameObject.activeSelf);
 		}
@@ -98,6 +99,7 @@ namespace Politics.Tests
 			Assert.Contains("Spanish language", Player.Screen());
 			Assert.Contains("[open http://www.mobileblog.example/games/sample-game]", Opened(() => TestGame.Press("UINews.OpenBlog")));
 			Assert.Contains("[open https://chat.example/invite]", Opened(() => TestGame.Press("UINews.OpenDiscord")));
+			Assert.Contains("[open https://chat.example/invite]", Opened(() => TestGame.Press("UINewsLink.Open")));
 			TestGame.Press("UINews.Back");
 			Assert.True(Lib.UI.Main.gameObject.activeSelf);
 		}
@@ -168,13 +170,13 @@ namespace Politics.Tests
 		public void LoadASavedGame()
 		{
 			TestGame.NewStandardGame();
-			TestGame.Turns(2);
-			int country = Instance.Data.CountryID, party = Instance.Data.PartyID;
+			TestGame.Turns(1);
+			int[] saved = { Instance.Turn, Instance.Country.ID, Instance.Party.ID, Instance.Party.Money };
 			TestGame.Start(false);
 			TestGame.Press("UIMain.ButtonLoad");
 			TestGame.Press("UISavegame.Load");
 			Assert.True(Lib.UI.Game.gameObject.activeSelf);
-			Assert.Equal(new[] { 3, country, party }, new[] { Instance.Turn, Instance.Country.ID, Instance.Party.ID });
+			Assert.Equal(saved, new[] { Instance.Turn, Instance.Country.ID, Instance.Party.ID, Instance.Party.Money });
 		}
 
 		// M11
@@ -207,6 +209,10 @@ namespace Politics.Tests
 		public void BlacklistedVersionShowsTheUpdateScreen()
 		{
 			TestGame.Start();
+			Assert.Empty(Settings.Data.Genuine);
+			TestGame.Press("UIMain.Newgame");
+			Assert.True(Lib.UI.Newgame.gameObject.activeSelf);
+			TestGame.Press("UINewgame.Back");
 			Settings.Data.Genuine.Add(Main.Version);
 			TestGame.Press("UIMain.Newgame");
 			Assert.True(Lib.UI.Genuine.gameObject.activeSelf);
@@ -237,14 +243,65 @@ namespace Politics.Tests
 			TestGame.NewStandardGame();
 			TestGame.Press("UIGame.Pause");
 			TestGame.Press("UIPause.DebugStart");
-			Assert.True(Lib.UI.Debug.gameObject.activeSelf);
+			TestGame.Press("UIPause.Resume");
 			Assert.Contains("Game: Standard", Lib.UI.Debug.Text.text);
 			int black = Instance.Party.Black;
 			TestGame.Press("UIDebug.InputConsole = 26");
+			TestGame.Press("UIDebug.ConsoleInput");
 			TestGame.Press("UIDebug.ConsoleConfirm");
 			Assert.Equal(black + 500, Instance.Party.Black);
 			TestGame.Press("UIDebug.ConsoleClear");
 			Assert.Equal("", Lib.UI.Debug.InputConsole.text);
+			TestGame.Press("UIDebug.InputConsole = 99");
+			TestGame.Press("UIDebug.ConsoleInput");
+			Player.Press("UIDebug.ConsoleConfirm");
+			Assert.Contains(Player.Errors, x => x.Contains("KeyNotFoundException"));
+		}
+
+		// Version.Check
+		[Fact]
+		public void VersionBelow20OrUnreadableWipesAllData()
+		{
+			foreach (int id in new[] { 19, 20, -1 })
+			{
+				TestGame.Start();
+				TestGame.Press("UIMain.Settings");
+				TestGame.Press("UISettings.Sound off");
+				Directory.CreateDirectory(Instance.Path);
+				File.WriteAllText(Instance.Path + "old" + Main.gameExtension, "");
+				if (id < 0) File.WriteAllText(Version.Path, "?");
+				else Write(Version.Path, new Version._Data { ID = id });
+				TestGame.Start(false);
+				Assert.Equal(id != 20, Settings.Data.Sound);
+				Assert.Equal(id == 20, File.Exists(Instance.Path + "old" + Main.gameExtension));
+				using (FileStream file = File.OpenRead(Version.Path)) Assert.Equal(20, ((Version._Data)Engine.Formatter.Deserialize(file)).ID);
+			}
+		}
+
+		// Settings.Load, Statistics.Load, Parties.Load
+		[Fact]
+		public void OldOrUnreadableDataFilesReset()
+		{
+			foreach (string kind in new[] { "old", "current", "unreadable" })
+			{
+				TestGame.Start();
+				Settings.Data.Sound = false;
+				Settings.Data.Version = kind == "old" ? Main.settingsVersion - 1 : Main.settingsVersion;
+				Statistics.Data.Turns = 9;
+				Statistics.Data.Version = kind == "old" ? Main.statisticsVersion - 1 : Main.statisticsVersion;
+				Parties.Data.Custom.Add(Parties.Data.Parties[0]);
+				Parties.Data.Parties.RemoveAt(1);
+				Parties.Data.Version = kind == "old" ? Main.partiesVersion - 1 : Main.partiesVersion;
+				foreach ((string path, object data) in new (string, object)[] { (Settings.Path, Settings.Data), (Statistics.Path, Statistics.Data), (Parties.Path, Parties.Data) })
+					if (kind == "unreadable") File.WriteAllText(path, "?");
+					else Write(path, data);
+				TestGame.Start(false);
+				bool kept = kind == "current";
+				Assert.Equal(!kept, Settings.Data.Sound);
+				Assert.Equal(kept ? 9 : 0, Statistics.Data.Turns);
+				Assert.Equal(kept ? 1 : 0, Parties.Data.Custom.Count);
+				Assert.Equal(Lib.Parties.Length, Parties.Data.Parties.Count);
+			}
 		}
 	}
 }

@@ -12,27 +12,20 @@ namespace Politics.Tests
 		void P(string s) { TestGame.Press(s); output.WriteLine("### " + s); output.WriteLine(Player.Screen()); }
 
 		[Fact]
-		public void Explore()
+		public void ExploreTutorial()
 		{
 			TestGame.Start();
+			int[] chain = { 2, 3, 4, 36, 37, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51, 7 };
+			for (int i = 0; i < chain.Length - 1; i++) Lib.Tutorials[chain[i] - 1].Next = Lib.Tutorials[chain[i + 1] - 1];
 			P("UIMain.Newgame");
-			P("UINewgame.StandardGame");
-			P("UIStandard.ButtonParties");
-			P("Party(Clone)[0]:UIPartiesElement.Button");
-			output.WriteLine(Settings.Data.Standard.PartyID.ToString());
-			P("UIStandard.ButtonCountries");
-			P("Country(Clone)[1]:UICountriesElement.Button");
-			output.WriteLine(Settings.Data.Standard.CountryID+" "+Settings.Data.Standard.PartyID.ToString());
-			P("UIStandard.ButtonParties");
-			P("UIParties.Add");
-			P("Party(Clone)[4]:UIPartiesElement.Edit");
-			P("Ideology(Clone)[0]:UIIdeology.Plus");
-			P("UICustomParty.InputName = My Party");
-			P("UICustomParty.Ok");
-			P("Party(Clone)[4]:UIPartiesElement.Button");
-			P("UIStandard.Back");
-			P("UINewgame.AdvancedGame");
-			P("UIAdvanced.ButtonMissions");
+			P("UINewgame.TutorialGame");
+			for (int i = 0; i < chain.Length; i++)
+			{
+				output.WriteLine("step " + Lib.UI.Tutorial.Tutorial?.Data.ID + " turn " + Instance.Turn);
+				if (Lib.UI.Tutorial.Tutorial?.Data.ID == 44) { var pg = Instance.Game.Calendar.currentWindow.currentPage as UICalendarInterview; output.WriteLine("pg " + (pg != null) + " list " + (pg?.mediaList != null) + " dir " + (pg?.mediaList?.Directory != null) + " n " + pg?.mediaList?.Directory?.childCount + " c0 " + pg?.mediaList?.Directory?.GetChild(0)?.gameObject + " comp " + (pg?.mediaList?.Directory?.GetChild(0)?.GetComponent<UIMediaBox>() != null)); }
+				P("UITutorial.Continue");
+			}
+			output.WriteLine(Settings.Data.Tutorial + " " + Instance.Data.Mode + " " + string.Join(",", Settings.Data.Messages) + " missions " + string.Join(",", Instance.Party.Missions.Select(m => m.ID)));
 		}
 	}
 }
