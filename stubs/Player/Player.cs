@@ -14,7 +14,8 @@
 // What that rule cannot give is read off the code that uses the scene and listed in the Scene region below: the
 // fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
-// overlays that the code only ever hides (inactive, as only a locked item shows its lock).
+// overlays that the code only ever hides (inactive, as only a locked item shows its lock). A window kept as a
+// template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -110,8 +111,19 @@ public static class Player
 		Fill(Engine, 0);
 		Engine.Prefabs.gameObject.template = true;
 		foreach (GameObject g in Loop.objects)
+			if (!g.InScene)
+				foreach (UIWindow w in g.components.OfType<UIWindow>()) w.Type = UIWindow._Type.Multiple;
+		foreach (GameObject g in Loop.objects)
 			if (g.InScene && g.components.Any(c => c is UIWindow || c is UIDebug || c is UIDesktop) && g != Engine.Windows.Main.gameObject)
 				g.activeSelf = false;
+		// The pause screen's toggles, which the scene wired to the settings' handlers.
+		UIPause pause = Engine.Windows.Pause;
+		UISettings settings = Engine.Windows.Settings;
+		pause.HintToggle.onValueChanged.AddListener(x => settings.Hint(pause.HintToggle));
+		pause.QualityToggle.onValueChanged.AddListener(x => settings.HighQuality(pause.QualityToggle));
+		pause.SoundToggle.onValueChanged.AddListener(x => settings.Sound(pause.SoundToggle));
+		pause.VibrationToggle.onValueChanged.AddListener(x => settings.Vibration(pause.VibrationToggle));
+		pause.FullscreenToggle.onValueChanged.AddListener(x => settings.Fullscreen(pause.FullscreenToggle));
 		Loop.loading = false;
 		Loop.Refresh(root);
 		Settle();

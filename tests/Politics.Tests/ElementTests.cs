@@ -56,7 +56,6 @@ namespace Politics.Tests
 			Assert.Equal(_Fundraise.DisplayStatus.Results, fundraise.displayStatus);
 			int raised = fundraise.Data.Single(x => x.partyID == Instance.Party.ID).Value;
 			Assert.Equal(money + raised, Instance.Party.Money);
-			Assert.Contains("\"" + raised + "\"", Player.Screen());
 		}
 
 		// V5

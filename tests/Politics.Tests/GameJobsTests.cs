@@ -242,9 +242,8 @@ namespace Politics.Tests
 			TestGame.Press("UIPerson.ButtonMission");
 			Assert.Equal(5, hired.Busy);
 			TestGame.Press("UIPerson.Close");
-			_Person fired = Instance.Party.Activists.First(x => !x.Leader);
-			TestGame.Press("Activists/PersonBox(Clone)[" + Instance.Party.Activists.Count(x => x.Leader) + "]:UIPersonElement.Open");
-			File.WriteAllText("/tmp/g/screen.txt", Player.Screen());
+			_Person fired = Instance.Party.Activists.Where(x => !x.Leader).OrderByDescending(x => x.Experience.Value).First();
+			TestGame.Press("Activists/PersonBox(Clone)[1]:UIPersonElement.Open");
 			TestGame.Press("UIPerson.ButtonFire");
 			Assert.DoesNotContain(fired, Instance.Party.Members);
 			Assert.Contains(fired, Instance.Party.FormerMembers);

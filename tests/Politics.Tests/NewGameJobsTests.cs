@@ -15,7 +15,7 @@ namespace Politics.Tests
 		public void ExploreTutorial()
 		{
 			TestGame.Start();
-			int[] chain = { 2, 3, 4, 36, 37, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51, 7 };
+			int[] chain = { 2, 3, 4, 5, 6, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51, 7 };
 			for (int i = 0; i < chain.Length - 1; i++) Lib.Tutorials[chain[i] - 1].Next = Lib.Tutorials[chain[i + 1] - 1];
 			P("UIMain.Newgame");
 			P("UINewgame.TutorialGame");
