@@ -16,6 +16,7 @@
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
 // overlays that the code only ever hides (inactive, as only a locked item shows its lock). A window kept as a
 // template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
+// The pause screen's toggles are wired to the settings' handlers, as the scene wired them.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
