@@ -38,7 +38,7 @@ namespace Politics
 
         internal static _World World { get { return Data.World; } }
         internal static _Country Country { get { return World.Countries.Find(x => x.ID == Data.CountryID); } }
-        internal static _Party Party { get { return Country?.Parties.Find(x => x.ID == Data.PartyID); } }
+        internal static _Party Party { get { return Country.Parties.Find(x => x.ID == Data.PartyID); } }
         internal static UIGame Game { get { return Lib.UI.Game; } }
         internal static _Difficulty Difficulty { get { return Data.Difficulty; } }
 

@@ -16,7 +16,8 @@
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
 // overlays that the code only ever hides (inactive, as only a locked item shows its lock). A window kept as a
 // template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
-// The pause screen's toggles are wired to the settings' handlers, as the scene wired them.
+// The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
+// scene had them.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -125,6 +126,9 @@ public static class Player
 		pause.SoundToggle.onValueChanged.AddListener(x => settings.Sound(pause.SoundToggle));
 		pause.VibrationToggle.onValueChanged.AddListener(x => settings.Vibration(pause.VibrationToggle));
 		pause.FullscreenToggle.onValueChanged.AddListener(x => settings.Fullscreen(pause.FullscreenToggle));
+		// The start-year slider has the range the scene gave it.
+		Engine.Windows.Standard.TimeSlider.minValue = Instance.minYear;
+		Engine.Windows.Standard.TimeSlider.maxValue = Instance.maxYear;
 		Loop.loading = false;
 		Loop.Refresh(root);
 		Settle();

@@ -40,7 +40,7 @@ namespace Politics.Tests
 			_Week week = OpenFreeWeek(3);
 			TestGame.Press("UICalendarWindow.PrepareLaw 0");
 			TestGame.Press("UICalendarLaw.OpenPersons");
-			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
+			TestGame.Press("UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
 			TestGame.Press("LawBox(Clone)[1]:UILawBox.Select");
 			TestGame.Press("UILaw.Confirm");
@@ -64,14 +64,15 @@ namespace Politics.Tests
 			TestGame.Press("UICalendarLaw.OpenPersons");
 			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
-			TestGame.Press("UILawBox.Select -- Constitutional majority");
+			TestGame.Press("LawBox(Clone)[0]:UILawBox.Select");
 			TestGame.Press("UILaw.Confirm");
 			TestGame.Press("UICalendarLaw.OpenAmendments");
-			TestGame.Press("UIAmendmentBox.Select -- Two thirds");
+			TestGame.Press("AmendmentBox(Clone)[2]:UIAmendmentBox.Select");
 			int budget = Instance.Country.Budget;
 			TestGame.Press("UIGame.Turn");
 			var vote = Assert.IsType<_VoteLaw>(week.Element);
 			Assert.Equal(_Law._Mode.Change, vote.Mode);
+			Assert.Equal(61, vote.Law.ID);
 			Assert.Equal(12, vote.Law.Amendments.Single().ID);
 			Assert.Equal(budget - vote.Expenditure, Instance.Country.Budget);
 		}
@@ -118,7 +119,7 @@ namespace Politics.Tests
 			TestGame.Press("UICalendarInterview.OpenPersons");
 			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
 			TestGame.Press("UICalendarInterview.OpenMedia");
-			TestGame.Press("MediaBox(Clone)[0]:UIMediaBox.Select");
+			TestGame.Press("UIMediaBox.Select");
 			TestGame.Press("UIGame.Turn");
 			var interview = Assert.IsType<_Interview>(week.Element);
 			TestGame.Turns(2);
@@ -140,9 +141,9 @@ namespace Politics.Tests
 			_Week week = OpenFreeWeek(3);
 			TestGame.Press("UICalendarWindow.PrepareEvent");
 			TestGame.Press("UICalendarEvent.OpenEvents");
-			S("events"); Dump();
-			TestGame.Press("EventBox(Clone)[0]:UIEventBox.Select");
+			TestGame.Press("UIEventBox.Select");
 			TestGame.Press("UICalendarEvent.DurationSlider = 4");
+			TestGame.Press("UICalendarEvent.RefreshSlider");
 			int money = Instance.Party.Money;
 			TestGame.Press("UIGame.Turn");
 			var e = Assert.IsType<_Event>(week.Element);

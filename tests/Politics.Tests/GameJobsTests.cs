@@ -248,5 +248,84 @@ namespace Politics.Tests
 			Assert.DoesNotContain(fired, Instance.Party.Members);
 			Assert.Contains(fired, Instance.Party.FormerMembers);
 		}
+
+		// G8
+		[Fact]
+		public void PartyPanel()
+		{
+			TestGame.NewStandardGame();
+			_Mission.Add(1, false);
+			_Message.Add(4, 1);
+			TestGame.Press("UIGame.OpenParty");
+			Assert.True(Lib.UI.Game.Party.isOpen);
+			Assert.Equal(Instance.Party.Fullname, Lib.UI.Game.Party.Main.PartyName.text);
+			TestGame.Press("UIParty.Open Relations");
+			Assert.False(Lib.UI.Game.Party.Main.gameObject.activeSelf);
+			TestGame.Press("UIParty.Open Missions");
+			TestGame.Press("UIMissionBox.Select");
+			Assert.Equal(1, Assert.IsType<UIMission>(Assert.Single(Lib.UI.Game.Party.Windows)).Mission.ID);
+			TestGame.Press("UIMission.Close");
+			TestGame.Press("UIParty.Open Messages");
+			TestGame.Press("UIMessageBox.Open");
+			Assert.Equal("Loan repaid", Assert.IsType<UIMessage>(Assert.Single(Lib.UI.Game.Party.Windows)).Subject.text);
+			Assert.True(Instance.Party.Messages[0].Red);
+			TestGame.Press("UIGame.OpenParty");
+			Assert.False(Lib.UI.Game.Party.isOpen);
+		}
+
+		// G12
+		[Fact]
+		public void AcceptOrDeclineAMission()
+		{
+			TestGame.NewStandardGame();
+			float corruption = Instance.Country.Corruption;
+			_Mission.Add(6, true);
+			Player.Settle();
+			TestGame.Press("UIAlertsElement.Open");
+			TestGame.Press("UIMission.Accept");
+			Assert.Equal(_Mission._Status.Active, Instance.Party.Missions.Single(x => x.ID == 6).Status);
+			Assert.Equal(corruption + 5, Instance.Country.Corruption);
+			Assert.Empty(Lib.UI.Game.Windows);
+			Instance.Party.Missions.Clear();
+			_Mission.Add(6, true);
+			Player.Settle();
+			TestGame.Press("UIAlertsElement.Open");
+			TestGame.Press("UIMission.Decline");
+			Assert.Empty(Instance.Party.Missions);
+			Assert.Equal(corruption + 3, Instance.Country.Corruption);
+			Assert.Empty(Instance.Party.Alerts);
+		}
+
+		// G13
+		[Fact]
+		public void ReadAndDeleteAMessage()
+		{
+			TestGame.NewStandardGame();
+			_Message.Add(6, 15);
+			Player.Settle();
+			TestGame.Press("UIAlertsElement.Open");
+			UIMessage window = Assert.IsType<UIMessage>(Assert.Single(Lib.UI.Game.Windows));
+			Assert.Equal("Anonymous donation", window.Subject.text);
+			Assert.Equal("15", window.MoneyValue.text);
+			TestGame.Press("UIMessage.Remove");
+			Assert.Empty(Instance.Party.Messages);
+			Assert.Empty(Lib.UI.Game.Windows);
+		}
+
+		// G14
+		[Fact]
+		public void CloseAHintForGood()
+		{
+			TestGame.NewStandardGame();
+			Assert.True(Settings.Data.Help);
+			_Hint.Add(2);
+			Player.Settle();
+			TestGame.Press("UIAlertsElement.Open");
+			Assert.IsType<UIHint>(Assert.Single(Lib.UI.Game.Windows));
+			TestGame.Press("UIHint.Close");
+			Assert.Contains(2, Settings.Data.Hints);
+			_Hint.Add(2);
+			Assert.DoesNotContain(Instance.Party.Alerts, x => x is _Hint);
+		}
 	}
 }

@@ -16,6 +16,7 @@ namespace Politics
         }
         public override void Close()
         {
+            _Hint.Close(Hint.Data);
             Lib.UI.Game.Windows.Remove(this);
             base.Close();
         }
