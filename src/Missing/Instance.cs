@@ -38,7 +38,7 @@ namespace Politics
 
         internal static _World World { get { return Data.World; } }
         internal static _Country Country { get { return World.Countries.Find(x => x.ID == Data.CountryID); } }
-        internal static _Party Party { get { return Country.Parties.Find(x => x.ID == Data.PartyID); } }
+        internal static _Party Party { get { return Country?.Parties.Find(x => x.ID == Data.PartyID); } }
         internal static UIGame Game { get { return Lib.UI.Game; } }
         internal static _Difficulty Difficulty { get { return Data.Difficulty; } }
 
@@ -182,6 +182,8 @@ namespace Politics
             }
 
             Saves = new List<_Data>();
+            Lib.UI.Loadgame.Elements?.ForEach(x => UnityEngine.Object.Destroy(x.gameObject));
+            Lib.UI.Loadgame.Elements?.Clear();
         }
 
         internal static string Path { get { return Application.persistentDataPath + Main.saveDirectory; } }

@@ -17,7 +17,7 @@
 // overlays that the code only ever hides (inactive, as only a locked item shows its lock). A window kept as a
 // template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
-// scene had them.
+// scene had them. The custom party screen holds one colour button (UIColor) per colour of the content.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -131,6 +131,9 @@ public static class Player
 		Engine.Windows.Standard.TimeSlider.maxValue = Instance.maxYear;
 		Loop.loading = false;
 		Loop.Refresh(root);
+		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
+		UICustomParty custom = Engine.Windows.CustomParty;
+		custom.Colors = Lib.Colors.Select((d, i) => { UIColor c = Child(custom.gameObject, "Colors[" + i + "]").AddComponent<UIColor>(); c.Data = d; Setup(c, 1); return c; }).ToArray();
 		Settle();
 	}
 
@@ -149,7 +152,7 @@ public static class Player
 	};
 
 	// The lock overlays that the code only ever hides: inactive.
-	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock" };
+	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock" };
 
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>

@@ -33,6 +33,15 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void Probe()
+		{
+			StartWithLawmakers(2);
+			log.AppendLine(string.Join("; ", Instance.Country.Parties.Select(p => p.Name + " " + p.ID + " lm=" + p.Lawmakers.Count + " act=" + p.Activists.Count + " v=" + p.Voters + " pres=" + (p.President != null))));
+			log.AppendLine("laws " + string.Join(",", Instance.Country.LawsActive.Select(l => l.ID + ":" + l.Data.Type)) + " seats " + Instance.Country.Parliament.Plenary.SeatNumber + " budget " + Instance.Country.Budget + " corr " + Instance.Country.Corruption);
+			Dump();
+		}
+
+		[Fact]
 		public void ProposeALaw()
 		{
 			// C1
