@@ -172,7 +172,7 @@ namespace Politics.Tests
 		{
 			TestGame.NewStandardGame();
 			Instance.Party.Money = 0;
-			while (Instance.Party.MoneyBalance >= 0) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
+			while (Instance.Party.MoneyBalance > -20) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
 			TestGame.Press("UIGame.Turn");
 			Assert.Equal(Instance._CompleteType.Defeat, Instance.Data.completeType);
 			Assert.Equal(1, Instance.Data.completeID);

@@ -158,7 +158,7 @@ public class _Calendar
                 {
                     week = weeks.Find(x => x.Element == null);
 
-                    e.Turn = turn;
+                    e.Turn = week.Turn;
                     week.Element = e;
                 }
                 else
