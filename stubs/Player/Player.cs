@@ -14,8 +14,9 @@
 // What that rule cannot give is read off the code that uses the scene and listed in the Scene region below: the
 // fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
-// overlays that the code only ever hides (inactive, as only a locked item shows its lock). A window kept as a
-// template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
+// overlays that the code only ever hides and the party list's Remove button that it only shows for a custom party
+// (inactive, as the scene had them). A window kept as a template is of Type Multiple, so that its copies are
+// destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
 // scene had them. The custom party screen holds one colour button (UIColor) per colour of the content.
 //
@@ -151,8 +152,8 @@ public static class Player
 		"UIWorldPopulation.Element", "UIWorldRank.Element"
 	};
 
-	// The lock overlays that the code only ever hides: inactive.
-	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock" };
+	// The lock overlays that the code only ever hides, and the Remove button it only shows for a custom party: inactive.
+	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton" };
 
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
@@ -225,10 +226,8 @@ public static class Player
 				f.SetValue(c, found ?? (t.IsAbstract ? null : New(c, t, f.Name, carry?[0], templates.Contains(key), depth)));
 			}
 			else if (t == typeof(GameObject) || t == typeof(Transform) || t == typeof(RectTransform))
-			{
 				f.SetValue(c, New(c, t, f.Name, carry?[0], templates.Contains(key), depth));
-				if (hidden.Contains(key)) ((GameObject)f.GetValue(c)).activeSelf = false;
-			}
+			if (hidden.Contains(key)) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).activeSelf = false;
 		}
 	}
 
@@ -465,6 +464,7 @@ public static class Player
 		else
 		{
 			int space = line.IndexOfAny(new[] { ' ', '\t' });
+			if (Find(all.Where(x => !x.Input), line, false) != null) space = -1; // a name with a space (the plenary's "Row 1")
 			string name = space < 0 ? line : line.Substring(0, space);
 			string arg = space < 0 ? null : line.Substring(space + 1).Trim();
 			Control c = Find(all.Where(x => !x.Input), name, true);

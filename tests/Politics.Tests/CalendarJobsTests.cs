@@ -32,13 +32,30 @@ namespace Politics.Tests
 			return OpenWeek(week);
 		}
 
-		[Fact]
-		public void Probe()
+		static void Loyal(_Party party)
 		{
-			StartWithLawmakers(2);
-			log.AppendLine(string.Join("; ", Instance.Country.Parties.Select(p => p.Name + " " + p.ID + " lm=" + p.Lawmakers.Count + " act=" + p.Activists.Count + " v=" + p.Voters + " pres=" + (p.President != null))));
-			log.AppendLine("laws " + string.Join(",", Instance.Country.LawsActive.Select(l => l.ID + ":" + l.Data.Type)) + " seats " + Instance.Country.Parliament.Plenary.SeatNumber + " budget " + Instance.Country.Budget + " corr " + Instance.Country.Corruption);
-			Dump();
+			foreach (_Person p in party.Lawmakers) p.Loyalty.Value = p.Loyalty.Max;
+		}
+
+		static void Amend(int law, int amendment)
+		{
+			Instance.Country.Laws.First(x => x.ID == law).Amendments[0] = new _Amendment(Lib.Amendments[amendment - 1]);
+		}
+
+		static _Party Rival => Instance.Country.Parties.First(x => x != Instance.Party);
+
+		static T Due<T>(T element) where T : _Element
+		{
+			Instance.Country.Calendar.Add(element, Instance.Turn);
+			TestGame.Press("UIGame.Turn");
+			return element;
+		}
+
+		static string ChairOf(_Person person)
+		{
+			UnityEngine.Transform chair = person.Seat.Chair.transform, row = chair.parent;
+			int i = Enumerable.Range(0, row.childCount).Select(row.GetChild).Where(x => x.ToString() == chair.ToString()).ToList().IndexOf(chair);
+			return "PlenaryDirectory/" + row.gameObject.ToString().Split(" (")[0] + "/Seat(Clone)[" + i + "]:UIChair.Open";
 		}
 
 		[Fact]
@@ -91,7 +108,7 @@ namespace Politics.Tests
 		{
 			// C3
 			TestGame.NewStandardGame();
-			_Week week = OpenFreeWeek(3);
+			_Week week = OpenFreeWeek(2);
 			TestGame.Press("UICalendarWindow.PrepareReferendum 1");
 			TestGame.Press("UICalendarReferendum.OpenLaws");
 			TestGame.Press("LawBox(Clone)[0]:UILawBox.Select");
@@ -99,7 +116,10 @@ namespace Politics.Tests
 			TestGame.Press("UIGame.Turn");
 			var referendum = Assert.IsType<_Referendum>(week.Element);
 			Assert.Equal(_Law._Mode.Remove, referendum.Mode);
-			Assert.Contains(Instance.Country.LawsActive, x => x.ID == referendum.Law.ID);
+			TestGame.Turns(2);
+			Assert.True(referendum.Checked);
+			Assert.Equal(referendum.Turnout, referendum.Yes + referendum.No);
+			Assert.Equal(referendum.Yes <= referendum.No, Instance.Country.Laws.Any(x => x.ID == referendum.Law.ID));
 		}
 
 		[Fact]
@@ -107,15 +127,17 @@ namespace Politics.Tests
 		{
 			// C4
 			TestGame.NewStandardGame();
-			_Week week = OpenFreeWeek(3);
+			_Week week = OpenFreeWeek(2);
 			TestGame.Press("UICalendarWindow.PreparePoll");
 			TestGame.Press("UICalendarPoll.OpenPolls");
-			TestGame.Press("PollBox(Clone)[0]:UIPollBox.Select");
+			TestGame.Press("PollBox(Clone)[2]:UIPollBox.Select");
 			int money = Instance.Party.Money;
 			TestGame.Press("UIGame.Turn");
 			var poll = Assert.IsType<_Poll>(week.Element);
-			Assert.Equal(money - poll.Expenditure, Instance.Party.Money);
-			Assert.Equal(_Poll.Price(poll.Data, 3), poll.Expenditure);
+			Assert.Equal(money - _Poll.Price(poll.Data, 2), Instance.Party.Money);
+			TestGame.Turns(2);
+			Assert.True(poll.Checked);
+			Assert.Equal(Instance.Country.PartiesActive.Select(x => x.Voters), poll.floatData);
 		}
 
 		[Fact]
@@ -139,6 +161,7 @@ namespace Politics.Tests
 			int popularity = interview.Member.Popularity.Value;
 			TestGame.Press("UIGame.Turn");
 			Assert.True(interview.Checked);
+			Assert.True(interview.Member.Popularity.Value > popularity || interview.Member.Popularity.Points > 0);
 			Assert.Contains(interview.Mission, Instance.Party.Missions);
 		}
 
@@ -147,7 +170,7 @@ namespace Politics.Tests
 		{
 			// C6
 			TestGame.NewStandardGame();
-			_Week week = OpenFreeWeek(3);
+			_Week week = OpenFreeWeek(2);
 			TestGame.Press("UICalendarWindow.PrepareEvent");
 			TestGame.Press("UICalendarEvent.OpenEvents");
 			TestGame.Press("UIEventBox.Select");
@@ -158,6 +181,357 @@ namespace Politics.Tests
 			var e = Assert.IsType<_Event>(week.Element);
 			Assert.Equal(4, e.Turns);
 			Assert.Equal(money - 4 * e.Data.CostMoney, Instance.Party.Money);
+			TestGame.Turns(2);
+			Assert.Contains(e, Instance.Country.Events);
+		}
+	
+		[Fact]
+		public void VoteOnALaw()
+		{
+			// V1
+			StartWithLawmakers(3);
+			Loyal(Instance.Party);
+			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[1]));
+			S("v1 open"); Dump();
+			TestGame.Press("UICalendarLaw.Vote 1");
+			Assert.True(vote.Checked);
+			Assert.Equal(3, vote.Data[1].Lawmakers.Count);
+			Assert.Contains(Instance.Country.Laws, x => x.ID == 12);
+			Assert.Contains(Instance.Country.VotesCooldown, x => x[0] == 12 && x[1] == 18);
+		}
+
+		[Fact]
+		public void VetoALawAsPresident()
+		{
+			// V2
+			StartWithLawmakers(2);
+			Instance.Country.Parliament.Government.AddPresident(Instance.Party.Leader);
+			Rival.AddLawmaker();
+			Instance.Country.Parliament.Plenary.Refresh();
+			int budget = Instance.Country.Budget;
+			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Rival.Lawmakers[0]));
+			TestGame.Press("GovernmentDirectory/Seat(Clone):UIChair.Open");
+			S("v2 person"); Dump();
+			TestGame.Press("UIPerson.ButtonVeto");
+			Assert.True(vote.Checked);
+			Assert.Empty(vote.Data);
+			Assert.Equal(budget - vote.CostVeto, Instance.Country.Budget);
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 12);
+		}
+
+		[Fact]
+		public void BuyVotesBeforeAnElection()
+		{
+			// V3
+			TestGame.NewStandardGame();
+			Instance.Party.Black = 100;
+			float corruption = Instance.Country.Corruption;
+			_Week week = OpenWeek(8);
+			S("v3"); Dump();
+			TestGame.Press("UICalendarElection.BuyButton");
+			var election = Assert.IsType<_Election>(week.Element);
+			Assert.True(election.votersPaid);
+			Assert.Equal(30, Instance.Party.Black);
+			Assert.Equal(corruption + 4, Instance.Country.Corruption);
+			Assert.Contains("UICalendarElection.BuyButton (disabled)", Player.Screen());
+		}
+
+		[Fact]
+		public void ElectThePresident()
+		{
+			// V4
+			StartWithLawmakers(4);
+			Loyal(Instance.Party);
+			Rival.AddLawmaker(); Rival.AddLawmaker();
+			Instance.Country.Parliament.Plenary.Refresh();
+			var vote = Due(new _VotePerson());
+			S("v4"); Dump();
+			TestGame.Press("UICalendarPerson.Vote " + vote.Candidates.IndexOf(Instance.Party.Leader));
+			Assert.True(vote.Checked);
+			Assert.Equal(Instance.Party.Leader, Instance.Country.Parliament.Government.President);
+			Assert.Equal(_Person._Degree.President, Instance.Party.Leader.Degree);
+		}
+
+		[Fact]
+		public void VoteTheNextResearch()
+		{
+			// V5
+			StartWithLawmakers(3);
+			Loyal(Instance.Party);
+			var vote = Due(new _VoteResearch());
+			S("v5"); Dump();
+			TestGame.Press("UICalendarResearch.Vote 1");
+			Assert.True(vote.Checked);
+			Assert.Equal(vote.Researches[1], Instance.Country.ResearchCurrent);
+		}
+
+		[Fact]
+		public void LaunderMoneyIntoAFundraiser()
+		{
+			// V6
+			TestGame.NewStandardGame();
+			Instance.Party.Black = 60;
+			float corruption = Instance.Country.Corruption;
+			float voters = Instance.Party.Voters;
+			var fundraise = new _Fundraise();
+			Instance.Country.Calendar.Add(fundraise, 5);
+			OpenWeek(5);
+			S("v6"); Dump();
+			TestGame.Press("UICalendarFundraise.WashButton");
+			Assert.True(fundraise.washPaid);
+			Assert.Equal(10, Instance.Party.Black);
+			Assert.Equal(corruption + 2, Instance.Country.Corruption);
+			Assert.InRange(Instance.Party.Voters, voters - 0.31f, voters - 0.04f);
+		}
+	
+		[Fact]
+		public void PayToInfluenceAVote()
+		{
+			// C7
+			StartWithLawmakers(1);
+			_Person target = Rival.AddLawmaker();
+			target.Loyalty.Value = 0;
+			Instance.Country.Parliament.Plenary.Refresh();
+			Instance.Party.Black = 200;
+			float corruption = Instance.Country.Corruption;
+			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[0]));
+			int cost = target.CostVote;
+			TestGame.Press(ChairOf(target));
+			S("c7"); Dump();
+			TestGame.Press("UIPerson.ButtonBuyVote");
+			Assert.Equal(Instance.Party.ID, target.nextVotePartyID);
+			Assert.Equal(200 - cost, Instance.Party.Black);
+			Assert.Equal(corruption + 1, Instance.Country.Corruption);
+		}
+
+		[Fact]
+		public void PayToWithdrawARivalProposal()
+		{
+			// C7
+			TestGame.NewStandardGame();
+			_Person proposer = Rival.AddLawmaker();
+			proposer.Busy = 2;
+			Instance.Party.Black = 100;
+			Instance.Country.Calendar.Add(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), proposer), 3);
+			_Week week = OpenWeek(3);
+			S("c7w"); Dump();
+			TestGame.Press("UICalendarLaw.ButtonWithdraw");
+			Assert.Null(week.Element);
+			Assert.Equal(100 - (60 - 2 * 8), Instance.Party.Black);
+			Assert.Equal(0, proposer.Busy);
+		}
+
+		[Fact]
+		public void DonateToADisasterInOpposition()
+		{
+			// V7
+			TestGame.NewStandardGame();
+			_Event.Add(Lib.Events[1], 0);
+			var flood = (_Event)Instance.Country.Calendar.Week.Element;
+			TestGame.Press("UIGame.Turn");
+			S("v7"); Dump();
+			int money = Instance.Party.Money;
+			float voters = Instance.Party.Voters;
+			TestGame.Press("UICalendarEvent.Donate");
+			Assert.True(flood.donated);
+			Assert.Contains(flood, Instance.Country.Events);
+			Assert.Equal(money - 5 * flood.Turns, Instance.Party.Money);
+			Assert.True(Instance.Party.Voters > voters);
+		}
+
+		[Fact]
+		public void ViewThePastResults()
+		{
+			// V8
+			StartWithLawmakers(2);
+			Loyal(Instance.Party);
+			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[1]));
+			TestGame.Press("UICalendarLaw.Vote 0");
+			TestGame.Press("UIGame.Turn");
+			OpenWeek(1);
+			S("v8"); Dump();
+			var page = Assert.IsType<UICalendarLaw>(Instance.Game.Calendar.currentWindow.currentPage);
+			Assert.Equal(4, page.ID);
+			Assert.Equal(new[] { "2", "0", "0" }, page.Votes.Select(x => x.Count.text));
+		}
+	
+		class Tally : _VoteLaw
+		{
+			internal Tally(int law) : base(_Law._Mode.Write, new _Law(Lib.Laws[law]), Instance.Party.Leader) { }
+
+			internal bool Passes(int yes, int no)
+			{
+				Data = Enumerable.Range(0, 4).Select(x => new _Data(x)).ToList();
+				Data[0].Lawmakers.AddRange(Enumerable.Repeat(0, no));
+				Data[1].Lawmakers.AddRange(Enumerable.Repeat(0, yes));
+				Data[2].Lawmakers.AddRange(Enumerable.Repeat(0, 9));
+				Present = new System.Collections.Generic.List<_Person>();
+				vote_results();
+				return Mark.Position == 2;
+			}
+		}
+
+		[Fact]
+		public void LawsPassByMajorityAndConstitutionalLawsByTheQualifiedMajority()
+		{
+			TestGame.NewStandardGame();
+			Assert.True(new Tally(12).Passes(6, 5));
+			Assert.False(new Tally(12).Passes(5, 5));
+			Amend(61, 10);
+			Assert.True(new Tally(66).Passes(6, 5));
+			Assert.False(new Tally(66).Passes(5, 5));
+			Amend(61, 11);
+			Assert.False(new Tally(66).Passes(6, 5));
+			Assert.True(new Tally(66).Passes(7, 4));
+			Amend(61, 12);
+			Assert.False(new Tally(66).Passes(7, 4));
+			Assert.True(new Tally(66).Passes(8, 3));
+			Amend(61, 13);
+			Assert.False(new Tally(66).Passes(8, 3));
+			Assert.True(new Tally(66).Passes(9, 2));
+		}
+
+		[Fact]
+		public void SeatsGoByLargestRemainderAboveTheThreshold()
+		{
+			TestGame.NewStandardGame();
+			_Party[] parties = Instance.Country.PartiesActive.OrderBy(x => x.ID).ToArray();
+			float[] voters = { 9, 40, 30, 21 };
+			for (int i = 0; i < 4; i++) parties[i].Voters = voters[i];
+			Amend(77, 21);
+			Due(new _Election());
+			Assert.Equal(new[] { 3, 11, 8, 6 }, parties.Select(x => x.Lawmakers.Count));
+			Assert.IsType<_Election>(Instance.Country.Calendar.GetWeek(26).Element);
+			Assert.IsType<_VotePerson>(Instance.Country.Calendar.GetWeek(28).Element);
+			TestGame.Press("UICalendarWindow.Close");
+			Amend(77, 27);
+			Due(new _Election());
+			Assert.Equal(new[] { 0, 12, 9, 7 }, parties.Select(x => x.Lawmakers.Count));
+		}
+
+		[Fact]
+		public void TheCalendarIsPlannedByLegislatureTermAndMode()
+		{
+			TestGame.NewStandardGame();
+			_Calendar calendar = Instance.Country.Calendar;
+			Func<int[]> planned = () => new[] { typeof(_Election), typeof(_VotePerson), typeof(_VoteResearch) }.Select(t => calendar.Years[0].Weeks.First(w => w.Element?.GetType() == t).ID).ToArray();
+			Assert.Equal(new[] { 8, 10, 18 }, planned());
+			Assert.Contains(calendar.Years[0].Weeks, w => w.Element is _Fundraise && w.ID >= 2 && w.ID <= 25);
+			int[] terms = { 6, 9 };
+			foreach (int term in terms)
+			{
+				Amend(3, term);
+				calendar.RemoveAll();
+				calendar.PlanStart();
+				Assert.Equal(new[] { 8, 10, 18 }.Select(x => x + (term == 6 ? 2 : 4)), planned());
+			}
+			Instance.Data.Mode = Instance._Mode.Tutorial;
+			calendar.RemoveAll();
+			calendar.Plan();
+			Assert.Equal(new[] { 6, 12, 20 }, planned());
+			Instance.Data.Mode = Instance._Mode.Benchmark;
+			calendar.RemoveAll();
+			calendar.Plan();
+			Assert.Equal(new[] { 10, 12, 20 }, planned());
+		}
+
+		[Fact]
+		public void PricesFallTheEarlierTheyAreBooked()
+		{
+			TestGame.NewStandardGame();
+			_Person person = Instance.Party.Leader;
+			person.Experience.Value = 0;
+			var law = new _Law(Lib.Laws[12]);
+			int[] turns = { 1, 2, 3, 4, 6, 9 };
+			Assert.Equal(new[] { 16, 13, 13, 12, 11, 10 }, turns.Select(t => _VoteLaw.Price(law, person, t)));
+			person.Experience.Value = 3;
+			Assert.Equal(5, _VoteLaw.Price(law, person, 9));
+			Assert.Equal(new[] { 25, 24, 23, 22, 20, 18 }, turns.Select(t => _Poll.Price(Lib.Polls[0], t)));
+			Assert.Equal(new[] { 42, 41, 40, 39, 37, 35, 5 }, turns.Append(40).Select(t => _Poll.Price(Lib.Polls[3], t)).Take(6).Append(_Poll.Price(Lib.Polls[1], 40)));
+			var proposal = new _VoteLaw(_Law._Mode.Write, law, person);
+			Instance.Country.Calendar.Add(proposal, 3);
+			Assert.Equal(44, proposal.CostWithdraw);
+			Instance.Country.Calendar.Add(proposal, 9);
+			Assert.Equal(15, proposal.CostWithdraw);
+		}
+
+		[Fact]
+		public void AVotedLawWaitsForItsCooldown()
+		{
+			StartWithLawmakers(1);
+			Instance.Country.VotesCooldown.Add(new System.Collections.Generic.List<int> { 12, 1 });
+			string box = "LawBox(Clone)[" + Instance.Country.AvailableLawsWriteUI.OrderBy(x => x.Data.Name).ToList().FindIndex(x => x.ID == 12) + "]:UILawBox.Select";
+			OpenFreeWeek(3);
+			TestGame.Press("UICalendarWindow.PrepareLaw 0");
+			TestGame.Press("UICalendarLaw.OpenLaws");
+			TestGame.Press(box);
+			S("cooldown"); Dump();
+			Assert.DoesNotContain("UILaw.Confirm", Player.Buttons());
+			TestGame.Press("UICalendarWindow.Close");
+			TestGame.Press("UIGame.Turn");
+			Assert.Empty(Instance.Country.VotesCooldown);
+			OpenFreeWeek(3);
+			TestGame.Press("UICalendarWindow.PrepareLaw 0");
+			TestGame.Press("UICalendarLaw.OpenLaws");
+			TestGame.Press(box);
+			Assert.Contains("UILaw.Confirm", Player.Buttons());
+		}
+
+		[Fact]
+		public void TheVetoNeedsALawVoteAndTheBudget()
+		{
+			StartWithLawmakers(1);
+			Instance.Country.Parliament.Government.AddPresident(Instance.Party.Leader);
+			TestGame.Press("GovernmentDirectory/Seat(Clone):UIChair.Open");
+			Assert.Contains("UIPerson.ButtonVeto (disabled)", Player.Screen());
+			TestGame.Press("UIPerson.Close");
+			Instance.Country.Budget = 9;
+			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[0]));
+			TestGame.Press("GovernmentDirectory/Seat(Clone):UIChair.Open");
+			Assert.Contains("UIPerson.ButtonVeto (disabled)", Player.Screen());
+		}
+
+		[Fact]
+		public void ABoughtPartyVotesWithTheBuyer()
+		{
+			StartWithLawmakers(1);
+			for (int i = 0; i < 3; i++) Rival.AddLawmaker().Loyalty.Value = 0;
+			Instance.Country.Parliament.Plenary.Refresh();
+			Instance.Party.Black = 1000;
+			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[0]));
+			int cost = Rival.Leader.CostPartyVote;
+			TestGame.Press(ChairOf(Rival.Leader));
+			TestGame.Press("UIPerson.ButtonBuyPartyVote");
+			Assert.Equal(1000 - cost, Instance.Party.Black);
+			Assert.All(Rival.Lawmakers, x => Assert.Equal(Instance.Party.ID, x.nextVotePartyID));
+			Loyal(Rival);
+			TestGame.Press("UIPerson.Close");
+			TestGame.Press("UICalendarLaw.Vote 1");
+			Assert.Equal(4, vote.Data[1].Lawmakers.Count);
+		}
+
+		[Fact]
+		public void FixOrStealADisasterAsPresident()
+		{
+			StartWithLawmakers(1);
+			Instance.Country.Parliament.Government.AddPresident(Instance.Party.Leader);
+			_Event.Add(Lib.Events[1], 0);
+			var flood = (_Event)Instance.Country.Calendar.Week.Element;
+			TestGame.Press("UIGame.Turn");
+			int budget = Instance.Country.Budget, turns = flood.Turns;
+			TestGame.Press("UICalendarEvent.Fix");
+			Assert.Equal(budget - 5 * turns, Instance.Country.Budget);
+			Assert.Equal(_Math.RoundUp(turns * 0.7f), flood.TurnsLeft);
+			Assert.Contains("UICalendarEvent.Steal (disabled)", Player.Screen());
+			TestGame.Press("UIGame.Turn");
+			_Event.Add(Lib.Events[1], 0);
+			flood = (_Event)Instance.Country.Calendar.Week.Element;
+			TestGame.Press("UIGame.Turn");
+			budget = Instance.Country.Budget;
+			int black = Instance.Party.Black;
+			TestGame.Press("UICalendarEvent.Steal");
+			Assert.Equal(budget - 5 * flood.Turns, Instance.Country.Budget);
+			Assert.Equal(black + _Math.RoundUp(2.5f * flood.Turns), Instance.Party.Black);
 		}
 	}
 }

@@ -7,6 +7,18 @@ namespace Politics.Tests
 	// The in-game management panels (jobs G1–G19) and the rules they rest on: defeat, victory, loans, autosave, the end screen.
 	public class GameJobsTests
 	{
+		static string Chair(_Seat seat)
+		{
+			int rows = Instance.Country.Parliament.Plenary.Rows.Count, columns = Instance.Country.Parliament.Plenary.Seats.Count / rows;
+			return seat.ID % rows + "/Seat(Clone)[" + (columns - 1 - seat.ID / rows) + "]:UIChair.Open";
+		}
+
+		static void SeatLawmakers()
+		{
+			foreach (_Party party in Instance.Country.PartiesActive) party.AddLawmaker();
+			Instance.Country.Parliament.Plenary.Refresh();
+		}
+
 		static string SaveFile => Path.Combine(TestGame.Data, "Saves", Instance.Data.ID + ".locgame");
 
 		// G1
@@ -326,6 +338,167 @@ namespace Politics.Tests
 			Assert.Contains(2, Settings.Data.Hints);
 			_Hint.Add(2);
 			Assert.DoesNotContain(Instance.Party.Alerts, x => x is _Hint);
+		}
+
+		// G3
+		[Fact]
+		public void BrowseTheCalendar()
+		{
+			TestGame.NewStandardGame();
+			Instance.Data.Turn = _Year.WeekNumber + 1;
+			TestGame.Press("UIGame.OpenCalendar");
+			UICalendar calendar = Lib.UI.Game.Calendar;
+			Assert.True(calendar.isOpen);
+			Assert.Equal("2019", calendar.YearValue.text);
+			TestGame.Press("UICalendar.Back");
+			Assert.Equal("2018", calendar.YearValue.text);
+			Assert.False(calendar.BackObject.activeSelf);
+			TestGame.Press("UICalendar.Forward");
+			Assert.Equal("2019", calendar.YearValue.text);
+			TestGame.Press("Elements[9]:UICalendarElement.Open");
+			Assert.Equal(10, calendar.currentWindow.Week.ID);
+			Assert.False(calendar.isOpen);
+			TestGame.Press("UICalendarWindow.OpenCalendar");
+			Assert.True(calendar.isOpen);
+			Assert.Null(calendar.currentWindow);
+			TestGame.Press("UIGame.OpenCalendar");
+			Assert.False(calendar.isOpen);
+			Assert.True(calendar.Simple.isOpen);
+		}
+
+		// G4
+		[Fact]
+		public void CountryPanel()
+		{
+			TestGame.NewStandardGame();
+			_Research.Add(new _Research(Lib.Researches[2]), _Research.AddMode.Start);
+			new _Event(Lib.Events[2], 0).Open(2);
+			TestGame.Press("UIGame.OpenCountry");
+			UICountry country = Lib.UI.Game.Country;
+			Assert.Equal(Instance.Country.Population.ToString(), country.Main.PopulationValue.text);
+			TestGame.Press("UICountry.Open Constitution");
+			TestGame.Press("LawBox(Clone)[0]:UILawBox.Select");
+			Assert.Equal("Constitutional majority", Assert.IsType<UILaw>(Assert.Single(country.Windows)).Name.text);
+			TestGame.Press("UILaw.Close");
+			foreach (string tab in new[] { "Laws", "Happiness", "Population", "Budget" })
+				TestGame.Press("UICountry.Open " + tab);
+			TestGame.Press("UICountry.Open Research");
+			TestGame.Press("UIResearchElement.Open");
+			Assert.Equal(2, Assert.IsType<UIResearch>(Assert.Single(country.Windows)).Research.ID);
+			TestGame.Press("UIResearch.Close");
+			TestGame.Press("UICountry.Open Events");
+			TestGame.Press("UIEventBox.Select");
+			Assert.Equal(3, Assert.IsType<UIEvent>(Assert.Single(country.Windows)).Event.ID);
+			TestGame.Press("UIEvent.Close");
+			Assert.Empty(country.Windows);
+		}
+
+		// G16
+		[Fact]
+		public void OpenAParliamentSeat()
+		{
+			TestGame.NewStandardGame();
+			SeatLawmakers();
+			_Seat seat = Instance.Country.Parliament.Plenary.Seats[0];
+			TestGame.Press(Chair(seat));
+			UIPerson window = Assert.IsType<UIPerson>(Assert.Single(Lib.UI.Game.Windows));
+			Assert.Equal(seat.Person, window.Person);
+			Assert.Equal(seat.Person.Name, window.InputName.text);
+			TestGame.Press("UIPerson.Close");
+			Assert.Empty(Lib.UI.Game.Windows);
+		}
+
+		// G10
+		[Fact]
+		public void BribeOrAssassinateARival()
+		{
+			TestGame.NewStandardGame();
+			SeatLawmakers();
+			Instance.Party.Black = 1000;
+			float corruption = Instance.Country.Corruption;
+			_Seat seat = Instance.Country.Parliament.Plenary.Seats.First(x => x.Person.Party != Instance.Party);
+			_Person rival = seat.Person;
+			rival.Loyalty.Value = 0;
+			int cost = rival.CostBuy;
+			TestGame.Press(Chair(seat));
+			TestGame.Press("UIPerson.ButtonBuy");
+			Assert.Equal(Instance.Party, rival.Party);
+			Assert.Equal(1000 - cost, Instance.Party.Black);
+			Assert.Equal(corruption + 3, Instance.Country.Corruption);
+			TestGame.Press("UIPerson.Close");
+			seat = Instance.Country.Parliament.Plenary.Seats.First(x => x.Person.Party != Instance.Party);
+			rival = seat.Person;
+			int black = Instance.Party.Black;
+			cost = rival.CostAssassinate;
+			TestGame.Press(Chair(seat));
+			TestGame.Press("UIPerson.ButtonAssassinate");
+			Assert.Contains(Instance.Country.PersonsAssassination, x => x[0] == rival.ID);
+			Assert.Equal(1, rival.Locked);
+			Assert.Equal(black - cost, Instance.Party.Black);
+			Assert.Empty(Lib.UI.Game.Windows);
+		}
+
+		// G11
+		[Fact]
+		public void ActAsPresident()
+		{
+			TestGame.NewStandardGame();
+			_Person president = Instance.Party.AddLawmaker();
+			Instance.Country.Parliament.Government.AddPresident(president);
+			Instance.Country.ResearchCurrent = new _Research(Lib.Researches[2]);
+			int budget = Instance.Country.Budget, black = Instance.Party.Black;
+			float corruption = Instance.Country.Corruption;
+			TestGame.Press("GovernmentDirectory/Seat(Clone):UIChair.Open");
+			Assert.Equal(president, Assert.IsType<UIPerson>(Assert.Single(Lib.UI.Game.Windows)).Person);
+			TestGame.Press("UIPerson.ButtonResearch");
+			Assert.Equal(10, Instance.Country.ResearchCurrent.Progress);
+			Assert.Equal(budget - 30, Instance.Country.Budget);
+			TestGame.Press("UIPerson.ButtonSteal");
+			Assert.Equal(budget - 50, Instance.Country.Budget);
+			Assert.Equal(black + 10, Instance.Party.Black);
+			Assert.Equal(corruption + 2, Instance.Country.Corruption);
+			Assert.Equal((budget - 50).ToString(), Lib.UI.Game.BudgetValue.text);
+		}
+
+		// G15
+		[Fact]
+		public void WorldPanel()
+		{
+			TestGame.NewStandardGame();
+			Instance.Country.Points = 3;
+			Instance.World.Yearbooks[0].Release();
+			TestGame.Press("UIGame.OpenWorld");
+			UIWorld world = Lib.UI.Game.World;
+			Assert.Equal(Instance.World.Countries.Count.ToString(), world.Main.NationsValue.text);
+			Assert.Equal(Instance.World.Population.ToString(), world.Main.PopulationValue.text);
+			TestGame.Press("UIWorld.Open Rank");
+			Assert.Contains("\"1.\"\n  \"Freeland\"\n  \"3\"", Player.Screen());
+			TestGame.Press("UIWorld.Open Happiness");
+			TestGame.Press("UIWorld.Open Population");
+			Player.Press("UIWorld.Open Yearbook"); File.WriteAllText("/tmp/g/err.txt", string.Join("\n", Player.Errors));
+			TestGame.Press("UIYearbookBox.Open");
+			UIYearbook yearbook = Assert.IsType<UIYearbook>(Assert.Single(world.Windows));
+			Assert.Equal("2018", yearbook.Year.text);
+			Assert.DoesNotContain(Instance.World.Yearbooks[0], Instance.Party.Alerts);
+			TestGame.Press("UIYearbook.Close");
+			Assert.Empty(world.Windows);
+		}
+
+		// G17
+		[Fact]
+		public void ContextHelpPages()
+		{
+			TestGame.NewStandardGame();
+			foreach (string panel in new[] { "Country", "Party", "World" })
+			{
+				TestGame.Press("UIGame.Open" + panel);
+				TestGame.Press("UI" + panel + ".Help");
+				Assert.True(Lib.UI.Tutorial.isOpen);
+				Assert.Equal(Lib.Tutorials.Single(x => x.ID == (panel == "Country" ? Lib.UI.Game.Country.helpID : panel == "Party" ? Lib.UI.Game.Party.helpID : Lib.UI.Game.World.helpID)), Lib.UI.Tutorial.Tutorial.Data);
+				TestGame.Press("UITutorial.Continue");
+				Assert.False(Lib.UI.Tutorial.isOpen);
+			}
+			TestGame.Press("Elements[9]:UICalendarElement.Open");
 		}
 	}
 }

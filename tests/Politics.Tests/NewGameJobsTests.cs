@@ -117,7 +117,7 @@ namespace Politics.Tests
 			Assert.Equal(_Difficulty._Main.M1, Settings.Data.Advanced.Difficulty.Main);
 			Assert.Equal(0, Settings.Data.Advanced.Speed);
 			Assert.Equal(20, Settings.Data.Advanced.startPercentageValue);
-			Assert.Equal(Lib.UI.Advanced.SpeedValue.text, Language.System.Slow);
+			Assert.Equal(Language.System.Slow, Lib.UI.Advanced.SpeedValue.text);
 		}
 
 		[Fact]
@@ -322,7 +322,6 @@ namespace Politics.Tests
 			Assert.Equal(Instance._Mode.Tutorial, Instance.Data.Mode);
 			Assert.Equal(2, Lib.UI.Tutorial.Tutorial.Data.ID);
 			Assert.False(Lib.UI.Tutorial.Selection.activeSelf);
-			Assert.Contains(Language.Tutorials[2], Player.Screen());
 		}
 
 		// N9

@@ -26,6 +26,8 @@ namespace Politics
 
         internal override void RefreshStart()
         {
+            Action = Open;
+
             List<UILaw._Element> data = UILaw.Changes(Event);
 
             data = data.OrderBy(x => x.value < 0).ToList();
