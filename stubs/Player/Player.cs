@@ -14,9 +14,9 @@
 // What that rule cannot give is read off the code that uses the scene and listed in the Scene region below: the
 // fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
-// overlays that the code only ever hides and the party list's Remove button that it only shows for a custom party
-// (inactive, as the scene had them). A window kept as a template is of Type Multiple, so that its copies are
-// destroyed on Close, as UIWindow's prefab copies are.
+// overlays that the code only ever hides, the party list's Remove button that it only shows for a custom party and
+// the law window's Confirm that it only shows with an action to confirm (inactive, as the scene had them). A window
+// kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
 // scene had them. The custom party screen holds one colour button (UIColor) per colour of the content.
 //
@@ -41,7 +41,8 @@
 //   UIStandard.TimeSlider = 1990          set an input: a Slider's value, an InputField's text (it takes the
 //                                         focus), a Toggle's state; what Unity's scene wired to the control is
 //                                         then pressed as its own button (e.g. UIStandard.RefreshSlider)
-// A suffix of the full name also works (Country(Clone)[1]:UICountriesElement.Button). UIMain.Exit
+// A suffix of the full name also works (Country(Clone)[1]:UICountriesElement.Button); a line that names a button
+// whole is taken whole, spaces and all (PlenaryDirectory/Row 1/Seat(Clone)[2]:UIChair.Open). UIMain.Exit
 // (Application.Quit) or the end of the input ends the program. A name that is no button prints why and waits.
 //
 // API for tests (one scene at a time, in the same process):
@@ -152,8 +153,9 @@ public static class Player
 		"UIWorldPopulation.Element", "UIWorldRank.Element"
 	};
 
-	// The lock overlays that the code only ever hides, and the Remove button it only shows for a custom party: inactive.
-	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton" };
+	// The lock overlays that the code only ever hides, the Remove button it only shows for a custom party and the Confirm
+	// it only shows with an action: inactive.
+	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton", "UILaw.ConfirmObject" };
 
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
@@ -370,16 +372,15 @@ public static class Player
 	}
 
 	/// <summary>The Button or GameObject field of c that shows the button of method m: the same name but for
-	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad),
-	/// else the Button on c's own object.</summary>
+	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad;
+	/// ButtonObject for Button), else the Button on c's own object.</summary>
 	static Object Gate(Component c, MethodInfo m)
 	{
 		string Bare(string n) { return n.Replace("Button", "").ToLowerInvariant(); }
 		string name = Bare(m.Name);
-		if (name.Length == 0) return null;
 		List<FieldInfo> fields = Object.SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject)).ToList();
-		List<FieldInfo> found = fields.Where(f => Bare(f.Name) == name).ToList();
-		if (found.Count == 0) found = fields.Where(f => Bare(f.Name).Length > 0 && (Bare(f.Name).StartsWith(name) || name.StartsWith(Bare(f.Name)))).ToList();
+		List<FieldInfo> found = name.Length == 0 ? fields.Where(f => f.Name.StartsWith(m.Name)).ToList() : fields.Where(f => Bare(f.Name) == name).ToList();
+		if (found.Count == 0 && name.Length > 0) found = fields.Where(f => Bare(f.Name).Length > 0 && (Bare(f.Name).StartsWith(name) || name.StartsWith(Bare(f.Name)))).ToList();
 		return found.Count == 1 ? found[0].GetValue(c) as Object : c.GetComponent<Button>();
 	}
 
@@ -464,7 +465,7 @@ public static class Player
 		else
 		{
 			int space = line.IndexOfAny(new[] { ' ', '\t' });
-			if (Find(all.Where(x => !x.Input), line, false) != null) space = -1; // a name with a space (the plenary's "Row 1")
+			if (Find(all.Where(x => !x.Input), line, false) != null) space = -1;
 			string name = space < 0 ? line : line.Substring(0, space);
 			string arg = space < 0 ? null : line.Substring(space + 1).Trim();
 			Control c = Find(all.Where(x => !x.Input), name, true);

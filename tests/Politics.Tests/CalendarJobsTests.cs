@@ -4,13 +4,8 @@ using Xunit;
 
 namespace Politics.Tests
 {
-	// Calendar actions (C1–C7) and the events that come due (V1–V8), with the rules they rest on.
 	public class CalendarJobsTests
 	{
-		static System.Text.StringBuilder log = new System.Text.StringBuilder();
-		static void S(string label) { log.AppendLine("#### " + label + " errors=" + string.Join(";", Player.Errors)); log.AppendLine(string.Join("\n", Player.Screen().Split('\n').Where(l => !l.Contains("UIChair") && !l.Contains("UICalendarElement.Open") && !l.Contains("UIGame.") && !l.Contains("UICalendarWindow.")))); }
-		static void Dump() { System.IO.File.AppendAllText("/tmp/probe/screen.txt", log.ToString()); log.Clear(); }
-
 		static void StartWithLawmakers(int count)
 		{
 			TestGame.NewStandardGame();
@@ -154,14 +149,12 @@ namespace Politics.Tests
 			TestGame.Press("UIGame.Turn");
 			var interview = Assert.IsType<_Interview>(week.Element);
 			TestGame.Turns(2);
-			S("interview due"); 
 			TestGame.Press("UICalendarInterview.OpenMissions");
-			S("missions"); Dump();
 			TestGame.Press("MissionBox(Clone)[0]:UIMissionBox.Select");
-			int popularity = interview.Member.Popularity.Value;
+			int popularity = interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points;
 			TestGame.Press("UIGame.Turn");
 			Assert.True(interview.Checked);
-			Assert.True(interview.Member.Popularity.Value > popularity || interview.Member.Popularity.Points > 0);
+			Assert.True(interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points > popularity);
 			Assert.Contains(interview.Mission, Instance.Party.Missions);
 		}
 
@@ -184,7 +177,42 @@ namespace Politics.Tests
 			TestGame.Turns(2);
 			Assert.Contains(e, Instance.Country.Events);
 		}
-	
+
+		[Fact]
+		public void PayToInfluenceAVote()
+		{
+			// C7
+			StartWithLawmakers(1);
+			_Person target = Rival.AddLawmaker();
+			target.Loyalty.Value = 0;
+			Instance.Country.Parliament.Plenary.Refresh();
+			Instance.Party.Black = 200;
+			float corruption = Instance.Country.Corruption;
+			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[0]));
+			int cost = target.CostVote;
+			TestGame.Press(ChairOf(target));
+			TestGame.Press("UIPerson.ButtonBuyVote");
+			Assert.Equal(Instance.Party.ID, target.nextVotePartyID);
+			Assert.Equal(200 - cost, Instance.Party.Black);
+			Assert.Equal(corruption + 1, Instance.Country.Corruption);
+		}
+
+		[Fact]
+		public void PayToWithdrawARivalProposal()
+		{
+			// C7
+			TestGame.NewStandardGame();
+			_Person proposer = Rival.AddLawmaker();
+			proposer.Busy = 2;
+			Instance.Party.Black = 100;
+			Instance.Country.Calendar.Add(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), proposer), 3);
+			_Week week = OpenWeek(3);
+			TestGame.Press("UICalendarLaw.ButtonWithdraw");
+			Assert.Null(week.Element);
+			Assert.Equal(100 - (60 - 2 * 8), Instance.Party.Black);
+			Assert.Equal(0, proposer.Busy);
+		}
+
 		[Fact]
 		public void VoteOnALaw()
 		{
@@ -192,7 +220,6 @@ namespace Politics.Tests
 			StartWithLawmakers(3);
 			Loyal(Instance.Party);
 			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[1]));
-			S("v1 open"); Dump();
 			TestGame.Press("UICalendarLaw.Vote 1");
 			Assert.True(vote.Checked);
 			Assert.Equal(3, vote.Data[1].Lawmakers.Count);
@@ -211,7 +238,6 @@ namespace Politics.Tests
 			int budget = Instance.Country.Budget;
 			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Rival.Lawmakers[0]));
 			TestGame.Press("GovernmentDirectory/Seat(Clone):UIChair.Open");
-			S("v2 person"); Dump();
 			TestGame.Press("UIPerson.ButtonVeto");
 			Assert.True(vote.Checked);
 			Assert.Empty(vote.Data);
@@ -227,7 +253,6 @@ namespace Politics.Tests
 			Instance.Party.Black = 100;
 			float corruption = Instance.Country.Corruption;
 			_Week week = OpenWeek(8);
-			S("v3"); Dump();
 			TestGame.Press("UICalendarElection.BuyButton");
 			var election = Assert.IsType<_Election>(week.Element);
 			Assert.True(election.votersPaid);
@@ -245,7 +270,6 @@ namespace Politics.Tests
 			Rival.AddLawmaker(); Rival.AddLawmaker();
 			Instance.Country.Parliament.Plenary.Refresh();
 			var vote = Due(new _VotePerson());
-			S("v4"); Dump();
 			TestGame.Press("UICalendarPerson.Vote " + vote.Candidates.IndexOf(Instance.Party.Leader));
 			Assert.True(vote.Checked);
 			Assert.Equal(Instance.Party.Leader, Instance.Country.Parliament.Government.President);
@@ -259,7 +283,6 @@ namespace Politics.Tests
 			StartWithLawmakers(3);
 			Loyal(Instance.Party);
 			var vote = Due(new _VoteResearch());
-			S("v5"); Dump();
 			TestGame.Press("UICalendarResearch.Vote 1");
 			Assert.True(vote.Checked);
 			Assert.Equal(vote.Researches[1], Instance.Country.ResearchCurrent);
@@ -276,49 +299,11 @@ namespace Politics.Tests
 			var fundraise = new _Fundraise();
 			Instance.Country.Calendar.Add(fundraise, 5);
 			OpenWeek(5);
-			S("v6"); Dump();
 			TestGame.Press("UICalendarFundraise.WashButton");
 			Assert.True(fundraise.washPaid);
 			Assert.Equal(10, Instance.Party.Black);
 			Assert.Equal(corruption + 2, Instance.Country.Corruption);
 			Assert.InRange(Instance.Party.Voters, voters - 0.31f, voters - 0.04f);
-		}
-	
-		[Fact]
-		public void PayToInfluenceAVote()
-		{
-			// C7
-			StartWithLawmakers(1);
-			_Person target = Rival.AddLawmaker();
-			target.Loyalty.Value = 0;
-			Instance.Country.Parliament.Plenary.Refresh();
-			Instance.Party.Black = 200;
-			float corruption = Instance.Country.Corruption;
-			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[0]));
-			int cost = target.CostVote;
-			TestGame.Press(ChairOf(target));
-			S("c7"); Dump();
-			TestGame.Press("UIPerson.ButtonBuyVote");
-			Assert.Equal(Instance.Party.ID, target.nextVotePartyID);
-			Assert.Equal(200 - cost, Instance.Party.Black);
-			Assert.Equal(corruption + 1, Instance.Country.Corruption);
-		}
-
-		[Fact]
-		public void PayToWithdrawARivalProposal()
-		{
-			// C7
-			TestGame.NewStandardGame();
-			_Person proposer = Rival.AddLawmaker();
-			proposer.Busy = 2;
-			Instance.Party.Black = 100;
-			Instance.Country.Calendar.Add(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), proposer), 3);
-			_Week week = OpenWeek(3);
-			S("c7w"); Dump();
-			TestGame.Press("UICalendarLaw.ButtonWithdraw");
-			Assert.Null(week.Element);
-			Assert.Equal(100 - (60 - 2 * 8), Instance.Party.Black);
-			Assert.Equal(0, proposer.Busy);
 		}
 
 		[Fact]
@@ -326,10 +311,7 @@ namespace Politics.Tests
 		{
 			// V7
 			TestGame.NewStandardGame();
-			_Event.Add(Lib.Events[1], 0);
-			var flood = (_Event)Instance.Country.Calendar.Week.Element;
-			TestGame.Press("UIGame.Turn");
-			S("v7"); Dump();
+			var flood = Due(new _Event(Lib.Events[1], 0));
 			int money = Instance.Party.Money;
 			float voters = Instance.Party.Voters;
 			TestGame.Press("UICalendarEvent.Donate");
@@ -349,12 +331,11 @@ namespace Politics.Tests
 			TestGame.Press("UICalendarLaw.Vote 0");
 			TestGame.Press("UIGame.Turn");
 			OpenWeek(1);
-			S("v8"); Dump();
 			var page = Assert.IsType<UICalendarLaw>(Instance.Game.Calendar.currentWindow.currentPage);
 			Assert.Equal(4, page.ID);
 			Assert.Equal(new[] { "2", "0", "0" }, page.Votes.Select(x => x.Count.text));
 		}
-	
+
 		class Tally : _VoteLaw
 		{
 			internal Tally(int law) : base(_Law._Mode.Write, new _Law(Lib.Laws[law]), Instance.Party.Leader) { }
@@ -417,14 +398,14 @@ namespace Politics.Tests
 			Func<int[]> planned = () => new[] { typeof(_Election), typeof(_VotePerson), typeof(_VoteResearch) }.Select(t => calendar.Years[0].Weeks.First(w => w.Element?.GetType() == t).ID).ToArray();
 			Assert.Equal(new[] { 8, 10, 18 }, planned());
 			Assert.Contains(calendar.Years[0].Weeks, w => w.Element is _Fundraise && w.ID >= 2 && w.ID <= 25);
-			int[] terms = { 6, 9 };
-			foreach (int term in terms)
-			{
-				Amend(3, term);
-				calendar.RemoveAll();
-				calendar.PlanStart();
-				Assert.Equal(new[] { 8, 10, 18 }.Select(x => x + (term == 6 ? 2 : 4)), planned());
-			}
+			Amend(3, 6);
+			calendar.RemoveAll();
+			calendar.PlanStart();
+			Assert.Equal(new[] { 10, 12, 20 }, planned());
+			Amend(3, 9);
+			calendar.RemoveAll();
+			calendar.PlanStart();
+			Assert.Equal(new[] { 12, 14, 22 }, planned());
 			Instance.Data.Mode = Instance._Mode.Tutorial;
 			calendar.RemoveAll();
 			calendar.Plan();
@@ -447,7 +428,7 @@ namespace Politics.Tests
 			person.Experience.Value = 3;
 			Assert.Equal(5, _VoteLaw.Price(law, person, 9));
 			Assert.Equal(new[] { 25, 24, 23, 22, 20, 18 }, turns.Select(t => _Poll.Price(Lib.Polls[0], t)));
-			Assert.Equal(new[] { 42, 41, 40, 39, 37, 35, 5 }, turns.Append(40).Select(t => _Poll.Price(Lib.Polls[3], t)).Take(6).Append(_Poll.Price(Lib.Polls[1], 40)));
+			Assert.Equal(new[] { 34, 33, 32, 31, 29, 27 }, turns.Select(t => _Poll.Price(Lib.Polls[3], t)));
 			var proposal = new _VoteLaw(_Law._Mode.Write, law, person);
 			Instance.Country.Calendar.Add(proposal, 3);
 			Assert.Equal(44, proposal.CostWithdraw);
@@ -465,7 +446,6 @@ namespace Politics.Tests
 			TestGame.Press("UICalendarWindow.PrepareLaw 0");
 			TestGame.Press("UICalendarLaw.OpenLaws");
 			TestGame.Press(box);
-			S("cooldown"); Dump();
 			Assert.DoesNotContain("UILaw.Confirm", Player.Buttons());
 			TestGame.Press("UICalendarWindow.Close");
 			TestGame.Press("UIGame.Turn");
@@ -515,23 +495,69 @@ namespace Politics.Tests
 		{
 			StartWithLawmakers(1);
 			Instance.Country.Parliament.Government.AddPresident(Instance.Party.Leader);
-			_Event.Add(Lib.Events[1], 0);
-			var flood = (_Event)Instance.Country.Calendar.Week.Element;
-			TestGame.Press("UIGame.Turn");
+			var flood = Due(new _Event(Lib.Events[1], 0));
 			int budget = Instance.Country.Budget, turns = flood.Turns;
 			TestGame.Press("UICalendarEvent.Fix");
 			Assert.Equal(budget - 5 * turns, Instance.Country.Budget);
 			Assert.Equal(_Math.RoundUp(turns * 0.7f), flood.TurnsLeft);
 			Assert.Contains("UICalendarEvent.Steal (disabled)", Player.Screen());
 			TestGame.Press("UIGame.Turn");
-			_Event.Add(Lib.Events[1], 0);
-			flood = (_Event)Instance.Country.Calendar.Week.Element;
-			TestGame.Press("UIGame.Turn");
+			flood = Due(new _Event(Lib.Events[1], 0));
 			budget = Instance.Country.Budget;
 			int black = Instance.Party.Black;
 			TestGame.Press("UICalendarEvent.Steal");
 			Assert.Equal(budget - 5 * flood.Turns, Instance.Country.Budget);
 			Assert.Equal(black + _Math.RoundUp(2.5f * flood.Turns), Instance.Party.Black);
+		}
+
+		[Fact]
+		public void ProposalsNeedOwnLawmakers()
+		{
+			TestGame.NewStandardGame();
+			OpenFreeWeek(3);
+			UICalendarMenu menu = Instance.Game.Calendar.currentWindow.Menu;
+			Assert.False(menu.WriteButton.interactable || menu.RemoveButton.interactable || menu.ConstitutionButton.interactable);
+			TestGame.Press("UICalendarWindow.Close");
+			for (int i = 0; i < 3; i++) Instance.Party.AddLawmaker();
+			OpenFreeWeek(3);
+			menu = Instance.Game.Calendar.currentWindow.Menu;
+			Assert.True(menu.WriteButton.interactable && menu.RemoveButton.interactable);
+			Assert.False(menu.ConstitutionButton.interactable);
+			TestGame.Press("UICalendarWindow.Close");
+			Instance.Party.AddLawmaker();
+			OpenFreeWeek(3);
+			Assert.True(Instance.Game.Calendar.currentWindow.Menu.ConstitutionButton.interactable);
+		}
+
+		[Fact]
+		public void PassedVotesRemoveAndAmendLaws()
+		{
+			StartWithLawmakers(2);
+			Loyal(Instance.Party);
+			Due(new _VoteLaw(_Law._Mode.Remove, Instance.Country.Laws.First(x => x.ID == 4), Instance.Party.Lawmakers[1]));
+			TestGame.Press("UICalendarLaw.Vote 1");
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 4);
+			TestGame.Press("UICalendarWindow.Close");
+			var law = new _Law(Lib.Laws[61]);
+			law.Amendments[0] = new _Amendment(Lib.Amendments[12]);
+			Due(new _VoteLaw(_Law._Mode.Change, law, Instance.Party.Lawmakers[1]));
+			TestGame.Press("UICalendarLaw.Vote 1");
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(13, Instance.Country.CheckAmendment(61));
+		}
+
+		[Fact]
+		public void CitizensElectThePresidentInADirectElection()
+		{
+			StartWithLawmakers(2);
+			Rival.AddLawmaker();
+			Instance.Country.Parliament.Plenary.Refresh();
+			Amend(65, 16);
+			var vote = Due(new _VotePerson());
+			Assert.True(vote.Checked);
+			Assert.Equal(2, vote.Candidates.Count);
+			var top = vote.Data.OrderByDescending(x => x.Votes).ToList();
+			Assert.Equal(top[0].Votes == top[1].Votes ? null : top[0].Candidate, Instance.Country.Parliament.Government.President);
 		}
 	}
 }

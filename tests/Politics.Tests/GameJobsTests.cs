@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -17,6 +18,16 @@ namespace Politics.Tests
 		{
 			foreach (_Party party in Instance.Country.PartiesActive) party.AddLawmaker();
 			Instance.Country.Parliament.Plenary.Refresh();
+		}
+
+		// Ends the week; a random event that came to this week opens first, as the Turn button does.
+		static void NextWeek(Action before = null)
+		{
+			int turn = Instance.Turn;
+			if (Instance.Country.Calendar.Week.Element != null && !Instance.Country.Calendar.Week.Element.Checked) TestGame.Press("UIGame.Turn");
+			before?.Invoke();
+			TestGame.Press("UIGame.Turn");
+			Assert.Equal(turn + 1, Instance.Turn);
 		}
 
 		static string SaveFile => Path.Combine(TestGame.Data, "Saves", Instance.Data.ID + ".locgame");
@@ -123,18 +134,16 @@ namespace Politics.Tests
 		public void LoansAreRepaidWeekly()
 		{
 			TestGame.NewStandardGame();
-			_Research.Add(new _Research(Lib.Researches[2]), _Research.AddMode.Game);
 			Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
 			Instance.Country.Credits.Add(new _Bank(Lib.Banks[1]));
-			int balance = Instance.Party.MoneyBalance, budgetBalance = Instance.Country.BudgetBalance;
 			Assert.Equal(-2, Instance.Party.MoneyCredit);
 			Assert.Equal(-4, Instance.Country.BudgetCredit);
-			TestGame.Press("UIGame.Turn");
+			NextWeek();
 			Assert.Equal(58, Instance.Party.Credits[0].Debt);
 			Assert.Equal(116, Instance.Country.Credits[0].Debt);
 			Instance.Party.Credits[0].Debt = 2;
 			Instance.Country.Credits[0].Debt = 4;
-			TestGame.Press("UIGame.Turn");
+			NextWeek();
 			Assert.Empty(Instance.Party.Credits);
 			Assert.Empty(Instance.Country.Credits);
 		}
@@ -146,7 +155,7 @@ namespace Politics.Tests
 			TestGame.NewStandardGame();
 			_Mission.Add(12, false);
 			Instance.Country.Points = 100;
-			TestGame.Press("UIGame.Turn");
+			NextWeek();
 			Assert.True(Instance.Data.complete);
 			Assert.Equal(Instance._CompleteType.Victory, Instance.Data.completeType);
 			TestGame.Press("UIGame.Turn");
@@ -156,8 +165,7 @@ namespace Politics.Tests
 			TestGame.Press("UIEnd.Continue");
 			Assert.True(Instance.Data.completeContinue);
 			Assert.True(Lib.UI.Game.gameObject.activeSelf);
-			TestGame.Press("UIGame.Turn");
-			Assert.Equal(3, Instance.Turn);
+			NextWeek();
 		}
 
 		[Fact]
@@ -166,10 +174,9 @@ namespace Politics.Tests
 			TestGame.NewStandardGame();
 			_Mission.Add(12, false);
 			Instance.Country.Points = 99;
-			TestGame.Press("UIGame.Turn");
+			NextWeek();
 			Assert.False(Instance.Data.complete);
-			Instance.Country.Competitors[0].Points = 100;
-			TestGame.Press("UIGame.Turn");
+			NextWeek(() => Instance.Country.Competitors[0].Points = 100);
 			Assert.Equal(Instance._CompleteType.Failure, Instance.Data.completeType);
 			Assert.Equal(_Mission._Status.Failed, Instance.Party.Missions.Find(x => x.ID == 12).Status);
 			Assert.Equal(1, Statistics.Data.GameFail);
@@ -177,6 +184,24 @@ namespace Politics.Tests
 			TestGame.Press("UIGame.Turn");
 			Assert.True(Lib.UI.End.ResumeButton.activeSelf);
 			Assert.False(Lib.UI.End.ViewButton.activeSelf);
+
+			TestGame.NewStandardGame();
+			_Mission.Add(10, false);
+			foreach (_Seat seat in Instance.Country.Parliament.Plenary.Seats.Skip(1)) seat.Person = Instance.Party.AddLawmaker();
+			_Mission.OnTurn();
+			Assert.False(Instance.Data.complete);
+			Instance.Country.Parliament.Plenary.Seats[0].Person = Instance.Party.AddLawmaker();
+			_Mission.OnTurn();
+			Assert.Equal(Instance._CompleteType.Victory, Instance.Data.completeType);
+			Assert.Equal(1, Statistics.Data.GamesWon);
+			_Mission.Add(10, false);
+			Instance.Country.Parliament.Plenary.Seats[0].Person = Instance.Party.Competitors[0].AddLawmaker();
+			_Mission.OnTurn();
+			Assert.Equal(_Mission._Status.Active, Instance.Party.Missions.Last().Status);
+			foreach (_Seat seat in Instance.Country.Parliament.Plenary.Seats) seat.Person = Instance.Party.Competitors[0].AddLawmaker();
+			_Mission.OnTurn();
+			Assert.Equal(Instance._CompleteType.Failure, Instance.Data.completeType);
+			Assert.Equal(1, Statistics.Data.GamesWon);
 		}
 
 		[Fact]
@@ -185,7 +210,7 @@ namespace Politics.Tests
 			TestGame.NewStandardGame();
 			Instance.Party.Money = 0;
 			while (Instance.Party.MoneyBalance > -20) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
-			TestGame.Press("UIGame.Turn");
+			NextWeek();
 			Assert.Equal(Instance._CompleteType.Defeat, Instance.Data.completeType);
 			Assert.Equal(1, Instance.Data.completeID);
 			TestGame.Press("UIGame.Turn");
@@ -197,34 +222,15 @@ namespace Politics.Tests
 			Assert.Equal(2, Instance.Turn);
 
 			TestGame.NewStandardGame();
-			Instance.Country.Budget = -299 - Instance.Country.BudgetBalance;
-			TestGame.Press("UIGame.Turn");
+			NextWeek(() => Instance.Country.Budget = -299 - Instance.Country.BudgetBalance);
 			Assert.False(Instance.Data.complete);
-			Instance.Country.Budget = -300 - Instance.Country.BudgetBalance;
-			TestGame.Press("UIGame.Turn");
+			NextWeek(() => Instance.Country.Budget = -300 - Instance.Country.BudgetBalance);
 			Assert.Equal(2, Instance.Data.completeID);
 			TestGame.Press("UIGame.Turn");
 			int id = Instance.Data.ID;
 			TestGame.Press("UIEnd.Exit");
 			Assert.True(Lib.UI.Main.gameObject.activeSelf);
 			Assert.True(Instance.Saves.Single(x => x.ID == id).complete);
-		}
-
-		[Fact]
-		public void Probe()
-		{
-			TestGame.NewStandardGame();
-			var sb = new System.Text.StringBuilder();
-			foreach (var seat in Instance.Country.Parliament.Plenary.Seats)
-				sb.AppendLine(seat.ID + " " + (seat.Person == null ? "-" : seat.Person.Name + " " + seat.Person.Party.Acronym + " " + seat.Person.Degree));
-			var gp = Instance.Country.Parliament.Government.SeatPresident;
-			sb.AppendLine("pres " + (gp.Person == null ? "-" : gp.Person.Name + " " + gp.Person.Party.Acronym));
-			foreach (var m in Instance.Party.Members) sb.AppendLine("member " + m.Name + " " + m.Degree + " " + m.Leader + " " + m.Busy);
-			sb.AppendLine("researches " + string.Join(",", Instance.Country.Researches.Select(x => x.ID)) + " current " + Instance.Country.ResearchCurrent?.ID);
-			sb.AppendLine("calendar " + string.Join(",", Instance.Country.Calendar.Years[0].Weeks.Where(w => w.Element != null).Select(w => w.ID + ":" + w.Element.GetType().Name)));
-			sb.AppendLine("missions " + string.Join(",", Instance.Party.Missions.Select(x => x.ID + ":" + x.Status)));
-			sb.AppendLine("messages " + Instance.Party.Messages.Count);
-			File.WriteAllText("/tmp/g/probe.txt", sb.ToString());
 		}
 
 		// G9
@@ -259,6 +265,13 @@ namespace Politics.Tests
 			TestGame.Press("UIPerson.ButtonFire");
 			Assert.DoesNotContain(fired, Instance.Party.Members);
 			Assert.Contains(fired, Instance.Party.FormerMembers);
+			_Person dead = Instance.Party.Activists.Where(x => !x.Leader).OrderByDescending(x => x.Experience.Value).First();
+			dead.Die(_Person._DeathType.Natural);
+			money = Instance.Party.Money;
+			TestGame.Press("Activists/PersonBox(Clone)[1]:UIPersonElement.Open");
+			TestGame.Press("UIPerson.ButtonCommemorate");
+			Assert.True(dead.Commemorated);
+			Assert.Equal(money - 10, Instance.Party.Money);
 		}
 
 		// G8
@@ -466,6 +479,9 @@ namespace Politics.Tests
 		{
 			TestGame.NewStandardGame();
 			Instance.Country.Points = 3;
+			Instance.Country.AddYearbook();
+			Instance.Party.AddYearbook();
+			foreach (_Country country in Instance.Country.Competitors) country.AddYearbookAI();
 			Instance.World.Yearbooks[0].Release();
 			TestGame.Press("UIGame.OpenWorld");
 			UIWorld world = Lib.UI.Game.World;
@@ -475,7 +491,7 @@ namespace Politics.Tests
 			Assert.Contains("\"1.\"\n  \"Freeland\"\n  \"3\"", Player.Screen());
 			TestGame.Press("UIWorld.Open Happiness");
 			TestGame.Press("UIWorld.Open Population");
-			Player.Press("UIWorld.Open Yearbook"); File.WriteAllText("/tmp/g/err.txt", string.Join("\n", Player.Errors));
+			TestGame.Press("UIWorld.Open Yearbook");
 			TestGame.Press("UIYearbookBox.Open");
 			UIYearbook yearbook = Assert.IsType<UIYearbook>(Assert.Single(world.Windows));
 			Assert.Equal("2018", yearbook.Year.text);
@@ -489,16 +505,66 @@ namespace Politics.Tests
 		public void ContextHelpPages()
 		{
 			TestGame.NewStandardGame();
-			foreach (string panel in new[] { "Country", "Party", "World" })
+			foreach ((string panel, string tab, int page) in new[] { ("Country", "Budget", 14), ("Party", "Money", 22), ("World", "Rank", 30) })
 			{
 				TestGame.Press("UIGame.Open" + panel);
+				TestGame.Press("UI" + panel + ".Open " + tab);
 				TestGame.Press("UI" + panel + ".Help");
 				Assert.True(Lib.UI.Tutorial.isOpen);
-				Assert.Equal(Lib.Tutorials.Single(x => x.ID == (panel == "Country" ? Lib.UI.Game.Country.helpID : panel == "Party" ? Lib.UI.Game.Party.helpID : Lib.UI.Game.World.helpID)), Lib.UI.Tutorial.Tutorial.Data);
+				Assert.Equal(page, Lib.UI.Tutorial.Tutorial.Data.ID);
 				TestGame.Press("UITutorial.Continue");
 				Assert.False(Lib.UI.Tutorial.isOpen);
 			}
+			TestGame.Press("UIGame.OpenCalendar");
 			TestGame.Press("Elements[9]:UICalendarElement.Open");
+			TestGame.Press("UICalendarWindow.Help");
+			Assert.True(Lib.UI.Tutorial.isOpen);
+		}
+
+		[Fact]
+		public void NationalLoansNeedThePresidencyAndABudgetToRepay()
+		{
+			TestGame.NewStandardGame();
+			_Research.Add(new _Research(Lib.Researches[2]), _Research.AddMode.Start);
+			TestGame.Press("UIGame.OpenCountry");
+			TestGame.Press("UICountry.Open Budget");
+			Assert.Contains("disabled", Assert.Throws<ArgumentException>(() => Player.Press("UIBankElement.Button")).Message);
+			Instance.Country.Parliament.Government.AddPresident(Instance.Party.AddLawmaker());
+			TestGame.Press("UIGame.OpenCountry");
+			TestGame.Press("UIGame.OpenCountry");
+			int budget = Instance.Country.Budget;
+			TestGame.Press("UIBankElement.Button");
+			Assert.Equal(budget + 100, Instance.Country.Budget);
+			Assert.Equal(120, Assert.Single(Instance.Country.Credits).Debt);
+			Instance.Country.Budget = -80;
+			TestGame.Press("UIBankElement.Button");
+			Assert.Single(Instance.Country.Credits);
+			Instance.Country.Budget = -79;
+			TestGame.Press("UIBankElement.Button");
+			Assert.Empty(Instance.Country.Credits);
+			Assert.Equal(-199, Instance.Country.Budget);
+		}
+
+		[Fact]
+		public void DonatingAndLaunderingNeedTheMoneyAndLaunderingGetsCheaperWithCorruption()
+		{
+			TestGame.NewStandardGame();
+			Instance.Party.Money = 29;
+			TestGame.Press("UIGame.OpenCountry");
+			TestGame.Press("UICountry.Open Budget");
+			Assert.Contains("disabled", Assert.Throws<ArgumentException>(() => Player.Press("UICountryBudget.Donate")).Message);
+			Instance.Party.Black = 29;
+			TestGame.Press("UIGame.OpenParty");
+			TestGame.Press("UIParty.Open Black");
+			Assert.Equal("30", Lib.UI.Game.Party.Black.WashValue.text);
+			Assert.Contains("disabled", Assert.Throws<ArgumentException>(() => Player.Press("UIPartyBlack.Wash")).Message);
+			Instance.Country.AddCorruption(50);
+			Assert.Equal(80, Instance.Country.Corruption);
+			TestGame.Press("UIGame.OpenParty");
+			TestGame.Press("UIGame.OpenParty");
+			TestGame.Press("UIPartyBlack.Wash");
+			Assert.Equal(29 - 15, Instance.Party.Black);
+			Assert.Equal(39, Instance.Party.Money);
 		}
 	}
 }
