@@ -83,12 +83,10 @@ namespace Politics
 
             Instance.Data.World = new _World();
             Instance.World.Initialize();
+            _Mission.Add(Instance.Data.Missions[0], false);
 
             switch (Instance.Data.Mode)
             {
-                case Instance._Mode.Advanced:
-                    _Mission.Add(Instance.Data.Missions[0], false);
-                    break;
                 case Instance._Mode.Random:
                     if (!Settings.Data.Tutorial) Lib.UI.Tutorial.OpenChoice();
                     break;

@@ -18,7 +18,8 @@
 // the law window's Confirm that it only shows with an action to confirm (inactive, as the scene had them). A window
 // kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
-// scene had them. The custom party screen holds one colour button (UIColor) per colour of the content.
+// scene had them. The custom party screen holds one colour button (UIColor) per colour of the content. The tabs of
+// a panel (UICountry, UIParty, UIWorld: the elements that its Open(UIElement) shows one at a time) start hidden.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -120,6 +121,12 @@ public static class Player
 		foreach (GameObject g in Loop.objects)
 			if (g.InScene && g.components.Any(c => c is UIWindow || c is UIDebug || c is UIDesktop) && g != Engine.Windows.Main.gameObject)
 				g.activeSelf = false;
+		// The tabs of a panel (the elements its Open(UIElement) shows one at a time) start hidden.
+		foreach (GameObject g in Loop.objects.ToList())
+			if (g.InScene)
+				foreach (Component c in g.components.Where(c => c.GetType().GetMethod("Open", new[] { typeof(UIElement) }) != null).ToList())
+					foreach (FieldInfo f in Object.SerializedFields(c.GetType()).Where(f => typeof(UIElement).IsAssignableFrom(f.FieldType)))
+						((Component)f.GetValue(c)).gameObject.activeSelf = false;
 		// The pause screen's toggles, which the scene wired to the settings' handlers.
 		UIPause pause = Engine.Windows.Pause;
 		UISettings settings = Engine.Windows.Settings;

@@ -172,13 +172,12 @@ namespace Politics.Tests
 		public void VictoryMissionsEndInVictoryOrFailure()
 		{
 			TestGame.NewStandardGame();
-			_Mission.Add(12, false);
-			Instance.Country.Points = 99;
+			Instance.Country.Points = 49;
 			NextWeek();
 			Assert.False(Instance.Data.complete);
-			NextWeek(() => Instance.Country.Competitors[0].Points = 100);
+			NextWeek(() => Instance.Country.Competitors[0].Points = 50);
 			Assert.Equal(Instance._CompleteType.Failure, Instance.Data.completeType);
-			Assert.Equal(_Mission._Status.Failed, Instance.Party.Missions.Find(x => x.ID == 12).Status);
+			Assert.Equal(_Mission._Status.Failed, Instance.Party.Missions.Find(x => x.ID == Instance.Data.Missions[0]).Status);
 			Assert.Equal(1, Statistics.Data.GameFail);
 			Assert.Equal(0, Statistics.Data.GamesWon);
 			TestGame.Press("UIGame.Turn");
@@ -287,7 +286,7 @@ namespace Politics.Tests
 			TestGame.Press("UIParty.Open Relations");
 			Assert.False(Lib.UI.Game.Party.Main.gameObject.activeSelf);
 			TestGame.Press("UIParty.Open Missions");
-			TestGame.Press("UIMissionBox.Select");
+			TestGame.Press("MissionBox(Clone)[1]:UIMissionBox.Select");
 			Assert.Equal(1, Assert.IsType<UIMission>(Assert.Single(Lib.UI.Game.Party.Windows)).Mission.ID);
 			TestGame.Press("UIMission.Close");
 			TestGame.Press("UIParty.Open Messages");
