@@ -17,9 +17,12 @@
 // overlays that the code only ever hides, the party list's Remove button that it only shows for a custom party and
 // the law window's Confirm that it only shows with an action to confirm (inactive, as the scene had them). A window
 // kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
-// The pause screen's toggles are wired to the settings' handlers, and the start-year slider has its range, as the
-// scene had them. The custom party screen holds one colour button (UIColor) per colour of the content. The tabs of
-// a panel (UICountry, UIParty, UIWorld: the elements that its Open(UIElement) shows one at a time) start hidden.
+// The pause screen's toggles are wired to the settings' handlers, the start-year slider has its range and runs
+// RefreshSlider, the feedback's text is an input field's, and the tutorial's page (Transform: its text, Continue,
+// Pause) starts hidden and its choice (Selection) holds its names, StartTutorial and SkipTutorial, as the scene had
+// them. A method taking a Toggle is shown by that toggle. The custom party screen holds one colour button (UIColor)
+// per colour of the content. The tabs of a panel (UICountry, UIParty, UIWorld: the elements that its Open(UIElement)
+// shows one at a time) start hidden.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -135,9 +138,18 @@ public static class Player
 		pause.SoundToggle.onValueChanged.AddListener(x => settings.Sound(pause.SoundToggle));
 		pause.VibrationToggle.onValueChanged.AddListener(x => settings.Vibration(pause.VibrationToggle));
 		pause.FullscreenToggle.onValueChanged.AddListener(x => settings.Fullscreen(pause.FullscreenToggle));
-		// The start-year slider has the range the scene gave it.
+		// The start-year slider has the range the scene gave it, and moving it runs RefreshSlider, as the scene wired it.
 		Engine.Windows.Standard.TimeSlider.minValue = Instance.minYear;
 		Engine.Windows.Standard.TimeSlider.maxValue = Instance.maxYear;
+		Engine.Windows.Standard.TimeSlider.onValueChanged.AddListener(x => Engine.Windows.Standard.RefreshSlider());
+		// The feedback's text is the text of an input field. The tutorial's page (text and arrow) is its Transform,
+		// hidden until a step opens, and its choice (the two names) is Selection.
+		UIFeedback feedback = Engine.Windows.Feedback;
+		feedback.InputText.gameObject.AddComponent<InputField>().textComponent = feedback.InputText;
+		UITutorial tutorial = Engine.Windows.Tutorial;
+		foreach (Component x in new Component[] { tutorial.Format, tutorial.Button }) x.transform.SetParentQuiet(tutorial.Transform);
+		foreach (Component x in new Component[] { tutorial.StartName, tutorial.ResumeName }) x.transform.SetParentQuiet(tutorial.Selection.transform);
+		tutorial.Transform.gameObject.activeSelf = false;
 		Loop.loading = false;
 		Loop.Refresh(root);
 		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
@@ -362,12 +374,12 @@ public static class Player
 						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType) && !typeof(Component).IsAssignableFrom(p[0].ParameterType)) continue;
 						if (!seen.Add(m.Name)) continue;
 						Object gate = Gate(c, m);
-						if (gate is GameObject o ? !Live(o) : gate is Button gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
-						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Button d && !d.interactable });
+						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
+						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Selectable d && !d.interactable });
 					}
 				foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
 				{
-					Object v = f.GetValue(c) as Object;
+					Object v = Target(c, f);
 					if (v == null || !(v is Selectable s) || !Live(s.gameObject) || !s.enabled) continue;
 					if (v is Button button && button.onClick.Count > 0)
 						list.Add(new Control { Owner = c, Field = f, Short = c.GetType().Name + "." + f.Name, Hint = hint, Disabled = !button.interactable });
@@ -380,9 +392,12 @@ public static class Player
 
 	/// <summary>The Button or GameObject field of c that shows the button of method m: the same name but for
 	/// "Button" (Hint, HintButton, ButtonHint), else the only field whose name begins the other (Loadgame, ButtonLoad;
-	/// ButtonObject for Button), else the Button on c's own object.</summary>
+	/// ButtonObject for Button), else the Button on c's own object. A method taking a Toggle is shown by its toggle;
+	/// the tutorial's buttons by the page or the choice that holds them.</summary>
 	static Object Gate(Component c, MethodInfo m)
 	{
+		if (c is UITutorial t) return m.Name == "StartTutorial" || m.Name == "SkipTutorial" ? t.Selection : t.Transform.gameObject;
+		if (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Toggle)) return ToggleFor(c, m);
 		string Bare(string n) { return n.Replace("Button", "").ToLowerInvariant(); }
 		string name = Bare(m.Name);
 		List<FieldInfo> fields = Object.SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject)).ToList();
@@ -446,9 +461,16 @@ public static class Player
 		return " <" + (p.ParameterType == typeof(Toggle) ? "on|off" : p.ParameterType.Name.ToLowerInvariant()) + ">";
 	}
 
+	/// <summary>The value of field f of c; for a Text that an input field shows, that input field.</summary>
+	static Object Target(Component c, FieldInfo f)
+	{
+		Object v = f.GetValue(c) as Object;
+		return v is Text t && t.GetComponent<InputField>() != null ? t.GetComponent<InputField>() : v;
+	}
+
 	static string Value(Control c)
 	{
-		switch (c.Field.GetValue(c.Owner))
+		switch (Target(c.Owner, c.Field))
 		{
 			case Toggle t: return t.isOn ? "on" : "off";
 			case Slider s: return s.value.ToString(CultureInfo.InvariantCulture) + " (" + s.minValue.ToString(CultureInfo.InvariantCulture) + ".." + s.maxValue.ToString(CultureInfo.InvariantCulture) + ")";
@@ -505,7 +527,8 @@ public static class Player
 		Type t = p[0].ParameterType;
 		if (t == typeof(Toggle))
 		{
-			Toggle toggle = ToggleFor(c);
+			Toggle toggle = ToggleFor(c.Owner, c.Method);
+			if (toggle == null) throw new ArgumentException(c.Full + ": no toggle of " + c.Owner.GetType().Name + " matches.");
 			toggle.isOn = arg == null ? !toggle.isOn : Bool(arg);
 			return new object[] { toggle };
 		}
@@ -537,22 +560,21 @@ public static class Player
 	}
 
 	/// <summary>The component's Toggle field named like the method (HintToggle for Hint), else its only Toggle.</summary>
-	static Toggle ToggleFor(Control c)
+	static Toggle ToggleFor(Component owner, MethodInfo method)
 	{
-		List<FieldInfo> toggles = Object.SerializedFields(c.Owner.GetType()).Where(f => f.FieldType == typeof(Toggle) && (Toggle)f.GetValue(c.Owner) != null).ToList();
+		List<FieldInfo> toggles = Object.SerializedFields(owner.GetType()).Where(f => f.FieldType == typeof(Toggle) && (Toggle)f.GetValue(owner) != null).ToList();
 		FieldInfo named = toggles.FirstOrDefault(f =>
 		{
 			string n = f.Name.EndsWith("Toggle") ? f.Name.Substring(0, f.Name.Length - 6) : f.Name;
-			return n.Length > 0 && (c.Method.Name.Contains(n) || n.Contains(c.Method.Name));
+			return n.Length > 0 && (method.Name.Contains(n) || n.Contains(method.Name));
 		});
 		if (named == null && toggles.Count == 1) named = toggles[0];
-		if (named == null) throw new ArgumentException(c.Full + ": no toggle of " + c.Owner.GetType().Name + " matches.");
-		return (Toggle)named.GetValue(c.Owner);
+		return (Toggle)named?.GetValue(owner);
 	}
 
 	static void Set(Control c, string value)
 	{
-		switch (c.Field.GetValue(c.Owner))
+		switch (Target(c.Owner, c.Field))
 		{
 			case Toggle t: t.isOn = Bool(value); break;
 			case Slider s:
