@@ -15,7 +15,9 @@
 // fields whose object the code copies with Instantiate (Unity's prefabs, kept out of the running scene too), the
 // objects the code asks for one more component, the arrays the code indexes, with their length, and the lock
 // overlays that the code only ever hides, the party list's Remove button that it only shows for a custom party and
-// the law window's Confirm that it only shows with an action to confirm (inactive, as the scene had them). A window
+// the law window's Confirm that it only shows with an action to confirm, and the other controls that it only shows
+// where they apply (inactive, as the scene had them); the election's Buy and the fundraiser's Wash sit in a hidden
+// box and start disabled. A window
 // kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, the start-year slider has its range and runs
 // RefreshSlider, the feedback's text is an input field's, and the tutorial's page (Transform: its text, Continue,
@@ -150,6 +152,16 @@ public static class Player
 		foreach (Component x in new Component[] { tutorial.Format, tutorial.Button }) x.transform.SetParentQuiet(tutorial.Transform);
 		foreach (Component x in new Component[] { tutorial.StartName, tutorial.ResumeName }) x.transform.SetParentQuiet(tutorial.Selection.transform);
 		tutorial.Transform.gameObject.activeSelf = false;
+		// The election's Buy and the fundraiser's Wash sit in a box that the code shows (Buy.transform.parent) for a coming
+		// week, and are enabled by the code only when affordable.
+		UICalendarWindow week = Engine.Prefabs.CalendarWindow;
+		foreach (Button b in new[] { week.Prefabs[1].GetComponent<UICalendarElection>().Buy, week.Prefabs[9].GetComponent<UICalendarFundraise>().Wash })
+		{
+			GameObject box = Child(b.transform.parentT.gameObject, b.gameObject.name + "Box");
+			box.activeSelf = false;
+			b.transform.SetParentQuiet(box.transform);
+			b.interactable = false;
+		}
 		Loop.loading = false;
 		Loop.Refresh(root);
 		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
@@ -172,9 +184,12 @@ public static class Player
 		"UIWorldPopulation.Element", "UIWorldRank.Element"
 	};
 
-	// The lock overlays that the code only ever hides, the Remove button it only shows for a custom party and the Confirm
-	// it only shows with an action: inactive.
-	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton", "UILaw.ConfirmObject" };
+	// The lock overlays that the code only ever hides, the Remove button it only shows for a custom party, the Confirm
+	// it only shows with an action and the controls it only shows where they apply (a proposal's Accept and Decline, a
+	// dead person's Commemorate, a rival's proposal's Withdraw, a due law vote's votes, a disaster's Donate, Fix and Steal): inactive.
+	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton", "UILaw.ConfirmObject",
+		"UIMission.AcceptObject", "UIMission.DeclineObject", "UIPerson.Commemorate", "UICalendarLaw.Withdraw", "UICalendarLaw.VoteObject",
+		"UICalendarEvent.DonateButton", "UICalendarEvent.FixButton", "UICalendarEvent.StealButton" };
 
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
