@@ -17,7 +17,11 @@
 // overlays that the code only ever hides, the party list's Remove button that it only shows for a custom party and
 // the law window's Confirm that it only shows with an action to confirm, and the other controls that it only shows
 // where they apply (inactive, as the scene had them); the election's Buy and the fundraiser's Wash sit in a hidden
-// box and start disabled. A window
+// box and start disabled; the calendar menu also holds buttons that no field holds (EventButton, InterviewButton,
+// PollButton); a research slot (UICalendarResearch.ResearchesObject[i]) holds its research and vote and starts hidden;
+// the law page's votes sit in its VoteObject. The controls the scene wired to a method (onClick) are in a table
+// there: the menu's buttons to UICalendarWindow.PrepareLaw(0..2), PrepareReferendum(0, 1), PrepareEvent,
+// PrepareInterview, PreparePoll, and the law and research pages' Votes[i] to the page's Vote(i). A window
 // kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, the start-year slider has its range and runs
 // RefreshSlider, the feedback's text is an input field's, and the tutorial's page (Transform: its text, Continue,
@@ -30,10 +34,14 @@
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
 // bool, string or Toggle, or a component: the name of the field of the component that holds it, as a scene wires a
 // tab to UICountry.Open), named Class.Method, or path:Class.Method when the short name is not unique (the path
-// of the component's object below Engine, "[i]" numbering siblings of the same name). A Button whose onClick has
-// listeners added in code is a button named Class.Field of the component that holds it. The control that shows
-// a method is the Button or GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose
-// name begins the other: Loadgame for ButtonLoad), else the Button on the component's own object: when that
+// of the component's object below Engine, "[i]" numbering siblings of the same name); a method the scene wired to
+// a control (or an override of it: UICalendarPerson.Vote) is pressed through that control only. A Button whose
+// onClick has listeners (added in code, or the scene's wiring) is a button named Class.Field of the component that
+// holds it (UICalendarMenu.WriteButton, Votes[1]:UIVote.Button), or Class.Object for a child of the component's
+// object that no field holds (UICalendarMenu.EventButton). The control that shows a method is the Button or
+// GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose name begins the other:
+// Loadgame for ButtonLoad; for a calendar page's selectors the box that holds them, named in the Scene region:
+// UICalendarLaw.OpenLaws by LawObject), else the Button on the component's own object: when that
 // object is inactive the button is not on the screen; when that Button is not interactable the button is listed
 // "(disabled)" and cannot be pressed. An element's button shows its first text ("-- text") to tell the elements
 // of a list apart. Unity's messages (Awake, Start, Update, OnEnable, OnDisable, OnDestroy) are not buttons.
@@ -162,6 +170,18 @@ public static class Player
 			b.transform.SetParentQuiet(box.transform);
 			b.interactable = false;
 		}
+		// The menu's buttons for an event, an interview and a poll (no script field holds them); the research page's
+		// slots each hold their research and vote and start hidden; the law page's votes sit in its VoteObject.
+		foreach (string n in new[] { "EventButton", "InterviewButton", "PollButton" }) Setup(Child(week.Menu.gameObject, n).AddComponent<Button>(), 1);
+		UICalendarResearch research = week.Prefabs[5].GetComponent<UICalendarResearch>();
+		for (int i = 0; i < research.ResearchesObject.Length; i++)
+		{
+			research.Researches[i].transform.SetParentQuiet(research.ResearchesObject[i].transform);
+			research.Votes[i].transform.SetParentQuiet(research.ResearchesObject[i].transform);
+			research.ResearchesObject[i].activeSelf = false;
+		}
+		UICalendarLaw law = week.Prefabs[3].GetComponent<UICalendarLaw>();
+		foreach (UIVote v in law.Votes) v.transform.SetParentQuiet(law.VoteObject.transform);
 		Loop.loading = false;
 		Loop.Refresh(root);
 		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
@@ -186,10 +206,55 @@ public static class Player
 
 	// The lock overlays that the code only ever hides, the Remove button it only shows for a custom party, the Confirm
 	// it only shows with an action and the controls it only shows where they apply (a proposal's Accept and Decline, a
-	// dead person's Commemorate, a rival's proposal's Withdraw, a due law vote's votes, a disaster's Donate, Fix and Steal): inactive.
+	// dead person's Commemorate, a rival's proposal's Withdraw, a due law vote's votes, a disaster's Donate, Fix and Steal, a calendar page's selectors that it shows step by step): inactive.
 	static readonly HashSet<string> hidden = new HashSet<string> { "UICountriesElement.Lock", "UIPartiesElement.Lock", "UIColor.Lock", "UIPartiesElement.RemoveButton", "UILaw.ConfirmObject",
 		"UIMission.AcceptObject", "UIMission.DeclineObject", "UIPerson.Commemorate", "UICalendarLaw.Withdraw", "UICalendarLaw.VoteObject",
-		"UICalendarEvent.DonateButton", "UICalendarEvent.FixButton", "UICalendarEvent.StealButton" };
+		"UICalendarEvent.DonateButton", "UICalendarEvent.FixButton", "UICalendarEvent.StealButton", "UICalendarLaw.LawObject", "UICalendarLaw.Amendment",
+		"UICalendarReferendum.LawObject", "UICalendarEvent.PrepareSecond", "UICalendarInterview.Media", "UICalendarInterview.Mission", "UICalendarInterview.Party",
+		"UICalendarInterview.Ideology", "UICalendarInterview.Slider" };
+
+	// The controls the scene wired to a method (onClick): the control (Class.Field, [i] for an array element, a UIVote
+	// for its Button; a child of that name where no field holds it), the component up its parent chain whose method
+	// it calls, and the argument (-1: none). A method wired here, or an override of it, is not a button of its own.
+	static readonly (string control, Type owner, string method, int arg)[] wired = new[]
+	{
+		("UICalendarMenu.WriteButton", typeof(UICalendarWindow), "PrepareLaw", 0), ("UICalendarMenu.RemoveButton", typeof(UICalendarWindow), "PrepareLaw", 1),
+		("UICalendarMenu.ConstitutionButton", typeof(UICalendarWindow), "PrepareLaw", 2), ("UICalendarMenu.Propositive", typeof(UICalendarWindow), "PrepareReferendum", 0),
+		("UICalendarMenu.Abrogative", typeof(UICalendarWindow), "PrepareReferendum", 1), ("UICalendarMenu.EventButton", typeof(UICalendarWindow), "PrepareEvent", -1),
+		("UICalendarMenu.InterviewButton", typeof(UICalendarWindow), "PrepareInterview", -1), ("UICalendarMenu.PollButton", typeof(UICalendarWindow), "PreparePoll", -1),
+	}.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { ("UICalendarLaw.Votes[" + i + "]", typeof(UICalendarLaw), "Vote", i), ("UICalendarResearch.Votes[" + i + "]", typeof(UICalendarResearch), "Vote", i) })).ToArray();
+
+	static readonly HashSet<string> wiredMethods = wired.Select(w => Base(w.owner.GetMethod(w.method))).ToHashSet();
+
+	static string Base(MethodInfo m) { return m.GetBaseDefinition().DeclaringType.Name + "." + m.Name; }
+
+	// The methods that a calendar page shows by another control than their name gives (the field of the page): the
+	// prepare box or the selector that holds them.
+	static readonly Dictionary<string, string> shows = new Dictionary<string, string>
+	{
+		{ "UICalendarLaw.OpenPersons", "Prepare" }, { "UICalendarLaw.OpenLaws", "LawObject" }, { "UICalendarLaw.OpenAmendments", "Amendment" },
+		{ "UICalendarPoll.OpenPolls", "Prepare" }, { "UICalendarEvent.OpenEvents", "Prepare" }, { "UICalendarEvent.RefreshSlider", "PrepareSecond" },
+		{ "UICalendarReferendum.OpenLaws", "LawObject" }, { "UICalendarInterview.OpenPersons", "Person" }, { "UICalendarInterview.OpenMedia", "Media" },
+		{ "UICalendarInterview.OpenMissions", "Mission" }, { "UICalendarInterview.OpenParties", "Party" }, { "UICalendarInterview.OpenIdeologies", "Ideology" },
+		{ "UICalendarInterview.RefreshSlider", "Slider" }
+	};
+
+	/// <summary>Adds to each control of c that the scene wired (once, as every copy of a prefab carries its wiring) the listener that calls its method.</summary>
+	static void Wire(Component c)
+	{
+		foreach ((string control, Type owner, string method, int arg) in wired.Where(w => w.control.StartsWith(c.GetType().Name + ".")))
+		{
+			string[] name = control.Substring(c.GetType().Name.Length + 1).Split('[', ']');
+			object v = c.GetType().GetField(name[0])?.GetValue(c) ?? c.transform.children.FirstOrDefault(t => t.gameObject.name == name[0])?.gameObject.GetComponent<Button>();
+			if (v is Array a) v = a.GetValue(int.Parse(name[1]));
+			Button b = v as Button ?? (v as UIVote)?.Button;
+			Component target = null;
+			for (Transform p = c.transform; p != null && target == null; p = p.parentT) target = p.gameObject.components.FirstOrDefault(owner.IsInstanceOfType);
+			if (b == null || target == null || b.onClick.Count > 0) continue;
+			MethodInfo m = owner.GetMethod(method);
+			b.onClick.AddListener(() => m.Invoke(target, arg < 0 ? new object[0] : new object[] { arg }));
+		}
+	}
 
 	// The objects the code asks for one more component (GetComponent): one type for all, or one by index of an array.
 	static readonly Dictionary<string, Type[]> carries = new Dictionary<string, Type[]>
@@ -366,6 +431,7 @@ public static class Player
 		internal Component Owner;
 		internal MethodInfo Method;
 		internal FieldInfo Field;
+		internal Button Button;
 		internal bool Input, Disabled;
 	}
 
@@ -379,6 +445,7 @@ public static class Player
 			foreach (Component c in g.components.ToList())
 			{
 				if (!Game(c) || (c is Behaviour b && !b.enabled)) continue;
+				Wire(c);
 				string hint = g.GetComponent<UIWindow>() == null ? Texts(new List<GameObject> { g }.Concat(Below(g)).ToList()).FirstOrDefault() : null;
 				HashSet<string> seen = new HashSet<string>();
 				for (Type t = c.GetType(); t != null && t.Assembly == typeof(Engine).Assembly; t = t.BaseType)
@@ -387,7 +454,7 @@ public static class Player
 						ParameterInfo[] p = m.GetParameters();
 						if (m.IsSpecialName || m.IsGenericMethod || m.ReturnType != typeof(void) || messages.Contains(m.Name) || p.Length > 1) continue;
 						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType) && !typeof(Component).IsAssignableFrom(p[0].ParameterType)) continue;
-						if (!seen.Add(m.Name)) continue;
+						if (!seen.Add(m.Name) || wiredMethods.Contains(Base(m))) continue;
 						Object gate = Gate(c, m);
 						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
 						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Selectable d && !d.interactable });
@@ -397,10 +464,13 @@ public static class Player
 					Object v = Target(c, f);
 					if (v == null || !(v is Selectable s) || !Live(s.gameObject) || !s.enabled) continue;
 					if (v is Button button && button.onClick.Count > 0)
-						list.Add(new Control { Owner = c, Field = f, Short = c.GetType().Name + "." + f.Name, Hint = hint, Disabled = !button.interactable });
+						list.Add(new Control { Owner = c, Button = button, Short = c.GetType().Name + "." + f.Name, Hint = hint, Disabled = !button.interactable });
 					else if (v is Toggle || v is Slider || v is InputField)
 						list.Add(new Control { Owner = c, Field = f, Short = c.GetType().Name + "." + f.Name, Input = true });
 				}
+				foreach (Transform t in g.transform.children)
+					if (t.gameObject.GetComponent<Button>() is Button own && Live(t.gameObject) && own.enabled && own.onClick.Count > 0 && !Object.SerializedFields(c.GetType()).Any(f => ReferenceEquals(f.GetValue(c), own)))
+						list.Add(new Control { Owner = c, Button = own, Short = c.GetType().Name + "." + t.gameObject.name, Hint = hint, Disabled = !own.interactable });
 			}
 		return list;
 	}
@@ -412,6 +482,7 @@ public static class Player
 	static Object Gate(Component c, MethodInfo m)
 	{
 		if (c is UITutorial t) return m.Name == "StartTutorial" || m.Name == "SkipTutorial" ? t.Selection : t.Transform.gameObject;
+		if (shows.TryGetValue(c.GetType().Name + "." + m.Name, out string shown)) return c.GetType().GetField(shown).GetValue(c) as Object;
 		if (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Toggle)) return ToggleFor(c, m);
 		string Bare(string n) { return n.Replace("Button", "").ToLowerInvariant(); }
 		string name = Bare(m.Name);
@@ -516,7 +587,7 @@ public static class Player
 			if (c.Disabled) throw new ArgumentException(c.Full + " is disabled.");
 			try
 			{
-				if (c.Field != null) ((Button)c.Field.GetValue(c.Owner)).onClick.Invoke();
+				if (c.Button != null) c.Button.onClick.Invoke();
 				else c.Method.Invoke(c.Owner, Arguments(c, arg));
 			}
 			catch (Exception e) when (!(e is ArgumentException)) { Loop.Exception(e); }

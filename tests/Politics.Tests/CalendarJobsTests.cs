@@ -59,7 +59,7 @@ namespace Politics.Tests
 			// C1
 			StartWithLawmakers(1);
 			_Week week = OpenFreeWeek(3);
-			TestGame.Press("UICalendarWindow.PrepareLaw 0");
+			TestGame.Press("UICalendarMenu.WriteButton");
 			TestGame.Press("UICalendarLaw.OpenPersons");
 			TestGame.Press("UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
@@ -81,7 +81,7 @@ namespace Politics.Tests
 			// C2
 			StartWithLawmakers(5);
 			_Week week = OpenFreeWeek(3);
-			TestGame.Press("UICalendarWindow.PrepareLaw 2");
+			TestGame.Press("UICalendarMenu.ConstitutionButton");
 			TestGame.Press("UICalendarLaw.OpenPersons");
 			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
@@ -104,7 +104,7 @@ namespace Politics.Tests
 			// C3
 			TestGame.NewStandardGame();
 			_Week week = OpenFreeWeek(2);
-			TestGame.Press("UICalendarWindow.PrepareReferendum 1");
+			TestGame.Press("UICalendarMenu.Abrogative");
 			TestGame.Press("UICalendarReferendum.OpenLaws");
 			TestGame.Press("LawBox(Clone)[0]:UILawBox.Select");
 			TestGame.Press("UILaw.Confirm");
@@ -123,7 +123,7 @@ namespace Politics.Tests
 			// C4
 			TestGame.NewStandardGame();
 			_Week week = OpenFreeWeek(2);
-			TestGame.Press("UICalendarWindow.PreparePoll");
+			TestGame.Press("UICalendarMenu.PollButton");
 			TestGame.Press("UICalendarPoll.OpenPolls");
 			TestGame.Press("PollBox(Clone)[2]:UIPollBox.Select");
 			int money = Instance.Party.Money;
@@ -141,7 +141,7 @@ namespace Politics.Tests
 			// C5
 			TestGame.NewStandardGame();
 			_Week week = OpenFreeWeek(2);
-			TestGame.Press("UICalendarWindow.PrepareInterview");
+			TestGame.Press("UICalendarMenu.InterviewButton");
 			TestGame.Press("UICalendarInterview.OpenPersons");
 			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
 			TestGame.Press("UICalendarInterview.OpenMedia");
@@ -164,7 +164,7 @@ namespace Politics.Tests
 			// C6
 			TestGame.NewStandardGame();
 			_Week week = OpenFreeWeek(2);
-			TestGame.Press("UICalendarWindow.PrepareEvent");
+			TestGame.Press("UICalendarMenu.EventButton");
 			TestGame.Press("UICalendarEvent.OpenEvents");
 			TestGame.Press("UIEventBox.Select");
 			TestGame.Press("UICalendarEvent.DurationSlider = 4");
@@ -220,7 +220,7 @@ namespace Politics.Tests
 			StartWithLawmakers(3);
 			Loyal(Instance.Party);
 			var vote = Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[1]));
-			TestGame.Press("UICalendarLaw.Vote 1");
+			TestGame.Press("Votes[1]:UIVote.Button");
 			Assert.True(vote.Checked);
 			Assert.Equal(3, vote.Data[1].Lawmakers.Count);
 			Assert.Contains(Instance.Country.Laws, x => x.ID == 12);
@@ -270,7 +270,7 @@ namespace Politics.Tests
 			Rival.AddLawmaker(); Rival.AddLawmaker();
 			Instance.Country.Parliament.Plenary.Refresh();
 			var vote = Due(new _VotePerson());
-			TestGame.Press("UICalendarPerson.Vote " + vote.Candidates.IndexOf(Instance.Party.Leader));
+			TestGame.Press("PersonElement(Clone)[" + vote.Candidates.IndexOf(Instance.Party.Leader) + "]/Vote:UIVote.Button");
 			Assert.True(vote.Checked);
 			Assert.Equal(Instance.Party.Leader, Instance.Country.Parliament.Government.President);
 			Assert.Equal(_Person._Degree.President, Instance.Party.Leader.Degree);
@@ -283,7 +283,7 @@ namespace Politics.Tests
 			StartWithLawmakers(3);
 			Loyal(Instance.Party);
 			var vote = Due(new _VoteResearch());
-			TestGame.Press("UICalendarResearch.Vote 1");
+			TestGame.Press("Votes[1]:UIVote.Button");
 			Assert.True(vote.Checked);
 			Assert.Equal(vote.Researches[1], Instance.Country.ResearchCurrent);
 		}
@@ -328,7 +328,7 @@ namespace Politics.Tests
 			StartWithLawmakers(2);
 			Loyal(Instance.Party);
 			Due(new _VoteLaw(_Law._Mode.Write, new _Law(Lib.Laws[12]), Instance.Party.Lawmakers[1]));
-			TestGame.Press("UICalendarLaw.Vote 0");
+			TestGame.Press("Votes[0]:UIVote.Button");
 			TestGame.Press("UIGame.Turn");
 			OpenWeek(1);
 			var page = Assert.IsType<UICalendarLaw>(Instance.Game.Calendar.currentWindow.currentPage);
@@ -443,7 +443,9 @@ namespace Politics.Tests
 			Instance.Country.VotesCooldown.Add(new System.Collections.Generic.List<int> { 12, 1 });
 			string box = "LawBox(Clone)[" + Instance.Country.AvailableLawsWriteUI.OrderBy(x => x.Data.Name).ToList().FindIndex(x => x.ID == 12) + "]:UILawBox.Select";
 			OpenFreeWeek(3);
-			TestGame.Press("UICalendarWindow.PrepareLaw 0");
+			TestGame.Press("UICalendarMenu.WriteButton");
+			TestGame.Press("UICalendarLaw.OpenPersons");
+			TestGame.Press("UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
 			TestGame.Press(box);
 			Assert.DoesNotContain("UILaw.Confirm", Player.Buttons());
@@ -451,7 +453,9 @@ namespace Politics.Tests
 			TestGame.Press("UIGame.Turn");
 			Assert.Empty(Instance.Country.VotesCooldown);
 			OpenFreeWeek(3);
-			TestGame.Press("UICalendarWindow.PrepareLaw 0");
+			TestGame.Press("UICalendarMenu.WriteButton");
+			TestGame.Press("UICalendarLaw.OpenPersons");
+			TestGame.Press("UIPersonElement.Select");
 			TestGame.Press("UICalendarLaw.OpenLaws");
 			TestGame.Press(box);
 			Assert.Contains("UILaw.Confirm", Player.Buttons());
@@ -486,7 +490,7 @@ namespace Politics.Tests
 			Assert.All(Rival.Lawmakers, x => Assert.Equal(Instance.Party.ID, x.nextVotePartyID));
 			Loyal(Rival);
 			TestGame.Press("UIPerson.Close");
-			TestGame.Press("UICalendarLaw.Vote 1");
+			TestGame.Press("Votes[1]:UIVote.Button");
 			Assert.Equal(4, vote.Data[1].Lawmakers.Count);
 		}
 
@@ -535,13 +539,13 @@ namespace Politics.Tests
 			StartWithLawmakers(2);
 			Loyal(Instance.Party);
 			Due(new _VoteLaw(_Law._Mode.Remove, Instance.Country.Laws.First(x => x.ID == 4), Instance.Party.Lawmakers[1]));
-			TestGame.Press("UICalendarLaw.Vote 1");
+			TestGame.Press("Votes[1]:UIVote.Button");
 			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 4);
 			TestGame.Press("UICalendarWindow.Close");
 			var law = new _Law(Lib.Laws[61]);
 			law.Amendments[0] = new _Amendment(Lib.Amendments[12]);
 			Due(new _VoteLaw(_Law._Mode.Change, law, Instance.Party.Lawmakers[1]));
-			TestGame.Press("UICalendarLaw.Vote 1");
+			TestGame.Press("Votes[1]:UIVote.Button");
 			TestGame.Press("UIGame.Turn");
 			Assert.Equal(13, Instance.Country.CheckAmendment(61));
 		}

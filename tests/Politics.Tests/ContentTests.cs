@@ -30,8 +30,8 @@ namespace Politics.Tests
 				{
 					int turn = Instance.Turn;
 					TestGame.Press("UIGame.Turn");
-					if (Instance.Turn == turn)
-						TestGame.Press(Player.Buttons().Single(x => x.EndsWith(".Vote")) + " 0");
+					if (Instance.Turn == turn && Player.Buttons().FirstOrDefault(x => x.EndsWith("UIVote.Button")) is string vote)
+						TestGame.Press(vote);
 				}
 				Assert.False(Instance.Data.complete);
 			}

@@ -14,7 +14,7 @@ namespace Politics.Tests
 				TestGame.Press("UIGame.Turn");
 				_Element element = Instance.Country.Calendar.Week.Element;
 				if (element != null && !element.Checked && Instance.Game.Calendar.currentWindow != null)
-					TestGame.Press(Instance.Game.Calendar.currentWindow.currentPage.GetType().Name + ".Vote 0");
+					TestGame.Press(Player.Buttons().First(x => x.EndsWith("UIVote.Button")));
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace Politics.Tests
 			TurnTo(week.Turn);
 			TestGame.Press("UIGame.Turn");
 			if (!vote.Checked)
-				TestGame.Press("UICalendarResearch.Vote 0");
+				TestGame.Press(Player.Buttons().First(x => x.EndsWith("UIVote.Button")));
 			Assert.True(vote.Checked);
 			int chosen = vote.Researches.IndexOf(Instance.Country.ResearchCurrent);
 			Assert.True(chosen >= 0);
