@@ -211,7 +211,7 @@ public static class Player
 		"UIMission.AcceptObject", "UIMission.DeclineObject", "UIPerson.Commemorate", "UICalendarLaw.Withdraw", "UICalendarLaw.VoteObject",
 		"UICalendarEvent.DonateButton", "UICalendarEvent.FixButton", "UICalendarEvent.StealButton", "UICalendarLaw.LawObject", "UICalendarLaw.Amendment",
 		"UICalendarReferendum.LawObject", "UICalendarEvent.PrepareSecond", "UICalendarInterview.Media", "UICalendarInterview.Mission", "UICalendarInterview.Party",
-		"UICalendarInterview.Ideology", "UICalendarInterview.Slider" };
+		"UICalendarInterview.Ideology", "UICalendarInterview.Slider", "UICalendarWindow.HelpObject" };
 
 	// The controls the scene wired to a method (onClick): the control (Class.Field, [i] for an array element, a UIVote
 	// for its Button; a child of that name where no field holds it), the component up its parent chain whose method
