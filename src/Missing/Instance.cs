@@ -316,6 +316,10 @@ namespace Politics
                     }
                 }
 
+                // A defeat ends a game continued after victory or failure too: only View is left.
+                if (type == _CompleteType.Defeat)
+                    completeContinue = false;
+
                 complete = true;
                 completeType = type;
                 completeID = id;

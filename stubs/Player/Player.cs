@@ -19,16 +19,19 @@
 // where they apply (inactive, as the scene had them); the election's Buy and the fundraiser's Wash sit in a hidden
 // box and start disabled; the calendar menu also holds buttons that no field holds (EventButton, InterviewButton,
 // PollButton); a research slot (UICalendarResearch.ResearchesObject[i]) holds its research and vote and starts hidden;
-// the law page's votes sit in its VoteObject. The controls the scene wired to a method (onClick) are in a table
-// there: the menu's buttons to UICalendarWindow.PrepareLaw(0..2), PrepareReferendum(0, 1), PrepareEvent,
-// PrepareInterview, PreparePoll, and the law and research pages' Votes[i] to the page's Vote(i). A window
-// kept as a template is of Type Multiple, so that its copies are destroyed on Close, as UIWindow's prefab copies are.
+// the law page's votes sit in its VoteObject; the event page's duration slider sits in PrepareSecond, inside Prepare;
+// the HUD's research value sits in ResearchObject; a seat (UIChair) is a button whose graphic is its icon, off until
+// a lawmaker takes the seat; the end screen's Continue is its ResumeButton, which holds its name, as View's does.
+// The controls the scene wired to a method (onClick) are in a table there: the menu's buttons to
+// UICalendarWindow.PrepareLaw(0..2), PrepareReferendum(0, 1), PrepareEvent, PrepareInterview, PreparePoll, and the
+// law and research pages' Votes[i] to the page's Vote(i). A window kept as a template is of Type Multiple, so that
+// its copies are destroyed on Close, as UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, the start-year slider has its range and runs
 // RefreshSlider, the feedback's text is an input field's, and the tutorial's page (Transform: its text, Continue,
-// Pause) starts hidden and its choice (Selection) holds its names, StartTutorial and SkipTutorial, as the scene had
-// them. A method taking a Toggle is shown by that toggle. The custom party screen holds one colour button (UIColor)
-// per colour of the content. The tabs of a panel (UICountry, UIParty, UIWorld: the elements that its Open(UIElement)
-// shows one at a time) start hidden.
+// Pause) starts hidden and its choice (Selection, hidden until OpenChoice) holds its names, StartTutorial and
+// SkipTutorial, as the scene had them. A method taking a Toggle is shown by that toggle. The custom party screen
+// holds one colour button (UIColor) per colour of the content. The tabs of a panel (UICountry, UIParty, UIWorld: the
+// elements that its Open(UIElement) shows one at a time) start hidden.
 //
 // The screen lists each active window and overlay (path and class), the texts showing in it, its inputs and its buttons.
 // A button is a public void method of an active game component in the window (no parameter, or one int, float,
@@ -42,7 +45,8 @@
 // GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose name begins the other:
 // Loadgame for ButtonLoad; for a calendar page's selectors the box that holds them, named in the Scene region:
 // UICalendarLaw.OpenLaws by LawObject), else the Button on the component's own object: when that
-// object is inactive the button is not on the screen; when that Button is not interactable the button is listed
+// object is inactive, or that Button's graphic is disabled (nothing there to click), the button is not on the
+// screen; when that Button is not interactable the button is listed
 // "(disabled)" and cannot be pressed. An element's button shows its first text ("-- text") to tell the elements
 // of a list apart. Unity's messages (Awake, Start, Update, OnEnable, OnDisable, OnDestroy) are not buttons.
 //
@@ -153,13 +157,14 @@ public static class Player
 		Engine.Windows.Standard.TimeSlider.maxValue = Instance.maxYear;
 		Engine.Windows.Standard.TimeSlider.onValueChanged.AddListener(x => Engine.Windows.Standard.RefreshSlider());
 		// The feedback's text is the text of an input field. The tutorial's page (text and arrow) is its Transform,
-		// hidden until a step opens, and its choice (the two names) is Selection.
+		// hidden until a step opens, and its choice (the two names) is Selection, hidden until offered.
 		UIFeedback feedback = Engine.Windows.Feedback;
 		feedback.InputText.gameObject.AddComponent<InputField>().textComponent = feedback.InputText;
 		UITutorial tutorial = Engine.Windows.Tutorial;
 		foreach (Component x in new Component[] { tutorial.Format, tutorial.Button }) x.transform.SetParentQuiet(tutorial.Transform);
 		foreach (Component x in new Component[] { tutorial.StartName, tutorial.ResumeName }) x.transform.SetParentQuiet(tutorial.Selection.transform);
 		tutorial.Transform.gameObject.activeSelf = false;
+		tutorial.Selection.activeSelf = false;
 		// The election's Buy and the fundraiser's Wash sit in a box that the code shows (Buy.transform.parent) for a coming
 		// week, and are enabled by the code only when affordable.
 		UICalendarWindow week = Engine.Prefabs.CalendarWindow;
@@ -182,6 +187,20 @@ public static class Player
 		}
 		UICalendarLaw law = week.Prefabs[3].GetComponent<UICalendarLaw>();
 		foreach (UIVote v in law.Votes) v.transform.SetParentQuiet(law.VoteObject.transform);
+		// A plenary or government seat is a button whose graphic is the lawmaker's icon, off until a lawmaker takes it.
+		Engine.Windows.Game.Seat.gameObject.AddComponent<Button>().targetGraphic = Engine.Windows.Game.Seat.Icon;
+		Engine.Windows.Game.Seat.Icon.enabled = false;
+		// The end screen's View and Resume buttons hold their names.
+		UIEnd end = Engine.Windows.End;
+		end.ViewName.transform.SetParentQuiet(end.ViewButton.transform);
+		end.ResumeName.transform.SetParentQuiet(end.ResumeButton.transform);
+		// The HUD's research value, icon and balance sit in its ResearchObject (hidden when nothing is researched).
+		UIGame hud = Engine.Windows.Game;
+		foreach (Component x in new Component[] { hud.ResearchValue, hud.ResearchIcon, hud.ResearchArrow, hud.ResearchBalance }) x.transform.SetParentQuiet(hud.ResearchObject.transform);
+		// The event page's duration slider sits in its second prepare box, inside the prepare box (hidden on a booked or due event).
+		UICalendarEvent happening = week.Prefabs[2].GetComponent<UICalendarEvent>();
+		happening.DurationSlider.transform.SetParentQuiet(happening.PrepareSecond.transform);
+		happening.PrepareSecond.transform.SetParentQuiet(happening.Prepare.transform);
 		Loop.loading = false;
 		Loop.Refresh(root);
 		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
@@ -229,14 +248,14 @@ public static class Player
 	static string Base(MethodInfo m) { return m.GetBaseDefinition().DeclaringType.Name + "." + m.Name; }
 
 	// The methods that a calendar page shows by another control than their name gives (the field of the page): the
-	// prepare box or the selector that holds them.
+	// prepare box or the selector that holds them; the end screen's Continue is its Resume button.
 	static readonly Dictionary<string, string> shows = new Dictionary<string, string>
 	{
 		{ "UICalendarLaw.OpenPersons", "Prepare" }, { "UICalendarLaw.OpenLaws", "LawObject" }, { "UICalendarLaw.OpenAmendments", "Amendment" },
 		{ "UICalendarPoll.OpenPolls", "Prepare" }, { "UICalendarEvent.OpenEvents", "Prepare" }, { "UICalendarEvent.RefreshSlider", "PrepareSecond" },
 		{ "UICalendarReferendum.OpenLaws", "LawObject" }, { "UICalendarInterview.OpenPersons", "Person" }, { "UICalendarInterview.OpenMedia", "Media" },
 		{ "UICalendarInterview.OpenMissions", "Mission" }, { "UICalendarInterview.OpenParties", "Party" }, { "UICalendarInterview.OpenIdeologies", "Ideology" },
-		{ "UICalendarInterview.RefreshSlider", "Slider" }
+		{ "UICalendarInterview.RefreshSlider", "Slider" }, { "UIEnd.Continue", "ResumeButton" }
 	};
 
 	/// <summary>Adds to each control of c that the scene wired (once, as every copy of a prefab carries its wiring) the listener that calls its method.</summary>
@@ -456,7 +475,7 @@ public static class Player
 						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType) && !typeof(Component).IsAssignableFrom(p[0].ParameterType)) continue;
 						if (!seen.Add(m.Name) || wiredMethods.Contains(Base(m))) continue;
 						Object gate = Gate(c, m);
-						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled)) continue;
+						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled || gb.targetGraphic?.enabled == false)) continue;
 						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Selectable d && !d.interactable });
 					}
 				foreach (FieldInfo f in Object.SerializedFields(c.GetType()))

@@ -165,7 +165,10 @@ namespace Politics.Tests
 			TestGame.Press("UIEnd.Continue");
 			Assert.True(Instance.Data.completeContinue);
 			Assert.True(Lib.UI.Game.gameObject.activeSelf);
-			NextWeek();
+			NextWeek(() => Instance.Country.Budget = -300 - Instance.Country.BudgetBalance);
+			TestGame.Press("UIGame.Turn");
+			Assert.True(Lib.UI.End.gameObject.activeSelf);
+			Assert.Throws<ArgumentException>(() => Player.Press("UIEnd.Continue"));
 		}
 
 		[Fact]

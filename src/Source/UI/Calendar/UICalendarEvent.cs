@@ -136,7 +136,7 @@ namespace Politics
             DurationName2.text = Language.System.Duration;
             DonateName.text = Language.System.Donate;
             FixName.text = Language.System.Fix;
-            StealName.text = Language.System.Fix;
+            StealName.text = Language.System.Steal;
         }
 
         public void OpenEvents()
