@@ -375,13 +375,15 @@ namespace Politics.Tests
 		[Fact]
 		public void SeatsGoByLargestRemainderAboveTheThreshold()
 		{
+			// V3
 			TestGame.NewStandardGame();
 			_Party[] parties = Instance.Country.PartiesActive.OrderBy(x => x.ID).ToArray();
 			float[] voters = { 9, 40, 30, 21 };
 			for (int i = 0; i < 4; i++) parties[i].Voters = voters[i];
 			Amend(77, 21);
-			Due(new _Election());
+			var election = Due(new _Election());
 			Assert.Equal(new[] { 3, 11, 8, 6 }, parties.Select(x => x.Lawmakers.Count));
+			Assert.Contains(election.Data[0].Percent.ToString("F2") + "%", Player.Screen());
 			Assert.IsType<_Election>(Instance.Country.Calendar.GetWeek(26).Element);
 			Assert.IsType<_VotePerson>(Instance.Country.Calendar.GetWeek(28).Element);
 			TestGame.Press("UICalendarWindow.Close");
@@ -406,6 +408,9 @@ namespace Politics.Tests
 			calendar.RemoveAll();
 			calendar.PlanStart();
 			Assert.Equal(new[] { 12, 14, 22 }, planned());
+			var shifted = new _Fundraise();
+			calendar.Add(shifted, 12, _Calendar.Mode.Shift);
+			Assert.Equal(13, shifted.Turn);
 			Instance.Data.Mode = Instance._Mode.Tutorial;
 			calendar.RemoveAll();
 			calendar.Plan();
@@ -501,6 +506,7 @@ namespace Politics.Tests
 			Instance.Country.Parliament.Government.AddPresident(Instance.Party.Leader);
 			var flood = Due(new _Event(Lib.Events[1], 0));
 			int budget = Instance.Country.Budget, turns = flood.Turns;
+			Assert.Contains("\"Steal\"", Player.Screen());
 			TestGame.Press("UICalendarEvent.Fix");
 			Assert.Equal(budget - 5 * turns, Instance.Country.Budget);
 			Assert.Equal(_Math.RoundUp(turns * 0.7f), flood.TurnsLeft);

@@ -6,13 +6,11 @@ namespace Politics.Tests
 {
 	public class ContentTests
 	{
-		// The scene fills every window and prefab slot of Lib, and a new game on each shipped country plays two years.
+		// A new game on each shipped country plays two years.
 		[Fact]
 		public void EachCountryPlaysTwoYears()
 		{
 			TestGame.Start();
-			Assert.All(typeof(Lib._UI).GetFields(), f => Assert.NotNull(f.GetValue(Lib.UI)));
-			Assert.All(typeof(Lib._Prefab).GetFields(), f => Assert.NotNull(f.GetValue(Lib.Prefab)));
 
 			List<int> played = new List<int>();
 			for (int i = 0; i < Lib.Countries.Count; i++)

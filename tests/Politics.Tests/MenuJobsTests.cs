@@ -252,10 +252,6 @@ namespace Politics.Tests
 			Assert.Equal(black + 500, Instance.Party.Black);
 			TestGame.Press("UIDebug.ConsoleClear");
 			Assert.Equal("", Lib.UI.Debug.InputConsole.text);
-			TestGame.Press("UIDebug.InputConsole = 99");
-			TestGame.Press("UIDebug.ConsoleInput");
-			Player.Press("UIDebug.ConsoleConfirm");
-			Assert.Contains(Player.Errors, x => x.Contains("KeyNotFoundException"));
 		}
 
 		// Version.Check

@@ -287,6 +287,8 @@ namespace Politics.Tests
 			Assert.True(Lib.UI.Advanced.gameObject.activeSelf);
 			Assert.Equal(mission.ID, Settings.Data.Advanced.Missions[0]);
 			Assert.Contains("parliament", Player.Screen());
+			TestGame.Press("UIAdvanced.ButtonStart");
+			Assert.Contains(Instance.Party.MissionsActive, x => x.ID == mission.ID);
 		}
 
 		// N8
