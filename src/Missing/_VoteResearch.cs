@@ -20,7 +20,7 @@ namespace Politics
             }
         }
 
-        public _VoteResearch()
+        internal _VoteResearch()
         {
             Researches = new List<_Research>();
             foreach (var d in Instance.Country.ResearchesAvailable.OrderRandom().Take(3))
