@@ -445,6 +445,9 @@ namespace Politics.Tests
 		public void AVotedLawWaitsForItsCooldown()
 		{
 			StartWithLawmakers(1);
+			// A young lawmaker who is never absent: the week leaves him free to propose again.
+			Instance.Party.Lawmakers[0].BehaviourID = 7;
+			Instance.Party.Lawmakers[0].Age = 40;
 			Instance.Country.VotesCooldown.Add(new System.Collections.Generic.List<int> { 12, 1 });
 			string box = "LawBox(Clone)[" + Instance.Country.AvailableLawsWriteUI.OrderBy(x => x.Data.Name).ToList().FindIndex(x => x.ID == 12) + "]:UILawBox.Select";
 			OpenFreeWeek(3);

@@ -211,7 +211,8 @@ namespace Politics.Tests
 		{
 			TestGame.NewStandardGame();
 			Instance.Party.Money = 0;
-			while (Instance.Party.MoneyBalance > -20) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
+			// Below the largest gift (50) that an unknown supporter may give, any week, to a party short of money.
+			while (Instance.Party.MoneyBalance > -51) Instance.Party.Credits.Add(new _Bank(Lib.Banks[0]));
 			NextWeek();
 			Assert.Equal(Instance._CompleteType.Defeat, Instance.Data.completeType);
 			Assert.Equal(1, Instance.Data.completeID);
