@@ -19,13 +19,17 @@
 // where they apply (inactive, as the scene had them); the election's Buy and the fundraiser's Wash sit in a hidden
 // box and start disabled; the calendar menu also holds buttons that no field holds (EventButton, InterviewButton,
 // PollButton); a research slot (UICalendarResearch.ResearchesObject[i]) holds its research and vote and starts hidden;
-// the law page's votes sit in its VoteObject; the event page's duration slider sits in PrepareSecond, inside Prepare;
-// the HUD's research value sits in ResearchObject; a seat (UIChair) is a button whose graphic is its icon, off until
-// a lawmaker takes the seat; the end screen's Continue is its ResumeButton, which holds its name, as View's does.
-// The controls the scene wired to a method (onClick) are in a table there: the menu's buttons to
-// UICalendarWindow.PrepareLaw(0..2), PrepareReferendum(0, 1), PrepareEvent, PrepareInterview, PreparePoll, and the
-// law and research pages' Votes[i] to the page's Vote(i). A window kept as a template is of Type Multiple, so that
-// its copies are destroyed on Close, as UIWindow's prefab copies are.
+// the law page's votes sit in its VoteObject; the event page's duration slider sits in PrepareSecond, inside Prepare,
+// and the interview page's slider in its Slider box; the HUD's research value sits in ResearchObject; a seat (UIChair)
+// is a button whose graphic is its icon, off until a lawmaker takes the seat; a person's box (UIPersonElement) is its
+// own Button; the end screen's Continue is its ResumeButton; a control holds its name (UIEnd.ViewName, UIMain.UnlockName,
+// FullscreenName, UIGenuine.ResumeName, UICalendarLaw.WithdrawName, …). The game window sits in the game canvas
+// (Lib._UI.GameCanvas), the other windows but the tutorial and UIBenchmarking in the menu canvas.
+// The controls the scene wired to a method (onClick, a slider's onValueChanged) are in a table there: the menu's
+// buttons to UICalendarWindow.PrepareLaw(0..2), PrepareReferendum(0, 1), PrepareEvent, PrepareInterview, PreparePoll,
+// the law and research pages' Votes[i] to the page's Vote(i), and the event and interview pages' sliders to the page's
+// RefreshSlider. A window kept as a template is of Type Multiple, so that its copies are destroyed on Close, as
+// UIWindow's prefab copies are.
 // The pause screen's toggles are wired to the settings' handlers, the start-year slider has its range and runs
 // RefreshSlider, the feedback's text is an input field's, and the tutorial's page (Transform: its text, Continue,
 // Pause) starts hidden and its choice (Selection, hidden until OpenChoice) holds its names, StartTutorial and
@@ -47,7 +51,8 @@
 // UICalendarLaw.OpenLaws by LawObject), else the Button on the component's own object: when that
 // object is inactive, or that Button's graphic is disabled (nothing there to click), the button is not on the
 // screen; when that Button is not interactable the button is listed
-// "(disabled)" and cannot be pressed. An element's button shows its first text ("-- text") to tell the elements
+// "(disabled)" and cannot be pressed. A control below a canvas group that blocks no raycasts (UI.Navigation.Lock) is
+// not on the screen. An element's button shows its first text ("-- text") to tell the elements
 // of a list apart. Unity's messages (Awake, Start, Update, OnEnable, OnDisable, OnDestroy) are not buttons.
 //
 // A press is one line:
@@ -190,17 +195,38 @@ public static class Player
 		// A plenary or government seat is a button whose graphic is the lawmaker's icon, off until a lawmaker takes it.
 		Engine.Windows.Game.Seat.gameObject.AddComponent<Button>().targetGraphic = Engine.Windows.Game.Seat.Icon;
 		Engine.Windows.Game.Seat.Icon.enabled = false;
-		// The end screen's View and Resume buttons hold their names.
+		// A control holds its name (and a calendar page's button its cost): the end screen's View and Resume, the main menu's
+		// Unlock, the settings' and pause screen's Fullscreen, the Genuine screen's Back and Resume, the law page's Withdraw,
+		// the event page's Donate, Fix and Steal.
 		UIEnd end = Engine.Windows.End;
-		end.ViewName.transform.SetParentQuiet(end.ViewButton.transform);
-		end.ResumeName.transform.SetParentQuiet(end.ResumeButton.transform);
+		UIGenuine genuine = Engine.Windows.Genuine;
+		UICalendarEvent happening = week.Prefabs[2].GetComponent<UICalendarEvent>();
+		foreach ((Component name, Component control) in new (Component, Component)[] { (end.ViewName, end.ViewButton.transform), (end.ResumeName, end.ResumeButton.transform),
+			(Engine.Windows.Main.UnlockName, Engine.Windows.Main.Unlock.transform), (settings.FullscreenName, settings.FullscreenToggle), (pause.FullscreenName, pause.FullscreenToggle),
+			(genuine.BackName, genuine.Back.transform), (genuine.ResumeName, genuine.Resume.transform), (law.WithdrawName, law.Withdraw), (law.WithdrawValue, law.Withdraw),
+			(happening.DonateName, happening.DonateButton), (happening.DonateValue, happening.DonateButton), (happening.FixName, happening.FixButton), (happening.FixValue, happening.FixButton),
+			(happening.StealName, happening.StealButton), (happening.StealValue, happening.StealButton), (happening.StealValue2, happening.StealButton) })
+			name.transform.SetParentQuiet(control.transform);
 		// The HUD's research value, icon and balance sit in its ResearchObject (hidden when nothing is researched).
 		UIGame hud = Engine.Windows.Game;
 		foreach (Component x in new Component[] { hud.ResearchValue, hud.ResearchIcon, hud.ResearchArrow, hud.ResearchBalance }) x.transform.SetParentQuiet(hud.ResearchObject.transform);
 		// The event page's duration slider sits in its second prepare box, inside the prepare box (hidden on a booked or due event).
-		UICalendarEvent happening = week.Prefabs[2].GetComponent<UICalendarEvent>();
 		happening.DurationSlider.transform.SetParentQuiet(happening.PrepareSecond.transform);
 		happening.PrepareSecond.transform.SetParentQuiet(happening.Prepare.transform);
+		// The interview page's slider, its name and value sit in its Slider box (shown for a mission that takes an amount).
+		UICalendarInterview interview = week.Prefabs[6].GetComponent<UICalendarInterview>();
+		foreach (Component x in new Component[] { interview.SliderSettings, interview.SliderName, interview.SliderValue }) x.transform.SetParentQuiet(interview.Slider.transform);
+		// A person's box is its own button (its Button field), which the code greys and disables for a busy lawmaker.
+		UIPersonElement person = Engine.Prefabs.PersonBox;
+		Loop.DestroyNow(person.Button.gameObject);
+		Setup(person.Button = person.gameObject.AddComponent<Button>(), 1);
+		// The game window sits in the game canvas, the other windows in the menu canvas, but for the tutorial and the benchmark's
+		// progress, drawn above them and out of the navigation lock (UI.Navigation.Lock: the canvases block no raycasts).
+		Lib._UI ui = Engine.Windows;
+		foreach (FieldInfo f in typeof(Lib._UI).GetFields().Where(f => typeof(UIWindow).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(UITutorial) && f.FieldType != typeof(UIBenchmarking)))
+			((Component)f.GetValue(ui)).transform.SetParentQuiet((f.FieldType == typeof(UIGame) ? ui.GameCanvas : ui.MenuCanvas).transform);
+		ui.Tutorial.transform.SetAsLastSibling();
+		ui.Benchmarking.transform.SetAsLastSibling();
 		Loop.loading = false;
 		Loop.Refresh(root);
 		// The custom party's colour buttons, one per colour of the content (read by the engine's Awake).
@@ -241,6 +267,7 @@ public static class Player
 		("UICalendarMenu.ConstitutionButton", typeof(UICalendarWindow), "PrepareLaw", 2), ("UICalendarMenu.Propositive", typeof(UICalendarWindow), "PrepareReferendum", 0),
 		("UICalendarMenu.Abrogative", typeof(UICalendarWindow), "PrepareReferendum", 1), ("UICalendarMenu.EventButton", typeof(UICalendarWindow), "PrepareEvent", -1),
 		("UICalendarMenu.InterviewButton", typeof(UICalendarWindow), "PrepareInterview", -1), ("UICalendarMenu.PollButton", typeof(UICalendarWindow), "PreparePoll", -1),
+		("UICalendarEvent.DurationSlider", typeof(UICalendarEvent), "RefreshSlider", -1), ("UICalendarInterview.SliderSettings", typeof(UICalendarInterview), "RefreshSlider", -1),
 	}.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { ("UICalendarLaw.Votes[" + i + "]", typeof(UICalendarLaw), "Vote", i), ("UICalendarResearch.Votes[" + i + "]", typeof(UICalendarResearch), "Vote", i) })).ToArray();
 
 	static readonly HashSet<string> wiredMethods = wired.Select(w => Base(w.owner.GetMethod(w.method))).ToHashSet();
@@ -252,10 +279,10 @@ public static class Player
 	static readonly Dictionary<string, string> shows = new Dictionary<string, string>
 	{
 		{ "UICalendarLaw.OpenPersons", "Prepare" }, { "UICalendarLaw.OpenLaws", "LawObject" }, { "UICalendarLaw.OpenAmendments", "Amendment" },
-		{ "UICalendarPoll.OpenPolls", "Prepare" }, { "UICalendarEvent.OpenEvents", "Prepare" }, { "UICalendarEvent.RefreshSlider", "PrepareSecond" },
+		{ "UICalendarPoll.OpenPolls", "Prepare" }, { "UICalendarEvent.OpenEvents", "Prepare" },
 		{ "UICalendarReferendum.OpenLaws", "LawObject" }, { "UICalendarInterview.OpenPersons", "Person" }, { "UICalendarInterview.OpenMedia", "Media" },
 		{ "UICalendarInterview.OpenMissions", "Mission" }, { "UICalendarInterview.OpenParties", "Party" }, { "UICalendarInterview.OpenIdeologies", "Ideology" },
-		{ "UICalendarInterview.RefreshSlider", "Slider" }, { "UIEnd.Continue", "ResumeButton" }
+		{ "UIEnd.Continue", "ResumeButton" }
 	};
 
 	/// <summary>Adds to each control of c that the scene wired (once, as every copy of a prefab carries its wiring) the listener that calls its method.</summary>
@@ -269,8 +296,9 @@ public static class Player
 			Button b = v as Button ?? (v as UIVote)?.Button;
 			Component target = null;
 			for (Transform p = c.transform; p != null && target == null; p = p.parentT) target = p.gameObject.components.FirstOrDefault(owner.IsInstanceOfType);
-			if (b == null || target == null || b.onClick.Count > 0) continue;
 			MethodInfo m = owner.GetMethod(method);
+			if (v is Slider s && target != null && s.onValueChanged.Count == 0) s.onValueChanged.AddListener(x => m.Invoke(target, new object[0]));
+			if (b == null || target == null || b.onClick.Count > 0) continue;
 			b.onClick.AddListener(() => m.Invoke(target, arg < 0 ? new object[0] : new object[] { arg }));
 		}
 	}
@@ -303,6 +331,8 @@ public static class Player
 		{ "UICalendarResearch.Votes", 3 },
 		{ "UICalendarResearch.Researches", 3 },
 		{ "UICalendarResearch.ResearchesObject", 3 },
+		{ "UICalendarPollElement.Values", 4 },
+		{ "UICalendarPollElement.Sprites", 4 },
 		{ "UICustomParty.IdeologyObjects", 2 },
 		{ "UICustomParty.IdeologyValue", 2 },
 		{ "UICustomParty.IdeologyIcon", 2 },
@@ -424,6 +454,9 @@ public static class Player
 
 	static bool Game(Component c) { return c.GetType().Assembly == typeof(Engine).Assembly; }
 
+	/// <summary>Whether g is below a canvas group that blocks no raycasts: nothing there can be clicked.</summary>
+	static bool Blocked(GameObject g) { return g.GetComponent<CanvasGroup>()?.blocksRaycasts == false || (g.transform.parentT != null && Blocked(g.transform.parentT.gameObject)); }
+
 	/// <summary>The active windows and overlays (UIDebug, UIDesktop) in scene order, each with the objects it shows (not those of windows inside it).</summary>
 	static List<(MonoBehaviour window, List<GameObject> objects)> Windows()
 	{
@@ -463,7 +496,7 @@ public static class Player
 		foreach (GameObject g in objects)
 			foreach (Component c in g.components.ToList())
 			{
-				if (!Game(c) || (c is Behaviour b && !b.enabled)) continue;
+				if (!Game(c) || (c is Behaviour b && !b.enabled) || Blocked(g)) continue;
 				Wire(c);
 				string hint = g.GetComponent<UIWindow>() == null ? Texts(new List<GameObject> { g }.Concat(Below(g)).ToList()).FirstOrDefault() : null;
 				HashSet<string> seen = new HashSet<string>();

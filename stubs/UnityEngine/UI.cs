@@ -31,6 +31,8 @@ namespace UnityEngine.Events
 
 		internal void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
+		internal int Count => listeners.Count;
+
 		internal void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0);

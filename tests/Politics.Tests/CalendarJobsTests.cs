@@ -125,14 +125,17 @@ namespace Politics.Tests
 			_Week week = OpenFreeWeek(2);
 			TestGame.Press("UICalendarMenu.PollButton");
 			TestGame.Press("UICalendarPoll.OpenPolls");
-			TestGame.Press("PollBox(Clone)[2]:UIPollBox.Select");
+			TestGame.Press("PollBox(Clone)[0]:UIPollBox.Select");
 			int money = Instance.Party.Money;
 			TestGame.Press("UIGame.Turn");
 			var poll = Assert.IsType<_Poll>(week.Element);
 			Assert.Equal(money - _Poll.Price(poll.Data, 2), Instance.Party.Money);
 			TestGame.Turns(2);
 			Assert.True(poll.Checked);
-			Assert.Equal(Instance.Country.PartiesActive.Select(x => x.Voters), poll.floatData);
+			Assert.Equal(Instance.Country.PartiesActive.Select(x => x.ID), poll.intData.Select(x => x[0]));
+			OpenWeek(2);
+			var page = (UICalendarPoll)Instance.Game.Calendar.currentWindow.currentPage;
+			Assert.Equal(poll.intData.Select(x => string.Join(" ", x.Skip(1).Where(n => n > 0))), page.Elements.Select(x => string.Join(" ", x.Values.Select(v => v.text).Where(v => v != ""))));
 		}
 
 		[Fact]
@@ -167,13 +170,12 @@ namespace Politics.Tests
 			TestGame.Press("UICalendarMenu.EventButton");
 			TestGame.Press("UICalendarEvent.OpenEvents");
 			TestGame.Press("UIEventBox.Select");
-			TestGame.Press("UICalendarEvent.DurationSlider = 4");
-			TestGame.Press("UICalendarEvent.RefreshSlider");
+			TestGame.Press("UICalendarEvent.DurationSlider = 8");
 			int money = Instance.Party.Money;
 			TestGame.Press("UIGame.Turn");
 			var e = Assert.IsType<_Event>(week.Element);
-			Assert.Equal(4, e.Turns);
-			Assert.Equal(money - 4 * e.Data.CostMoney, Instance.Party.Money);
+			Assert.Equal(8, e.Turns);
+			Assert.Equal(money - 8 * e.Data.CostMoney, Instance.Party.Money);
 			TestGame.Turns(2);
 			Assert.Contains(e, Instance.Country.Events);
 		}
