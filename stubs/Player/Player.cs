@@ -691,8 +691,8 @@ public static class Player
 	{
 		switch (arg.ToLowerInvariant())
 		{
-			case "on": case "true": case "1": case "yes": return true;
-			case "off": case "false": case "0": case "no": return false;
+			case "on": case "true": return true;
+			case "off": case "false": return false;
 		}
 		throw new ArgumentException("Expected on or off, not " + arg + ".");
 	}

@@ -31,12 +31,6 @@ namespace UnityEngine
 			foreach (Coroutine c in Loop.routines)
 				if (c.owner == this && c.root == routine) c.done = true;
 		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Loop.routines)
-				if (c.owner == this) c.done = true;
-		}
 	}
 
 	public class YieldInstruction { }
