@@ -49,7 +49,7 @@
 // GameObject field named like it (Hint, HintButton, ButtonHint; else the only one whose name begins the other:
 // Loadgame for ButtonLoad; for a calendar page's selectors the box that holds them, named in the Scene region:
 // UICalendarLaw.OpenLaws by LawObject), else the Button on the component's own object: when that
-// object is inactive, or that Button's graphic is disabled (nothing there to click), the button is not on the
+// object is inactive, or that Button's graphic is disabled or takes no raycasts (nothing there to click), the button is not on the
 // screen; when that Button is not interactable the button is listed
 // "(disabled)" and cannot be pressed. A control below a canvas group that blocks no raycasts (UI.Navigation.Lock) is
 // not on the screen. An element's button shows its first text ("-- text") to tell the elements
@@ -508,7 +508,7 @@ public static class Player
 						if (p.Length == 1 && !arguments.Contains(p[0].ParameterType) && !typeof(Component).IsAssignableFrom(p[0].ParameterType)) continue;
 						if (!seen.Add(m.Name) || wiredMethods.Contains(Base(m))) continue;
 						Object gate = Gate(c, m);
-						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled || gb.targetGraphic?.enabled == false)) continue;
+						if (gate is GameObject o ? !Live(o) : gate is Selectable gb && (!Live(gb.gameObject) || !gb.enabled || gb.targetGraphic?.enabled == false || gb.targetGraphic?.raycastTarget == false)) continue;
 						list.Add(new Control { Owner = c, Method = m, Short = c.GetType().Name + "." + m.Name, Hint = hint, Disabled = gate is Selectable d && !d.interactable });
 					}
 				foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
