@@ -19,9 +19,10 @@
 // where they apply (inactive, as the scene had them); the election's Buy and the fundraiser's Wash sit in a hidden
 // box and start disabled; the calendar menu also holds buttons that no field holds (EventButton, InterviewButton,
 // PollButton); a research slot (UICalendarResearch.ResearchesObject[i]) holds its research and vote and starts hidden;
-// the law page's votes sit in its VoteObject; the event page's duration slider sits in PrepareSecond, inside Prepare,
-// and the interview page's slider in its Slider box; the HUD's research value sits in ResearchObject; a seat (UIChair)
-// is a button whose graphic is its icon, off until a lawmaker takes the seat; a person's box (UIPersonElement) is its
+// the law page's votes sit in its VoteObject; the event and interview pages' parts sit in the box named at their start
+// (CostValue in Cost, PrepareSecond in Prepare), the event's selector in Prepare, its duration in PrepareSecond and the
+// booked event in View; the HUD's research value sits in ResearchObject; a seat (UIChair) is a button whose graphic is
+// its icon, off until a lawmaker takes the seat; a box of a calendar page's list (UIPersonElement, UILawBox, …) is its
 // own Button; the end screen's Continue is its ResumeButton; a control holds its name (UIEnd.ViewName, UIMain.UnlockName,
 // FullscreenName, UIGenuine.ResumeName, UICalendarLaw.WithdrawName, …). The game window sits in the game canvas
 // (Lib._UI.GameCanvas), the other windows but the tutorial and UIBenchmarking in the menu canvas.
@@ -210,16 +211,36 @@ public static class Player
 		// The HUD's research value, icon and balance sit in its ResearchObject (hidden when nothing is researched).
 		UIGame hud = Engine.Windows.Game;
 		foreach (Component x in new Component[] { hud.ResearchValue, hud.ResearchIcon, hud.ResearchArrow, hud.ResearchBalance }) x.transform.SetParentQuiet(hud.ResearchObject.transform);
-		// The event page's duration slider sits in its second prepare box, inside the prepare box (hidden on a booked or due event).
-		happening.DurationSlider.transform.SetParentQuiet(happening.PrepareSecond.transform);
-		happening.PrepareSecond.transform.SetParentQuiet(happening.Prepare.transform);
-		// The interview page's slider, its name and value sit in its Slider box (shown for a mission that takes an amount).
+		// The event and interview pages' parts sit in the box named at their start (CostValue in Cost, ViewMediaIcon in ViewMedia,
+		// PrepareSecond in Prepare); the event page's prepare box holds its selector and its second box the duration (hidden on a
+		// booked or due event), its view box the booked event; the interview's Person box holds the member.
 		UICalendarInterview interview = week.Prefabs[6].GetComponent<UICalendarInterview>();
-		foreach (Component x in new Component[] { interview.SliderSettings, interview.SliderName, interview.SliderValue }) x.transform.SetParentQuiet(interview.Slider.transform);
-		// A person's box is its own button (its Button field), which the code greys and disables for a busy lawmaker.
-		UIPersonElement person = Engine.Prefabs.PersonBox;
-		Loop.DestroyNow(person.Button.gameObject);
-		Setup(person.Button = person.gameObject.AddComponent<Button>(), 1);
+		Transform Part(object x) => x is GameObject o ? o.transform : ((Component)x).transform;
+		foreach ((object x, GameObject box) in new (object, GameObject)[] { (happening.NewEventName, happening.Prepare), (happening.EventName, happening.Prepare), (happening.Box, happening.Prepare),
+			(happening.DurationName, happening.PrepareSecond), (happening.DurationValue, happening.PrepareSecond), (happening.DurationSlider, happening.PrepareSecond), (happening.Name, happening.View),
+			(happening.ChangesName, happening.View), (happening.DurationName2, happening.View), (happening.DurationValue2, happening.View), (happening.Party, happening.View),
+			(interview.MemberName, interview.Person), (interview.MemberBox, interview.Person) })
+			Part(x).SetParentQuiet(box.transform);
+		foreach (Component page in new Component[] { happening, interview })
+		{
+			List<FieldInfo> parts = Object.SerializedFields(page.GetType()).Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)).ToList();
+			foreach (FieldInfo f in parts)
+			{
+				FieldInfo box = parts.Where(b => b.FieldType == typeof(GameObject) && b != f && f.Name.StartsWith(b.Name)).OrderBy(b => b.Name.Length).LastOrDefault();
+				if (box != null) Part(f.GetValue(page)).SetParentQuiet(Part(box.GetValue(page)));
+			}
+		}
+		// A box of a calendar page's list is its own button (its Button field), which the code greys and disables for a busy
+		// lawmaker, and which takes no raycasts once the box is picked.
+		Lib._Prefab prefabs = Engine.Prefabs;
+		foreach (Component box in new Component[] { prefabs.PersonBox, prefabs.LawBox, prefabs.AmendmentBox, prefabs.EventBox, prefabs.PollBox, prefabs.MediaBox, prefabs.MissionBox, prefabs.PartyBox, prefabs.IdeologyBox })
+		{
+			FieldInfo field = box.GetType().GetField("Button");
+			Loop.DestroyNow(((Button)field.GetValue(box)).gameObject);
+			Button own = box.gameObject.AddComponent<Button>();
+			Setup(own, 1);
+			field.SetValue(box, own);
+		}
 		// The game window sits in the game canvas, the other windows in the menu canvas, but for the tutorial and the benchmark's
 		// progress, drawn above them and out of the navigation lock (UI.Navigation.Lock: the canvases block no raycasts).
 		Lib._UI ui = Engine.Windows;
@@ -256,7 +277,8 @@ public static class Player
 		"UIMission.AcceptObject", "UIMission.DeclineObject", "UIPerson.Commemorate", "UICalendarLaw.Withdraw", "UICalendarLaw.VoteObject",
 		"UICalendarEvent.DonateButton", "UICalendarEvent.FixButton", "UICalendarEvent.StealButton", "UICalendarLaw.LawObject", "UICalendarLaw.Amendment",
 		"UICalendarReferendum.LawObject", "UICalendarEvent.PrepareSecond", "UICalendarInterview.Media", "UICalendarInterview.Mission", "UICalendarInterview.Party",
-		"UICalendarInterview.Ideology", "UICalendarInterview.Slider", "UICalendarWindow.HelpObject" };
+		"UICalendarInterview.Ideology", "UICalendarInterview.Slider", "UICalendarWindow.HelpObject", "UICalendarInterview.Cost", "UICalendarInterview.Followers",
+		"UICalendarInterview.ViewPerson", "UICalendarInterview.ViewMedia", "UICalendarInterview.ViewMission", "UICalendarEvent.Party" };
 
 	// The controls the scene wired to a method (onClick): the control (Class.Field, [i] for an array element, a UIVote
 	// for its Button; a child of that name where no field holds it), the component up its parent chain whose method
