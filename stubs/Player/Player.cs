@@ -198,29 +198,28 @@ public static class Player
 		Engine.Windows.Game.Seat.Icon.enabled = false;
 		// A control holds its name (and a calendar page's button its cost): the end screen's View and Resume, the main menu's
 		// Unlock, the settings' and pause screen's Fullscreen, the Genuine screen's Back and Resume, the law page's Withdraw,
-		// the event page's Donate, Fix and Steal.
+		// the event page's Donate, Fix and Steal. The event page's prepare box holds its selector and its second box the
+		// duration (hidden on a booked or due event), its view box the booked event; the interview's Person box holds the member.
 		UIEnd end = Engine.Windows.End;
 		UIGenuine genuine = Engine.Windows.Genuine;
 		UICalendarEvent happening = week.Prefabs[2].GetComponent<UICalendarEvent>();
-		foreach ((Component name, Component control) in new (Component, Component)[] { (end.ViewName, end.ViewButton.transform), (end.ResumeName, end.ResumeButton.transform),
-			(Engine.Windows.Main.UnlockName, Engine.Windows.Main.Unlock.transform), (settings.FullscreenName, settings.FullscreenToggle), (pause.FullscreenName, pause.FullscreenToggle),
-			(genuine.BackName, genuine.Back.transform), (genuine.ResumeName, genuine.Resume.transform), (law.WithdrawName, law.Withdraw), (law.WithdrawValue, law.Withdraw),
-			(happening.DonateName, happening.DonateButton), (happening.DonateValue, happening.DonateButton), (happening.FixName, happening.FixButton), (happening.FixValue, happening.FixButton),
-			(happening.StealName, happening.StealButton), (happening.StealValue, happening.StealButton), (happening.StealValue2, happening.StealButton) })
-			name.transform.SetParentQuiet(control.transform);
-		// The HUD's research value, icon and balance sit in its ResearchObject (hidden when nothing is researched).
-		UIGame hud = Engine.Windows.Game;
-		foreach (Component x in new Component[] { hud.ResearchValue, hud.ResearchIcon, hud.ResearchArrow, hud.ResearchBalance }) x.transform.SetParentQuiet(hud.ResearchObject.transform);
-		// The event and interview pages' parts sit in the box named at their start (CostValue in Cost, ViewMediaIcon in ViewMedia,
-		// PrepareSecond in Prepare); the event page's prepare box holds its selector and its second box the duration (hidden on a
-		// booked or due event), its view box the booked event; the interview's Person box holds the member.
 		UICalendarInterview interview = week.Prefabs[6].GetComponent<UICalendarInterview>();
 		Transform Part(object x) => x is GameObject o ? o.transform : ((Component)x).transform;
-		foreach ((object x, GameObject box) in new (object, GameObject)[] { (happening.NewEventName, happening.Prepare), (happening.EventName, happening.Prepare), (happening.Box, happening.Prepare),
+		foreach ((object x, object box) in new (object, object)[] { (end.ViewName, end.ViewButton), (end.ResumeName, end.ResumeButton),
+			(Engine.Windows.Main.UnlockName, Engine.Windows.Main.Unlock), (settings.FullscreenName, settings.FullscreenToggle), (pause.FullscreenName, pause.FullscreenToggle),
+			(genuine.BackName, genuine.Back), (genuine.ResumeName, genuine.Resume), (law.WithdrawName, law.Withdraw), (law.WithdrawValue, law.Withdraw),
+			(happening.DonateName, happening.DonateButton), (happening.DonateValue, happening.DonateButton), (happening.FixName, happening.FixButton), (happening.FixValue, happening.FixButton),
+			(happening.StealName, happening.StealButton), (happening.StealValue, happening.StealButton), (happening.StealValue2, happening.StealButton),
+			(happening.NewEventName, happening.Prepare), (happening.EventName, happening.Prepare), (happening.Box, happening.Prepare),
 			(happening.DurationName, happening.PrepareSecond), (happening.DurationValue, happening.PrepareSecond), (happening.DurationSlider, happening.PrepareSecond), (happening.Name, happening.View),
 			(happening.ChangesName, happening.View), (happening.DurationName2, happening.View), (happening.DurationValue2, happening.View), (happening.Party, happening.View),
 			(interview.MemberName, interview.Person), (interview.MemberBox, interview.Person) })
-			Part(x).SetParentQuiet(box.transform);
+			Part(x).SetParentQuiet(Part(box));
+		// The HUD's research value, icon and balance sit in its ResearchObject (hidden when nothing is researched).
+		UIGame hud = Engine.Windows.Game;
+		foreach (Component x in new Component[] { hud.ResearchValue, hud.ResearchIcon, hud.ResearchArrow, hud.ResearchBalance }) x.transform.SetParentQuiet(hud.ResearchObject.transform);
+		// The event and interview pages' other parts sit in the box named at their start (CostValue in Cost, ViewMediaIcon in
+		// ViewMedia, PrepareSecond in Prepare).
 		foreach (Component page in new Component[] { happening, interview })
 		{
 			List<FieldInfo> parts = Object.SerializedFields(page.GetType()).Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)).ToList();
