@@ -161,6 +161,73 @@ namespace Politics.Tests
 			Assert.Contains(interview.Mission, Instance.Party.Missions);
 		}
 
+		static _Interview InterviewDue()
+		{
+			TestGame.NewStandardGame();
+			_Week week = OpenFreeWeek(2);
+			TestGame.Press("UICalendarMenu.InterviewButton");
+			TestGame.Press("UICalendarInterview.OpenPersons");
+			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
+			TestGame.Press("UICalendarInterview.OpenMedia");
+			TestGame.Press("UIMediaBox.Select");
+			TestGame.Press("UIGame.Turn");
+			var interview = Assert.IsType<_Interview>(week.Element);
+			TestGame.Turns(2);
+			return interview;
+		}
+
+		static void PickMission(int id)
+		{
+			TestGame.Press("UICalendarInterview.OpenMissions");
+			TestGame.Press("MissionBox(Clone)[" + _Mission.GetAvailable().OrderBy(x => x.Data.Type).ToList().FindIndex(x => x.ID == id) + "]:UIMissionBox.Select");
+		}
+
+		[Fact]
+		public void AnInterviewTargetsTheLastPickedParty()
+		{
+			// C5
+			_Interview interview = InterviewDue();
+			PickMission(2);
+			TestGame.Press("UICalendarInterview.OpenParties");
+			TestGame.Press("PartyBox(Clone)[0]:UIPartyBox.Select");
+			TestGame.Press("UICalendarInterview.OpenParties");
+			TestGame.Press("PartyBox(Clone)[1]:UIPartyBox.Select");
+			TestGame.Press("UIGame.Turn");
+			Assert.True(interview.Checked);
+			Assert.Equal(new float[] { Instance.Party.Competitors[1].ID }, interview.Mission.Settings.Data);
+		}
+
+		[Fact]
+		public void AnIdeologyStatementWaitsForTheLastPickedIdeology()
+		{
+			// C5
+			_Interview interview = InterviewDue();
+			PickMission(19);
+			TestGame.Press("UIGame.Turn");
+			Assert.False(interview.Checked);
+			TestGame.Press("UICalendarInterview.OpenIdeologies");
+			TestGame.Press("IdeologyBox(Clone)[0]:UIIdeologyBox.Select");
+			TestGame.Press("UICalendarInterview.OpenIdeologies");
+			TestGame.Press("IdeologyBox(Clone)[1]:UIIdeologyBox.Select");
+			TestGame.Press("UIGame.Turn");
+			Assert.True(interview.Checked);
+			Assert.Equal(new float[] { Instance.Country.Ideologies[1].ID }, interview.Mission.Settings.Data);
+		}
+
+		[Fact]
+		public void ABudgetPromiseStepsUpFromTheBudget()
+		{
+			// C5
+			_Interview interview = InterviewDue();
+			// The budget stands 105 above what events give it: the promise goes up from there in steps of 20.
+			Instance.Country.Budget = Instance.Country.BudgetEvents + 105;
+			PickMission(3);
+			TestGame.Press("UICalendarInterview.SliderSettings = 155");
+			TestGame.Press("UIGame.Turn");
+			Assert.True(interview.Checked);
+			Assert.Equal(145, interview.Mission.Settings.Value);
+		}
+
 		[Fact]
 		public void OrganiseAPartyEvent()
 		{

@@ -77,7 +77,7 @@ namespace Politics
                 case 4: this.Vertical.SetActive(true);
                         if (this.PersonEntries != null) foreach (UICalendarPersonElement person_entry in this.PersonEntries)
                         {
-                            Destroy(person_entry);
+                            Destroy(person_entry.gameObject);
                         }
                         this.PersonEntries = new List<UICalendarPersonElement>();
                         switch(Instance.Country.CheckAmendment(65)) // regime_system
@@ -135,7 +135,7 @@ namespace Politics
                 case 3: this.Vertical.SetActive(true); 
                         if (this.PersonEntries != null) foreach (UICalendarPersonElement person_entry in this.PersonEntries)
                         {
-                            Destroy(person_entry);
+                            Destroy(person_entry.gameObject);
                         }  
                         if (Instance.Country.Parliament.Plenary.Lawmakers.Count > 0)
                         {

@@ -120,7 +120,10 @@ namespace Politics
                     View.SetActive(true);
                     if (Elements != null)
                         foreach (UICalendarPollElement uiElement in Elements)
-                            Destroy(uiElement);
+                            Destroy(uiElement.gameObject);
+                    if (lawbox != null)
+                        for (int i = 0; i < viewDirectory.childCount; i++)
+                            Destroy(viewDirectory.GetChild(i).gameObject);
 
 					//Dependiendo del tipo de encuesta 
 					switch (Poll.ID)
@@ -176,6 +179,7 @@ namespace Politics
 								uiElement.Acronym.text = Instance.Country.Parties.Find(x => x.ID == Poll.intData[i][0]).Acronym;
 								uiElement.PercentageObject.SetActive(true);
 								uiElement.Percentage.text = Poll.floatData[i].ToString("F1") + "%";
+								Elements.Add(uiElement);
 							}
 							break;
 						case 4: //Leyes

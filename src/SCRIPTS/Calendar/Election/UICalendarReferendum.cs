@@ -248,6 +248,11 @@ namespace Politics
 					NoDescription.text = Language.System.Keep;
 					YesDescription.text = Language.System.Abolish;
 					break;
+				case _Law._Mode.Change: //Cambiar ley
+					Title.text = Language.System.Referendum;
+					NoDescription.text = Language.System.Cancel;
+					YesDescription.text = Language.System.Change;
+					break;
 			}
 		}
 		/// <summary>

@@ -46,7 +46,7 @@ namespace Politics
 
                     if (Elements != null)
                         foreach (UICalendarElectionElement element in Elements)
-                            Destroy(element);
+                            Destroy(element.gameObject);
                     Elements = new List<UICalendarElectionElement>();
 
                     switch (ID)
@@ -91,7 +91,7 @@ namespace Politics
 
                     if (Parties != null)
                         foreach (UIModel1 element in Parties)
-                            Destroy(element);
+                            Destroy(element.gameObject);
                     Parties = new List<UIModel1>();
 
                     foreach (_Party party in Instance.Country.Parties.OrderByDescending(x => x.VotersElection).ThenBy(x => x.Name))

@@ -31,7 +31,7 @@ namespace Politics
                 case 4:
                     if (Elements != null)
                         foreach (UICalendarFundraiseElement element in Elements)
-                            Destroy(element);
+                            Destroy(element.gameObject);
                     Elements = new List<UICalendarFundraiseElement>();
 
                     if (ID == 4)
@@ -60,7 +60,7 @@ namespace Politics
 
                     if (ElementsParties != null)
                         foreach (UIModel1 element in ElementsParties)
-                            Destroy(element);
+                            Destroy(element.gameObject);
                     ElementsParties = new List<UIModel1>();
 
                     foreach (_Party party in Instance.Country.Parties.OrderBy(x => x.Name))

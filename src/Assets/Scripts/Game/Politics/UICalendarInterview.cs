@@ -200,7 +200,7 @@ namespace Politics
 		public void RefreshSlider()
 		{
 			prepareMission.Settings.Value = _Math.Round(SliderSettings.value);
-			prepareMission.Settings.Value -= (prepareMission.Settings.Value % prepareMission.Settings.Step);
+			prepareMission.Settings.Value -= (prepareMission.Settings.Difference % prepareMission.Settings.Step);
 			SliderValue.text = prepareMission.Settings.Value.ToString();
 			Window.Calendar.Game.RefreshTurn();
 		}
@@ -308,6 +308,7 @@ namespace Politics
 					if(prepareParty != null)
 					{
 						Destroy(PartyBox.GetChild(0).gameObject);
+						prepareMission.Settings.Data.Remove(prepareParty.ID);
 					}
 					prepareParty = pbox.Party;
 					prepareMission.Settings.Data.Add(prepareParty.ID);
@@ -332,6 +333,7 @@ namespace Politics
 					if(prepareIdeology != null)
 					{
 						Destroy(IdeologyBox.GetChild(0).gameObject);
+						prepareMission.Settings.Data.Remove(prepareIdeology.ID);
 					}
 					prepareIdeology = ibox.Ideology;
 					prepareMission.Settings.Data.Add(prepareIdeology.ID);
@@ -358,6 +360,10 @@ namespace Politics
 					case 15:
 					case 2:
 						if(prepareParty != null) return(true);
+						break;
+					case 19:
+					case 20:
+						if(prepareIdeology != null) return(true);
 						break;
 					default:
 						return(true);
