@@ -73,6 +73,10 @@ namespace Politics.Tests
 			TestGame.Press("UIStandard.TimeInput = 1000");
 			TestGame.Press("UIStandard.OnEditEnd");
 			Assert.Equal(Instance.minYear.ToString(), Lib.UI.Standard.TimeInput.text);
+			TestGame.Press("UIStandard.TimeInput =");
+			TestGame.Press("UIStandard.OnEditEnd");
+			Assert.Equal(Instance.minYear.ToString(), Lib.UI.Standard.TimeInput.text);
+			Assert.Equal(Instance.minYear, Lib.UI.Standard.TimeSlider.value);
 		}
 
 		// N3
@@ -118,6 +122,12 @@ namespace Politics.Tests
 			Assert.Equal(0, Settings.Data.Advanced.Speed);
 			Assert.Equal(20, Settings.Data.Advanced.startPercentageValue);
 			Assert.Equal(Language.System.Slow, Lib.UI.Advanced.SpeedValue.text);
+			TestGame.Press("UIAdvanced.TimeInput = 1990");
+			TestGame.Press("UIAdvanced.OnEditEnd");
+			TestGame.Press("UIAdvanced.TimeInput = 99999999999");
+			TestGame.Press("UIAdvanced.OnEditEnd");
+			Assert.Equal("1990", Lib.UI.Advanced.TimeInput.text);
+			Assert.Equal(1990, Settings.Data.Advanced.startYear);
 		}
 
 		[Fact]

@@ -250,8 +250,10 @@ namespace Politics
 
         public void OnEditEnd()
         {
-            if (System.Int32.Parse(TimeInput.text) < Instance.minYear) TimeInput.text = Instance.minYear.ToString();
-            else if (System.Int32.Parse(TimeInput.text) > Instance.maxYear) TimeInput.text = Instance.maxYear.ToString();
+            int a;
+            if (!System.Int32.TryParse(TimeInput.text, out a)) TimeInput.text = Settings.Data.Advanced.startYear.ToString();
+            else if (a < Instance.minYear) TimeInput.text = Instance.minYear.ToString();
+            else if (a > Instance.maxYear) TimeInput.text = Instance.maxYear.ToString();
             Settings.Data.Advanced.startYear = System.Int32.Parse(TimeInput.text);
             Settings.Data.Advanced.startWeek = 1;
             Settings.Save();

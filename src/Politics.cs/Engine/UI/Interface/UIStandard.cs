@@ -114,8 +114,10 @@ namespace Politics
 
         public void OnEditEnd()
         {
-            if (int.Parse(TimeInput.text) < Instance.minYear) TimeInput.text = Instance.minYear.ToString();
-            else if (int.Parse(TimeInput.text) > Instance.maxYear) TimeInput.text = Instance.maxYear.ToString();
+            int a;
+            if (!int.TryParse(TimeInput.text, out a)) TimeInput.text = TimeSlider.value.ToString("F0");
+            else if (a < Instance.minYear) TimeInput.text = Instance.minYear.ToString();
+            else if (a > Instance.maxYear) TimeInput.text = Instance.maxYear.ToString();
 
             TimeSlider.value = int.Parse(TimeInput.text);
             Settings.Save();
