@@ -26,7 +26,7 @@ namespace Politics
         internal static string lastVersion;
         internal static int lastBuild;
 
-        internal static bool updateAvailable { get { return lastVersion.CompareTo(Main.Version) > 0 ? true : false; } }
+        internal static bool updateAvailable { get { return lastBuild > Main.Build ? true : false; } }
 
         internal override void RefreshStart()
         {
@@ -107,19 +107,7 @@ namespace Politics
                                     string[] split = entries[i].Remove(0, 3).Split('$');
                                     string source = split[1].Replace(" ", string.Empty);
                                     WWW www = new WWW(source);
-                                    while (!www.isDone) { }
-
-                                    if (www.bytesDownloaded > 0)
-                                    {
-                                        photo.Image.rectTransform.sizeDelta = new Vector2(int.Parse(split[2]), int.Parse(split[3]));
-                                        photo.Image.sprite = Sprite.Create(www.texture, new Rect(0, 0, 400, 200), new Vector2(0.5f, 0.5f), 100f);
-
-                                        if (split.Length > 4)
-                                        {
-                                            photo.Image.raycastTarget = true;
-                                            photo.Link = split[4];
-                                        }
-                                    }
+                                    Main.Mono.StartCoroutine(ImageRoutine(photo, split, www));
                                 }
                                 catch (Exception ex)
                                 {
@@ -200,6 +188,23 @@ namespace Politics
                 Text = www.text;
 
             Stop();
+        }
+
+        private static IEnumerator ImageRoutine(UINewsImage photo, string[] split, WWW www)
+        {
+            yield return www;
+
+            if (photo != null && www.bytesDownloaded > 0)
+            {
+                photo.Image.rectTransform.sizeDelta = new Vector2(int.Parse(split[2]), int.Parse(split[3]));
+                photo.Image.sprite = Sprite.Create(www.texture, new Rect(0, 0, 400, 200), new Vector2(0.5f, 0.5f), 100f);
+
+                if (split.Length > 4)
+                {
+                    photo.Image.raycastTarget = true;
+                    photo.Link = split[4];
+                }
+            }
         }
 
         private static IEnumerator AnimationRoutine()
