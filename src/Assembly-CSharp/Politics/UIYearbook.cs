@@ -57,6 +57,8 @@ namespace Politics
             BudgetName.text = Language.System.Budget;
             CorruptionName.text = Language.System.Corruption;
             VotersName.text = Language.System.Voters;
+            MoneyName.text = Language.System.Money;
+            BlackName.text = Language.System.Black;
             PointsName.text = Language.System.Points;
         }
 

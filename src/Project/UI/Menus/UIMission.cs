@@ -59,7 +59,8 @@ namespace Politics {
 			if(Mission.Money > 0) {
 				RewardMoney.SetActive(true);
 				RewardMoneyValue.text = Mission.Money.ToString();
-			} else if(Mission.Black > 0) {
+			}
+			if(Mission.Black > 0) {
 				RewardBlack.SetActive(true);
 				RewardBlackValue.text = Mission.Black.ToString();
 			}

@@ -80,6 +80,7 @@ namespace Politics
                 yield return null;
             }
 
+            rect.anchoredPosition = new Vector2(posx, posy);
             RAnimation = null;
             yield break;
         }
@@ -105,6 +106,7 @@ namespace Politics
                 yield return null;
             }
 
+            rect.anchoredPosition = new Vector2(posx, posy);
             RAnimation = null;
             yield break;
         }
@@ -130,6 +132,7 @@ namespace Politics
                 yield return null;
             }
 
+            rect.anchoredPosition = new Vector2(posx, posy);
             RAnimation = null;
             yield break;
         }

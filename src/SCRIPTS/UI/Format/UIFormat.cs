@@ -51,6 +51,8 @@ namespace Politics
 
 			foreach (string word in words)
 			{
+				GameObject icon = null;
+
 				// Find Change Word
 				if (word.Length > 0 && word[0] == '$' && word.Length > 1)
 				{
@@ -72,7 +74,7 @@ namespace Politics
 								else break;
 							}
 
-							if (word[index] == '.')
+							if (word.Length > index && word[index] == '.')
 							{
 								index++;
 
@@ -84,11 +86,12 @@ namespace Politics
 							}
 
 							o = Object.Instantiate(Image, line, false);
-							o.GetComponent<Image>().sprite = UI.Sprite(int.Parse(a), int.Parse(b));
+							o.GetComponent<Image>().sprite = UI.Sprite(int.Parse(a), b.Length > 0 ? int.Parse(b) : 0);
 							width = 50F + (h_spacing * 2);
 
 							if (word.Last() == ',')
 							{
+								icon = o;
 								o = Object.Instantiate(Text, line, false);
 								o.GetComponent<Text>().text = ", ";
 
@@ -148,6 +151,7 @@ namespace Politics
 					line.GetComponent<HorizontalLayoutGroup>().padding.top = LinePadding.top;
 					line.GetComponent<HorizontalLayoutGroup>().padding.bottom = LinePadding.bottom;
 
+					if (icon != null) icon.transform.SetParent(line);
 					o.transform.SetParent(line);
 					wordwidth = width;
 				}

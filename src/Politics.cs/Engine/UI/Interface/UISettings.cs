@@ -55,8 +55,10 @@ namespace Politics
             {
                 HintName.font = Language.Bold;
                 QualityName.font = Language.Bold;
+                BatteryName.font = Language.Bold;
                 SoundName.font = Language.Bold;
                 VibrationName.font = Language.Bold;
+                FullscreenName.font = Language.Bold;
                 BackName.font = Language.Bold;
                 LanguageName.font = Language.Bold;
                 loadedScript = Language.Current.Script.ID;
