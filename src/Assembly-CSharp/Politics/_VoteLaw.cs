@@ -384,10 +384,10 @@ namespace Politics
                         default:
                             break;
                         case 3:
-                            Person.Party.RemoveVoters(_Random.Range(0f, 0.2f));
+                            Person.Party.RemoveVoters(_Random.Range(0f, 0.4f));
                             break;
                         case 2:
-                            Person.Party.RemoveVoters(_Random.Range(0f, 0.4f));
+                            Person.Party.RemoveVoters(_Random.Range(0f, 0.2f));
                             break;
                         case -2:
                             Person.Party.AddVoters(_Random.Range(0f, 0.2f));
@@ -401,10 +401,10 @@ namespace Politics
                         default:
                             break;
                         case 3:
-                            Person.Party.RemoveVoters(_Random.Range(0f, 0.2f));
+                            Person.Party.RemoveVoters(_Random.Range(0f, 0.4f));
                             break;
                         case 2:
-                            Person.Party.RemoveVoters(_Random.Range(0f, 0.4f));
+                            Person.Party.RemoveVoters(_Random.Range(0f, 0.2f));
                             break;
                         case -2:
                             Person.Party.AddVoters(_Random.Range(0f, 0.2f));

@@ -28,6 +28,10 @@ namespace Politics
 			Limit();
 			if (!Advertisements.Advertisement.isInitialized || !Advertisements.Advertisement.isSupported)
 			{
+				if (type == _Type.Skippable)
+				{
+					action();
+				}
 				return;
 			}
 			switch (type)

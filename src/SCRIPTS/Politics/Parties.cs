@@ -40,9 +40,15 @@ namespace Politics
 			_Thread.Run(delegate
 			{
 				FileStream fileStream = File.Create(filename);
-				Engine.Formatter.Serialize(fileStream, Data);
-				fileStream.Dispose();
-				fileStream.Close();
+				try
+				{
+					Engine.Formatter.Serialize(fileStream, Data);
+				}
+				finally
+				{
+					fileStream.Dispose();
+					fileStream.Close();
+				}
 			});
 		}
 

@@ -74,9 +74,15 @@ namespace Politics
                     file = File.Create(path);
                 }
 
-                Engine.Formatter.Serialize(file, Data);
-                file.Dispose();
-                file.Close();
+                try
+                {
+                    Engine.Formatter.Serialize(file, Data);
+                }
+                finally
+                {
+                    file.Dispose();
+                    file.Close();
+                }
             });
         }
 
@@ -201,7 +207,7 @@ namespace Politics
                 }
                 else
                 {
-                    Elements.Add(new List<int> { id, 1 });
+                    Elements.Add(new List<int> { id, add });
                     return;
                 }
             }

@@ -844,7 +844,7 @@ namespace Politics
                 {
                     Points -= a;
 
-                    if (Points < 0)
+                    while (Points < 0)
                     {
                         if (Value <= Min) { Points = 0; }
                         else

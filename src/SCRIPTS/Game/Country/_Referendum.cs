@@ -146,6 +146,11 @@ namespace Politics
             }
 
             float turnoutAdd = additionalVotesWrite + additionalVotesRemove;
+            if (turnoutAdd == 0)
+            {
+                additionalVotesWrite = additionalVotesRemove = 1;
+                turnoutAdd = 2;
+            }
 
             switch (Mode)
             {

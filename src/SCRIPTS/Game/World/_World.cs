@@ -204,12 +204,12 @@ namespace Politics
                     case 71: _Analytics.Add("game_year70"); break;
                 }
                 MainIdeology.Add(Lib.Ideologies.Where(x => x.ID != MainIdeology.Last()).RandomOrDefault().ID);
-                parameterID = Instance.Country.ParametersActive.RandomOrDefault().ID;
                 RankPopulationChange[0].Points++;
                 int second = _Math.RoundDown(Countries.Count / 2f);
                 for (int i = 0; i < second; i++) RankPopulationChange[i].Points++;
                 int parameterReference = RankParametersValue[0];
                 for (int i = 0; i < Countries.Count; i++) if (RankParametersValue[i] == parameterReference) RankParameters[parameterID - 1][i].Points++;
+                parameterID = Instance.Country.ParametersActive.RandomOrDefault().ID;
                 Instance.Country.AddYearbook();
                 foreach (_Country country in Instance.Country.Competitors) country.AddYearbookAI();
                 Yearbooks.Last().Release();

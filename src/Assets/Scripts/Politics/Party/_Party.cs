@@ -453,9 +453,9 @@ namespace Politics
 
                 case _Type.Random:
                     x.AcronymOriginal = "NP";
-                    x.AcronymInternational = "CP";
+                    x.AcronymInternational = "NP";
                     x.NameOriginal = "New Party";
-                    x.NameInternational = "Custom Party";
+                    x.NameInternational = "New Party";
                     break;
             }
             x.ColorID = 1;
@@ -519,7 +519,7 @@ namespace Politics
         internal _Person President { get { return Members.Find(x => x.Degree == _Person._Degree.President); } }
         internal List<_Person> Activists { get { return Members.FindAll(x => x.Degree == _Person._Degree.Activist); } }
         internal List<_Person> Lawmakers { get { return Members.FindAll(x => x.Degree == _Person._Degree.Lawmaker); } }
-        internal float LawmakersPercent { get { return (float)Lawmakers.Count / Country.Parliament.Seats.Count; } }
+        internal float LawmakersPercent { get { return (float)Lawmakers.Count / Country.Parliament.Seats.Count * 100; } }
         internal float Age { get { return (float)Members.Sum(x => x.Age) / Members.Count; } }
 
         internal _Person AddLawmaker()

@@ -86,7 +86,7 @@ namespace Politics {
       internal void EndWeek() {
         float probability = 0.3f;
         if (Instance.Year > 1) {
-          switch (_Math.Switch((float)Instance.Country.RankPopulation, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch((float)Country.RankPopulation, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -95,7 +95,7 @@ namespace Politics {
             case 5: probability *= 0.9f; break;
           }
 
-          switch (_Math.Switch((float)Instance.Country.Rank, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -115,7 +115,7 @@ namespace Politics {
           case _Difficulty._Main.M7: probability *= 1.08f; break;
         }
 
-        switch (_Math.Switch((float)Instance.Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
+        switch (_Math.Switch((float)Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
           case 0: probability *= 0.7f; break;
           case 1: probability *= 0.8f; break;
           case 2: probability *= 0.9f; break;
@@ -135,7 +135,7 @@ namespace Politics {
           if (_Random.Probability(0.3f)) {
             probability = 0.5f;
             if (Instance.Year > 1) {
-              switch (_Math.Switch((float)Instance.Country.Rank, 2, 4, 6, 8, 10)) {
+              switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
                 case 0: probability += 0.1f; break;
                 case 1: probability += 0.06f; break;
                 case 2: probability += 0.04f; break;
@@ -369,11 +369,11 @@ namespace Politics {
               Ideologies[a, 1] += b.Ideologies.First(x => x.ID == Lib.Ideologies[a].ID).Number;
           }
 
-          this.Ideologies.Add(new _Ideology(0, Lib.Ideologies[a]));
+          this.Ideologies.Add(new _Ideology(Ideologies[a, 1], Lib.Ideologies[a]));
         }
 
         foreach (_Ideology b in this.Ideologies) {
-          var citizens = _Math.RoundDown(population * b.Number / Lib.Ideologies.Length);
+          var citizens = _Math.RoundDown(population * b.Number / this.Ideologies.Sum(x => x.Number));
           for (int c = 0; c < citizens; c++)
             Citizens.Add(new _Citizen(0, b.ID));
         }
@@ -762,6 +762,7 @@ namespace Politics {
     }
     internal void StopAnimation() {
       Main.Engine.StopCoroutine(RRoutine);
+      RRoutine = null;
     }
 
 
@@ -1406,7 +1407,7 @@ namespace Politics {
           } else {
             Citizens.Add(new _Citizen(
               age,
-              Ideologies.RandomIndex()
+              Ideologies.Random().ID
             ));
           }
         }
@@ -2032,7 +2033,7 @@ namespace Politics {
                   mode = _Law._Mode.Remove;
 
                   if (Country.Budget < -50 && _Random.Probability(0.3f))
-                    l = Country.AvailableLawsRemove.FindAll(x => x.Data.Budget > 0);
+                    l = Country.AvailableLawsRemove.FindAll(x => x.Data.Budget < 0);
                   if (Country.Budget > 200 && Country.BudgetBalance > 0 && _Random.Probability(0.3f))
                     l = Country.AvailableLawsRemove.FindAll(x => x.budget > 0);
                   if (l == null) l = Country.AvailableLawsRemove.FindAll(x => (int)x.Data.Change == level);
@@ -2075,6 +2076,9 @@ namespace Politics {
                           }
                         }
                       }
+
+                      if (law != null)
+                        break;
                     }
 
                     if (law == null) {
@@ -2132,7 +2136,7 @@ namespace Politics {
           foreach (_Party party in list.OrderByDescending(x => x.Lawmakers.Count).ToList()) {
             if (_Random.Probability(0.1f)) {
               var e = new _Event(Lib.Events[0], 0);
-              e.personID = list.Random().Leader.ID;
+              e.personID = party.Leader.ID;
               e.Turns = _Random.Range(2, 6);
               e.TurnsLeft = e.Turns;
               Country.Calendar.Add(e, Instance.Turn, _Calendar.Mode.Eventually);
