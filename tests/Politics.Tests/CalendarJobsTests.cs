@@ -118,6 +118,21 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void AReferendumOnALawNoIdeologyMindsSplitsTheDecidedVoters()
+		{
+			// C3
+			TestGame.NewStandardGame();
+			// Voting duty (law 94) leans only to ideologies 2 and 3; with 1 and 4 the largest and 1 the main one, no leaning moves a vote.
+			foreach (_Ideology ideology in Instance.Country.Ideologies) ideology.Number = new[] { 40, 20, 10, 30 }[ideology.ID - 1];
+			Instance.World.MainIdeology.Add(1);
+			var referendum = Due(new _Referendum(_Law._Mode.Write, new _Law(Lib.Laws[94]), Instance.Party.Leader));
+			Assert.True(referendum.Checked);
+			int decided = (int)(referendum.Turnout * 0.8f);
+			Assert.Equal(referendum.Turnout, referendum.Yes + referendum.No);
+			Assert.True(referendum.Yes >= decided / 2 && referendum.No >= decided / 2);
+		}
+
+		[Fact]
 		public void RunAPoll()
 		{
 			// C4

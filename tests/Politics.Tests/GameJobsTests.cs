@@ -503,6 +503,26 @@ namespace Politics.Tests
 			Assert.Empty(world.Windows);
 		}
 
+		[Fact]
+		public void TheYearEndScoresTheYearsGoalAndRenewsTheCitizens()
+		{
+			TestGame.NewStandardGame();
+			Instance.Data.Turn = _Year.WeekNumber;
+			_Country rival = Instance.Country.Competitors[0];
+			// The goal is Health, where Freeland holds 3 (public healthcare) and Valverde at most 1; Valverde holds 3 or 4
+			// of every other parameter, above Freeland. Valverde's population gains the most, so its points come from that.
+			Instance.World.parameterID = 1;
+			foreach (var parameter in rival.AI.Parameters) parameter[1] = parameter[0] == 1 ? 0 : 4;
+			rival.AI.Population += 1000;
+			// Every citizen turns 100 at the year end and a newborn takes their place.
+			foreach (_Citizen citizen in Instance.Country.Citizens) citizen.Age = 99;
+			int points = Instance.Country.Points;
+			// Fixed dice: the next year's goal, if drawn before the scoring, is another parameter.
+			NextWeek(() => _Random.Value = new Random(1));
+			Assert.Equal(points + 1, Instance.Country.Points);
+			Assert.All(Instance.Country.Citizens, x => Assert.Contains(Lib.Ideologies, y => y.ID == x.ideologyID));
+		}
+
 		// G17
 		[Fact]
 		public void ContextHelpPages()

@@ -75,6 +75,17 @@ namespace Politics.Tests
 			Assert.Equal(Instance.minYear.ToString(), Lib.UI.Standard.TimeInput.text);
 		}
 
+		[Fact]
+		public void CitizensStartWithTheIdeologiesOfTheCountrysParties()
+		{
+			TestGame.NewStandardGame();
+			// Freeland's parties lean to ideologies 1-4 with positive weights 4, 5, 3 and 2 of 14: its 120 citizens are
+			// shared by them, and the two left over take any ideology.
+			int[] share = { 34, 42, 25, 17 };
+			for (int id = 1; id <= 4; id++)
+				Assert.InRange(Instance.Country.Citizens.Count(x => x.ideologyID == id), share[id - 1], share[id - 1] + 2);
+		}
+
 		// N3
 		[Fact]
 		public void AdvancedGameStartsWithItsOptions()
