@@ -78,9 +78,15 @@ namespace Politics
             Directory.CreateDirectory(Path);
 
             FileStream file = File.Create(data.Directory);
-            Engine.Formatter.Serialize(file, data);
-            file.Dispose();
-            file.Close();
+            try
+            {
+                Engine.Formatter.Serialize(file, data);
+            }
+            finally
+            {
+                file.Dispose();
+                file.Close();
+            }
 
             int index = Saves.FindIndex(x => x.ID == data.ID);
 

@@ -62,9 +62,15 @@ namespace Politics
                         else
                                 __stream = File.Create(Path);
                                 
-                        Engine.Formatter.Serialize (__stream, Data);
-                        __stream.Dispose ();
-                        __stream.Close ();
+                        try
+                        {
+                                Engine.Formatter.Serialize (__stream, Data);
+                        }
+                        finally
+                        {
+                                __stream.Dispose ();
+                                __stream.Close ();
+                        }
                 }
 
                 public static void Wipe ()

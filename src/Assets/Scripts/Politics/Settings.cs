@@ -91,9 +91,15 @@ namespace Politics
                     file = File.Create(path);
                 }
 
-                Engine.Formatter.Serialize(file, Data);
-                file.Dispose();
-                file.Close();
+                try
+                {
+                    Engine.Formatter.Serialize(file, Data);
+                }
+                finally
+                {
+                    file.Dispose();
+                    file.Close();
+                }
             });
         }
 
