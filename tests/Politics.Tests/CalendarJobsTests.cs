@@ -153,29 +153,6 @@ namespace Politics.Tests
 			Assert.Equal(poll.intData.Select(x => string.Join(" ", x.Skip(1).Where(n => n > 0))), page.Elements.Select(x => string.Join(" ", x.Values.Select(v => v.text).Where(v => v != ""))));
 		}
 
-		[Fact]
-		public void GiveAnInterview()
-		{
-			// C5
-			TestGame.NewStandardGame();
-			_Week week = OpenFreeWeek(2);
-			TestGame.Press("UICalendarMenu.InterviewButton");
-			TestGame.Press("UICalendarInterview.OpenPersons");
-			TestGame.Press("PersonBox(Clone)[0]:UIPersonElement.Select");
-			TestGame.Press("UICalendarInterview.OpenMedia");
-			TestGame.Press("UIMediaBox.Select");
-			TestGame.Press("UIGame.Turn");
-			var interview = Assert.IsType<_Interview>(week.Element);
-			TestGame.Turns(2);
-			TestGame.Press("UICalendarInterview.OpenMissions");
-			TestGame.Press("MissionBox(Clone)[0]:UIMissionBox.Select");
-			int popularity = interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points;
-			TestGame.Press("UIGame.Turn");
-			Assert.True(interview.Checked);
-			Assert.True(interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points > popularity);
-			Assert.Contains(interview.Mission, Instance.Party.Missions);
-		}
-
 		static _Interview InterviewDue()
 		{
 			TestGame.NewStandardGame();
@@ -189,6 +166,20 @@ namespace Politics.Tests
 			var interview = Assert.IsType<_Interview>(week.Element);
 			TestGame.Turns(2);
 			return interview;
+		}
+
+		[Fact]
+		public void GiveAnInterview()
+		{
+			// C5
+			_Interview interview = InterviewDue();
+			TestGame.Press("UICalendarInterview.OpenMissions");
+			TestGame.Press("MissionBox(Clone)[0]:UIMissionBox.Select");
+			int popularity = interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points;
+			TestGame.Press("UIGame.Turn");
+			Assert.True(interview.Checked);
+			Assert.True(interview.Member.Popularity.Value * 100 + interview.Member.Popularity.Points > popularity);
+			Assert.Contains(interview.Mission, Instance.Party.Missions);
 		}
 
 		static void PickMission(int id)
