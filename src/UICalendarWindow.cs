@@ -1,7 +1,6 @@
 namespace Politics
 {
     using System;
-    using Dorranix;
     using UnityEngine;
     using UnityEngine.UI;
 

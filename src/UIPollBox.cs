@@ -1,5 +1,4 @@
 using System;
-using Dorranix;
 using UnityEngine;
 using UnityEngine.UI;
 

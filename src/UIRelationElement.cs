@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dorranix;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -50,7 +49,7 @@ namespace Politics
 			}
 			if (num < 0f)
 			{
-				this.Value.color = Dorranix._Color.ToColor("FF4949FF");
+				this.Value.color = _Color.ToColor("FF4949FF");
 			}
 			if (num == 0f)
 			{

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Linq;
-using Lanratra;
 using UnityEngine.UI;
 
 namespace Politics

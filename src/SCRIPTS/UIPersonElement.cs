@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using Lanratra;
 using UnityEngine.UI;
-using Lanratra.Engine;
 
 namespace Politics
 {

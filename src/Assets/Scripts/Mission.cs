@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static Obvitia;
 using static Politics.Instance;
 using Random = UnityEngine.Random;
 using System.Xml.Serialization;
-using static Politics._DataHelp;
 
 namespace Politics{
 public class _MissionData : _Data{

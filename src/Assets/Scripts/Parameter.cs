@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using static Obvitia;
 using static Politics.Instance;
 using System.Xml.Serialization;
-using static Politics._DataHelp;
 
 namespace Politics{
 public class _ParameterData : _Data{

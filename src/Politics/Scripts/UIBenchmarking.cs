@@ -1,5 +1,3 @@
-using Lanratra;
-using Lanratra.Engine;
 using UnityEngine;
 using UnityEngine.UI;
 

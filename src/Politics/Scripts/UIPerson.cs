@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Lanratra;
-using Lanratra.Engine;
 using UnityEngine.UI;
 
 namespace Politics

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Linq;
-using Lanratra;
-using Lanratra.Engine;
 using UnityEngine.UI;
 
 namespace Politics

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UTJ;
 using System;
 using System.Collections;
 using System.Collections.Generic;

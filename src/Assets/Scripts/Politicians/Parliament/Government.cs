@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static UnityEngine.GameObject;
-using static Obvitia;
 using static Politics.Instance;
 using Random = UnityEngine.Random;
 

@@ -1,16 +1,7 @@
 using System;
 using UnityEngine;
 
-// Names the files import and use nothing from.
-namespace Lanratra.Engine { }
-namespace UTJ { }
-public static class Obvitia { }
 namespace Politics
-{
-	public static class _DataHelp { }
-}
-
-namespace Dorranix
 {
 	public static class _Color
 	{
