@@ -26,19 +26,19 @@ namespace Politics
 		{
 			if (this.Elements != null)
 			{
-				foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+				foreach (UIWorldRankElement element in this.Elements)
 				{
-					UnityEngine.Object.Destroy(uiworldRankElement.gameObject);
+					UnityEngine.Object.Destroy(element.gameObject);
 				}
 			}
 			this.Elements = new List<UIWorldRankElement>();
 			foreach (_Country country in Instance.World.Countries)
 			{
-				UIWorldRankElement uiworldRankElement2 = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
-				uiworldRankElement2.Country = country;
-				uiworldRankElement2.Mode = 1;
-				uiworldRankElement2.RefreshStart();
-				this.Elements.Add(uiworldRankElement2);
+				UIWorldRankElement element = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
+				element.Country = country;
+				element.Mode = 1;
+				element.RefreshStart();
+				this.Elements.Add(element);
 			}
 			this.Refresh();
 		}
@@ -52,10 +52,10 @@ namespace Politics
 		{
 			this.Icon.sprite = Lib.Parameters.FirstOrDefault((_ParameterData x) => x.ID == Instance.World.parameterID).SpritePoints;
 			this.Title.text = Language.Parameters[Instance.World.parameterID];
-			foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+			foreach (UIWorldRankElement element in this.Elements)
 			{
-				uiworldRankElement.Rank.text = uiworldRankElement.Country.Rank + ".";
-				uiworldRankElement.Refresh();
+				element.Rank.text = element.Country.Rank + ".";
+				element.Refresh();
 			}
 			this.Order();
 		}

@@ -24,19 +24,19 @@ namespace Politics
 		{
 			if (this.Elements != null)
 			{
-				foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+				foreach (UIWorldRankElement element in this.Elements)
 				{
-					UnityEngine.Object.Destroy(uiworldRankElement.gameObject);
+					UnityEngine.Object.Destroy(element.gameObject);
 				}
 			}
 			this.Elements = new List<UIWorldRankElement>();
 			foreach (_Country country in Instance.World.Countries)
 			{
-				UIWorldRankElement uiworldRankElement2 = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
-				uiworldRankElement2.Country = country;
-				uiworldRankElement2.Mode = 2;
-				uiworldRankElement2.RefreshStart();
-				this.Elements.Add(uiworldRankElement2);
+				UIWorldRankElement element = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
+				element.Country = country;
+				element.Mode = 2;
+				element.RefreshStart();
+				this.Elements.Add(element);
 			}
 			this.Refresh();
 		}
@@ -50,10 +50,10 @@ namespace Politics
 		internal override void Refresh()
 		{
 			this.Order();
-			foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+			foreach (UIWorldRankElement element in this.Elements)
 			{
-				uiworldRankElement.Rank.text = uiworldRankElement.Country.RankPopulation + ".";
-				uiworldRankElement.Refresh();
+				element.Rank.text = element.Country.RankPopulation + ".";
+				element.Refresh();
 			}
 		}
 

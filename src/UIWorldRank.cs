@@ -24,18 +24,18 @@ namespace Politics
 		{
 			if (this.Elements != null)
 			{
-				foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+				foreach (UIWorldRankElement element in this.Elements)
 				{
-					UnityEngine.Object.Destroy(uiworldRankElement.gameObject);
+					UnityEngine.Object.Destroy(element.gameObject);
 				}
 			}
 			this.Elements = new List<UIWorldRankElement>();
 			foreach (_Country country in Instance.World.Countries)
 			{
-				UIWorldRankElement uiworldRankElement2 = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
-				uiworldRankElement2.Country = country;
-				uiworldRankElement2.RefreshStart();
-				this.Elements.Add(uiworldRankElement2);
+				UIWorldRankElement element = UnityEngine.Object.Instantiate<UIWorldRankElement>(this.Element, this.Vertical, false);
+				element.Country = country;
+				element.RefreshStart();
+				this.Elements.Add(element);
 			}
 			this.Refresh();
 		}
@@ -49,10 +49,10 @@ namespace Politics
 		internal override void Refresh()
 		{
 			this.Order();
-			foreach (UIWorldRankElement uiworldRankElement in this.Elements)
+			foreach (UIWorldRankElement element in this.Elements)
 			{
-				uiworldRankElement.Rank.text = uiworldRankElement.Country.Rank + ".";
-				uiworldRankElement.Refresh();
+				element.Rank.text = element.Country.Rank + ".";
+				element.Refresh();
 			}
 		}
 
