@@ -27,9 +27,9 @@ namespace Politics
 		{
 			if (this.Elements != null)
 			{
-				foreach (UIYearbookBox uiyearbookBox in this.Elements)
+				foreach (UIYearbookBox box in this.Elements)
 				{
-					UnityEngine.Object.Destroy(uiyearbookBox.gameObject);
+					UnityEngine.Object.Destroy(box.gameObject);
 				}
 			}
 			this.Elements = new List<UIYearbookBox>();
@@ -38,10 +38,10 @@ namespace Politics
 			orderby x.Year.ID descending
 			select x)
 			{
-				UIYearbookBox uiyearbookBox2 = UnityEngine.Object.Instantiate<UIYearbookBox>(Lib.Prefab.YearBookBox, this.Vertical, false);
-				uiyearbookBox2.Yearbook = yearbook;
-				uiyearbookBox2.Initialize(this.Window);
-				this.Elements.Add(uiyearbookBox2);
+				UIYearbookBox box = UnityEngine.Object.Instantiate<UIYearbookBox>(Lib.Prefab.YearBookBox, this.Vertical, false);
+				box.Yearbook = yearbook;
+				box.Initialize(this.Window);
+				this.Elements.Add(box);
 			}
 		}
 
