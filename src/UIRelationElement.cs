@@ -36,10 +36,10 @@ namespace Politics
 				this.Ideology[1].gameObject.SetActive(true);
 				this.Ideology[1].sprite = this.Party.Ideologies.OrderByDescending((_Ideology x) => x.Number).ToList<_Ideology>()[1].Data.Sprite;
 			}
-			float num = Instance.Country.RelationsParties.Value(Instance.Party, this.Party);
-			this.ThumbTransform.anchoredPosition = new Vector3(Mathf.Clamp(num * 11.25f, -250f, 250f), 0f);
-			this.Value.text = num.ToString();
-			if (num >= 15f)
+			float relation = Instance.Country.RelationsParties.Value(Instance.Party, this.Party);
+			this.ThumbTransform.anchoredPosition = new Vector3(Mathf.Clamp(relation * 11.25f, -size, size), 0f);
+			this.Value.text = relation.ToString();
+			if (relation >= 15f)
 			{
 				this.Coalition.gameObject.SetActive(true);
 			}
@@ -47,16 +47,16 @@ namespace Politics
 			{
 				this.Coalition.gameObject.SetActive(false);
 			}
-			if (num < 0f)
+			if (relation < 0f)
 			{
 				this.Value.color = _Color.ToColor("FF4949FF");
 			}
-			if (num == 0f)
+			if (relation == 0f)
 			{
 				this.ThumbIcon.color = Color.yellow;
 				return;
 			}
-			this.ThumbIcon.color = ((num > 0f) ? Color.green : Color.red);
+			this.ThumbIcon.color = ((relation > 0f) ? Color.green : Color.red);
 		}
 	}
 }
