@@ -116,7 +116,7 @@ namespace Politics
 				y = 450;
 				break;
 			}
-			this.RectTransform.anchoredPosition = new Vector2(0f, (float)y);
+			this.RectTransform.anchoredPosition = new Vector2(0f, y);
 			if (this.currentElement != null)
 			{
 				this.General.SetActive(true);
