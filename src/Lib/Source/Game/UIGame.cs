@@ -274,8 +274,7 @@ namespace Politics
         internal void Default()
         {
             Instance.Country.Parliament.Reset();
-            int i = Windows.Count - 1;
-            for (int k = i; k >= 0; k--) 
+            for (int k = Windows.Count - 1; k >= 0; k--) 
                 Windows[k].Close();
             if (!UI.Drag) 
             {
