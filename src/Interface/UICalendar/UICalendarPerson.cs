@@ -198,10 +198,10 @@ namespace Politics
             if (this.Element.Checked == false)
             {
                 this.Element.vote_begin(n);
-                foreach (UICalendarPersonElement vote in this.PersonEntries)
+                foreach (UICalendarPersonElement person_entry in this.PersonEntries)
                 {
-                    vote.Vote.Icon.gameObject.SetActive(false);
-                    vote.Vote.Count.gameObject.SetActive(true);
+                    person_entry.Vote.Icon.gameObject.SetActive(false);
+                    person_entry.Vote.Count.gameObject.SetActive(true);
                 }
             }
         }
