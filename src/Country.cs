@@ -86,7 +86,7 @@ namespace Politics {
       internal void EndWeek() {
         float probability = 0.3f;
         if (Instance.Year > 1) {
-          switch (_Math.Switch((float)Country.RankPopulation, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch(Country.RankPopulation, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -95,7 +95,7 @@ namespace Politics {
             case 5: probability *= 0.9f; break;
           }
 
-          switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch(Country.Rank, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -115,7 +115,7 @@ namespace Politics {
           case _Difficulty._Main.M7: probability *= 1.08f; break;
         }
 
-        switch (_Math.Switch((float)Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
+        switch (_Math.Switch(Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
           case 0: probability *= 0.7f; break;
           case 1: probability *= 0.8f; break;
           case 2: probability *= 0.9f; break;
@@ -135,7 +135,7 @@ namespace Politics {
           if (_Random.Probability(0.3f)) {
             probability = 0.5f;
             if (Instance.Year > 1) {
-              switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
+              switch (_Math.Switch(Country.Rank, 2, 4, 6, 8, 10)) {
                 case 0: probability += 0.1f; break;
                 case 1: probability += 0.06f; break;
                 case 2: probability += 0.04f; break;
@@ -1976,7 +1976,7 @@ namespace Politics {
 
         float probability;
 
-        var temp = (Instance.Party.CompetitorsParliament as _Party[]).ToList();
+        var temp = Instance.Party.CompetitorsParliament.ToList();
         if (temp == null) return;
 
         if (_Random.Probability(Instance.Party.Lawmakers.Count > 0 ? _Math.Linear(Country.Data.Activeness, 30, 90, 0.7f, 0.85f) : _Math.Linear(Country.Data.Activeness, 30, 90, 0.5f, 0.65f))) {

@@ -281,7 +281,7 @@ namespace Politics
             {
                 if (Person.Party != null)
                 {
-                    switch (_Math.Switch((float)l, Present.Count * 0.2f, Present.Count * 0.4f))
+                    switch (_Math.Switch(l, Present.Count * 0.2f, Present.Count * 0.4f))
                     {
                         case 0:
                             Person.Popularity.AddPoints(1);
@@ -366,7 +366,7 @@ namespace Politics
             {
                 if (Person.Party != null)
                 {
-                    switch (_Math.Switch((float)l, Present.Count * 0.2f, Present.Count * 0.4f))
+                    switch (_Math.Switch(l, Present.Count * 0.2f, Present.Count * 0.4f))
                     {
                         case 0:
                             Person.Party.RemoveVoters(_Random.Range(0.05f, 0.15f));
