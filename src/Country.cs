@@ -439,7 +439,7 @@ namespace Politics {
         var party = Politics.Parties.All.Find(x => x.ID == Instance.Data.PartyID).DeepClone();
         var mode = Instance._Data._StartVoters.Auto;
 
-        if (party.ID >= 100000) {
+        if (party.ID >= Politics.Parties.offsetID) {
           mode = Instance._Data._StartVoters.Custom;
         } else if (Instance.Data.startPercentage == Instance._Data._StartVoters.Custom) {
           mode = Instance._Data._StartVoters.Custom;
@@ -1926,7 +1926,7 @@ namespace Politics {
 
       #region PARTY - NEW
       private void set_parties_new(_Trend trend) {
-        if (Country.PartiesActive.Count < 7) {
+        if (Country.PartiesActive.Count < Politics.Parties.maxAllowed) {
           var list = new List<_Party>();
 
           var all = Politics.Parties.All
@@ -2105,7 +2105,7 @@ namespace Politics {
                   turn += _Random.Range(3, 15);
                 }
 
-                if (turn <= Instance.Year * 52) {
+                if (turn <= Instance.Year * _Year.WeekNumber) {
                   if (Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift)) {
                     switch (mode) {
                       case _Law._Mode.Write:
@@ -2227,7 +2227,7 @@ namespace Politics {
 
           var vote = new _Referendum(mode, law, law.Lawmaker);
 
-          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * 52);
+          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * _Year.WeekNumber);
           Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift);
 
           trend.Cooldown = _Random.Range(25, 100);
@@ -2290,7 +2290,7 @@ namespace Politics {
           a.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 1).Persons.Random();
           var vote = new _VoteLaw(mode, a, a.Lawmaker);
 
-          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * 52);
+          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * _Year.WeekNumber);
           Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift);
 
           trend.Cooldown = _Random.Range(70, 120);
