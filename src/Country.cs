@@ -864,7 +864,7 @@ namespace Politics {
         a += CorruptionActions;
         a += CorruptionLaws;
 
-        return Mathf.Min(Mathf.Max(a, 0), maxTurnout);
+        return Mathf.Min(Mathf.Max(a, 0), 100f);
       }
     }
     private float CorruptionActions;
@@ -880,7 +880,7 @@ namespace Politics {
     }
 
     internal void AddCorruption(int a) {
-      if (Corruption < maxTurnout)
+      if (Corruption < 100f)
         CorruptionActions += a;
     }
     internal void RemoveCorruption(int a) {
@@ -945,7 +945,7 @@ namespace Politics {
         foreach (_Law il in Constitution.Where(x => x.Amendments.Count > 0))
           amDem += il.Amendments.Sum(x => x.Data.Democracy);
 
-        return _Math.RoundUp(((amDem + Mathf.Abs(dMin)) / (dMax + Mathf.Abs(dMin))) * maxTurnout);
+        return _Math.RoundUp(((amDem + Mathf.Abs(dMin)) / (dMax + Mathf.Abs(dMin))) * 100f);
       }
     }
     #endregion
@@ -1264,13 +1264,13 @@ namespace Politics {
       get { return Citizens.FindAll(x => x.Age >= 18); }
     }
     internal float AdultsPercentage {
-      get { return ((float)Adults.Count / (float)Population) * maxTurnout; }
+      get { return ((float)Adults.Count / (float)Population) * 100f; }
     }
     internal List<_Citizen> Children {
       get { return Citizens.FindAll(x => x.Age < 18); }
     }
     internal float ChildrenPercentage {
-      get { return ((float)Children.Count / (float)Population) * maxTurnout; }
+      get { return ((float)Children.Count / (float)Population) * 100f; }
     }
     #endregion
 
@@ -2168,8 +2168,8 @@ namespace Politics {
         if (_Random.Probability(0.3f)) {
           _Mission.Add(6, true);
 
-          var min = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 25, 80, true));
-          var max = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 50, 300, true));
+          var min = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 25, 80, true));
+          var max = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 50, 300, true));
 
           trend.Cooldown = _Random.Range(min, max);
         }
@@ -2261,7 +2261,7 @@ namespace Politics {
           }
         }
 
-        presidentMan = (man / amount) * maxTurnout;
+        presidentMan = (man / amount) * 100f;
         presidentAge = _Random.Range(30, 60);
 
         trend.Cooldown = 100;
