@@ -351,7 +351,7 @@ namespace Politics {
         AddAvailableCitizens();
 
         // Citizens
-        var temp = Politics.Parties.All
+        var startParties = Politics.Parties.All
           .Where(x => x.Data.Country.ID == this.ID)
           .Where(x => x.Type == _Party._Type.Real)
           .Where(x => x.Data.Time.startYear <= Instance.Data.startYear)
@@ -364,7 +364,7 @@ namespace Politics {
         float population = Data.Population;
         for (int a = 0; a < Lib.Ideologies.Length; a++) {
           Ideologies[a, 0] = Lib.Ideologies[a].ID;
-          foreach (_Party b in temp) {
+          foreach (_Party b in startParties) {
             if (b.Ideologies.First(x => x.ID == Lib.Ideologies[a].ID).Number > 0)
               Ideologies[a, 1] += b.Ideologies.First(x => x.ID == Lib.Ideologies[a].ID).Number;
           }
@@ -378,15 +378,15 @@ namespace Politics {
             Citizens.Add(new _Citizen(0, b.ID));
         }
 
-        var index = population - Citizens.Count;
-        for (int a = 0; a < index; a++)
+        var remaining = population - Citizens.Count;
+        for (int a = 0; a < remaining; a++)
           Citizens.Add(new _Citizen(0, this.Ideologies.Random().ID));
 
         Citizens = Citizens.OrderBy(x => _Random.Value.Next()).ToList();
 
-        var age = 75f / population;
-        for (int index2 = 0; index2 < Citizens.Count; index2++)
-          Citizens[index2].Age = (int)(index2 * age);
+        var ageStep = 75f / population;
+        for (int i = 0; i < Citizens.Count; i++)
+          Citizens[i].Age = (int)(i * ageStep);
 
         LifeExpectancyValues.Add(Data.Life);
 
@@ -406,10 +406,10 @@ namespace Politics {
           Laws.Add(new _Law(id));
 
         foreach (_AmendmentData id in Lib.Amendments.Where(x => x.Countries.Contains(this.Data))) {
-          foreach (_Law id2 in Laws) {
-            if (id2.ID == id.Law.ID) {
-              id2.Amendments.Clear();
-              id2.Amendments.Add(new _Amendment(id));
+          foreach (_Law law in Laws) {
+            if (law.ID == id.Law.ID) {
+              law.Amendments.Clear();
+              law.Amendments.Add(new _Amendment(id));
             }
           }
         }
@@ -462,7 +462,7 @@ namespace Politics {
             break;
         }
 
-        var companions = temp.FindAll(x => x.ID != party.ID).DeepClone();
+        var companions = startParties.FindAll(x => x.ID != party.ID).DeepClone();
         var populationN = new float[companions.Count];
 
         for (int a = 0; a < companions.Count; a++) {
