@@ -1157,7 +1157,7 @@ namespace Politics {
       }
     }
     internal void SetDemands() {
-      var temp = Demands;
+      var remaining = Demands;
 
       foreach (_Ideology i in Ideologies) {
         i.Demands.Clear();
@@ -1174,15 +1174,15 @@ namespace Politics {
         .OrderByDescending(x => x.Percent)
         .ToList();
 
-      var count = Mathf.Min(_Math.RoundUp(temp / 2.5f), ideologies.Count);
+      var count = Mathf.Min(_Math.RoundUp(remaining / 2.5f), ideologies.Count);
 
       foreach (_Ideology ideology in ideologies) {
         for (int a = 0; a < count; a++) {
-          if (temp > 0) {
-            var index = additset.First(x => x[0] == ideology.ID);
-            index[1]++;
+          if (remaining > 0) {
+            var entry = additset.First(x => x[0] == ideology.ID);
+            entry[1]++;
 
-            temp--;
+            remaining--;
           } else break;
         }
 
@@ -1191,15 +1191,15 @@ namespace Politics {
       }
 
       var sum = ideologies.Sum(x => x.Percent);
-      var most = sum / temp;
+      var most = sum / remaining;
 
-      while (temp > 0) {
+      while (remaining > 0) {
         foreach (_Ideology ideology in ideologies.OrderByDescending(x => x.Percent % most)) {
-          if (temp > 0) {
-            var index = additset.Find(x => x[0] == ideology.ID);
-            index[1]++;
+          if (remaining > 0) {
+            var entry = additset.Find(x => x[0] == ideology.ID);
+            entry[1]++;
 
-            temp--;
+            remaining--;
           } else break;
         }
       }
