@@ -1431,11 +1431,11 @@ namespace Politics {
 
       var amount = _Random.Range(2, 3);
       for (int i = 0; i < amount; i++) {
-        var temp = new _Person(null, Data);
-        temp.Degree = _Person._Degree.None;
-        temp.Initialize(0);
+        var person = new _Person(null, Data);
+        person.Degree = _Person._Degree.None;
+        person.Initialize(0);
 
-        AvailableCitizens.Add(temp);
+        AvailableCitizens.Add(person);
       }
     }
 
@@ -1976,8 +1976,8 @@ namespace Politics {
 
         float probability;
 
-        var temp = Instance.Party.CompetitorsParliament.ToList();
-        if (temp == null) return;
+        var rivals = Instance.Party.CompetitorsParliament.ToList();
+        if (rivals == null) return;
 
         if (_Random.Probability(Instance.Party.Lawmakers.Count > 0 ? _Math.Linear(Country.Data.Activeness, 30, 90, 0.7f, 0.85f) : _Math.Linear(Country.Data.Activeness, 30, 90, 0.5f, 0.65f))) {
           switch (_Math.Switch(Country.Budget, -50, 0, 50)) {
@@ -2011,7 +2011,7 @@ namespace Politics {
 
               for (int i = 0; i < laws; i++) {
                 var party =
-                  temp.Where(x => x.Lawmakers.Count(y => y.Busy == 0) > 0)
+                  rivals.Where(x => x.Lawmakers.Count(y => y.Busy == 0) > 0)
                     .RandomOrDefault();
 
                 if (party == null) return;
