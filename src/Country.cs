@@ -86,7 +86,7 @@ namespace Politics {
       internal void EndWeek() {
         float probability = 0.3f;
         if (Instance.Year > 1) {
-          switch (_Math.Switch((float)Country.RankPopulation, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch(Country.RankPopulation, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -95,7 +95,7 @@ namespace Politics {
             case 5: probability *= 0.9f; break;
           }
 
-          switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
+          switch (_Math.Switch(Country.Rank, 2, 4, 6, 8, 10)) {
             case 0: probability *= 1.1f; break;
             case 1: probability *= 1.06f; break;
             case 2: probability *= 1.03f; break;
@@ -115,7 +115,7 @@ namespace Politics {
           case _Difficulty._Main.M7: probability *= 1.08f; break;
         }
 
-        switch (_Math.Switch((float)Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
+        switch (_Math.Switch(Country.Happiness, -2, -1, 0, 2, 4, 6, 8)) {
           case 0: probability *= 0.7f; break;
           case 1: probability *= 0.8f; break;
           case 2: probability *= 0.9f; break;
@@ -135,7 +135,7 @@ namespace Politics {
           if (_Random.Probability(0.3f)) {
             probability = 0.5f;
             if (Instance.Year > 1) {
-              switch (_Math.Switch((float)Country.Rank, 2, 4, 6, 8, 10)) {
+              switch (_Math.Switch(Country.Rank, 2, 4, 6, 8, 10)) {
                 case 0: probability += 0.1f; break;
                 case 1: probability += 0.06f; break;
                 case 2: probability += 0.04f; break;
@@ -351,7 +351,7 @@ namespace Politics {
         AddAvailableCitizens();
 
         // Citizens
-        var temp = Politics.Parties.All
+        var startParties = Politics.Parties.All
           .Where(x => x.Data.Country.ID == this.ID)
           .Where(x => x.Type == _Party._Type.Real)
           .Where(x => x.Data.Time.startYear <= Instance.Data.startYear)
@@ -364,7 +364,7 @@ namespace Politics {
         float population = Data.Population;
         for (int a = 0; a < Lib.Ideologies.Length; a++) {
           Ideologies[a, 0] = Lib.Ideologies[a].ID;
-          foreach (_Party b in temp) {
+          foreach (_Party b in startParties) {
             if (b.Ideologies.First(x => x.ID == Lib.Ideologies[a].ID).Number > 0)
               Ideologies[a, 1] += b.Ideologies.First(x => x.ID == Lib.Ideologies[a].ID).Number;
           }
@@ -378,15 +378,15 @@ namespace Politics {
             Citizens.Add(new _Citizen(0, b.ID));
         }
 
-        var index = population - Citizens.Count;
-        for (int a = 0; a < index; a++)
+        var remaining = population - Citizens.Count;
+        for (int a = 0; a < remaining; a++)
           Citizens.Add(new _Citizen(0, this.Ideologies.Random().ID));
 
         Citizens = Citizens.OrderBy(x => _Random.Value.Next()).ToList();
 
-        var age = 75f / population;
-        for (int index2 = 0; index2 < Citizens.Count; index2++)
-          Citizens[index2].Age = (int)(index2 * age);
+        var ageStep = 75f / population;
+        for (int i = 0; i < Citizens.Count; i++)
+          Citizens[i].Age = (int)(i * ageStep);
 
         LifeExpectancyValues.Add(Data.Life);
 
@@ -406,10 +406,10 @@ namespace Politics {
           Laws.Add(new _Law(id));
 
         foreach (_AmendmentData id in Lib.Amendments.Where(x => x.Countries.Contains(this.Data))) {
-          foreach (_Law id2 in Laws) {
-            if (id2.ID == id.Law.ID) {
-              id2.Amendments.Clear();
-              id2.Amendments.Add(new _Amendment(id));
+          foreach (_Law law in Laws) {
+            if (law.ID == id.Law.ID) {
+              law.Amendments.Clear();
+              law.Amendments.Add(new _Amendment(id));
             }
           }
         }
@@ -439,7 +439,7 @@ namespace Politics {
         var party = Politics.Parties.All.Find(x => x.ID == Instance.Data.PartyID).DeepClone();
         var mode = Instance._Data._StartVoters.Auto;
 
-        if (party.ID >= 100000) {
+        if (party.ID >= Politics.Parties.offsetID) {
           mode = Instance._Data._StartVoters.Custom;
         } else if (Instance.Data.startPercentage == Instance._Data._StartVoters.Custom) {
           mode = Instance._Data._StartVoters.Custom;
@@ -462,7 +462,7 @@ namespace Politics {
             break;
         }
 
-        var companions = temp.FindAll(x => x.ID != party.ID).DeepClone();
+        var companions = startParties.FindAll(x => x.ID != party.ID).DeepClone();
         var populationN = new float[companions.Count];
 
         for (int a = 0; a < companions.Count; a++) {
@@ -864,7 +864,7 @@ namespace Politics {
         a += CorruptionActions;
         a += CorruptionLaws;
 
-        return Mathf.Min(Mathf.Max(a, 0), maxTurnout);
+        return Mathf.Min(Mathf.Max(a, 0), 100f);
       }
     }
     private float CorruptionActions;
@@ -880,7 +880,7 @@ namespace Politics {
     }
 
     internal void AddCorruption(int a) {
-      if (Corruption < maxTurnout)
+      if (Corruption < 100f)
         CorruptionActions += a;
     }
     internal void RemoveCorruption(int a) {
@@ -945,7 +945,7 @@ namespace Politics {
         foreach (_Law il in Constitution.Where(x => x.Amendments.Count > 0))
           amDem += il.Amendments.Sum(x => x.Data.Democracy);
 
-        return _Math.RoundUp(((amDem + Mathf.Abs(dMin)) / (dMax + Mathf.Abs(dMin))) * maxTurnout);
+        return _Math.RoundUp(((amDem + Mathf.Abs(dMin)) / (dMax + Mathf.Abs(dMin))) * 100f);
       }
     }
     #endregion
@@ -1157,7 +1157,7 @@ namespace Politics {
       }
     }
     internal void SetDemands() {
-      var temp = Demands;
+      var remaining = Demands;
 
       foreach (_Ideology i in Ideologies) {
         i.Demands.Clear();
@@ -1174,15 +1174,15 @@ namespace Politics {
         .OrderByDescending(x => x.Percent)
         .ToList();
 
-      var count = Mathf.Min(_Math.RoundUp(temp / 2.5f), ideologies.Count);
+      var count = Mathf.Min(_Math.RoundUp(remaining / 2.5f), ideologies.Count);
 
       foreach (_Ideology ideology in ideologies) {
         for (int a = 0; a < count; a++) {
-          if (temp > 0) {
-            var index = additset.First(x => x[0] == ideology.ID);
-            index[1]++;
+          if (remaining > 0) {
+            var entry = additset.First(x => x[0] == ideology.ID);
+            entry[1]++;
 
-            temp--;
+            remaining--;
           } else break;
         }
 
@@ -1191,15 +1191,15 @@ namespace Politics {
       }
 
       var sum = ideologies.Sum(x => x.Percent);
-      var most = sum / temp;
+      var most = sum / remaining;
 
-      while (temp > 0) {
+      while (remaining > 0) {
         foreach (_Ideology ideology in ideologies.OrderByDescending(x => x.Percent % most)) {
-          if (temp > 0) {
-            var index = additset.Find(x => x[0] == ideology.ID);
-            index[1]++;
+          if (remaining > 0) {
+            var entry = additset.Find(x => x[0] == ideology.ID);
+            entry[1]++;
 
-            temp--;
+            remaining--;
           } else break;
         }
       }
@@ -1264,13 +1264,13 @@ namespace Politics {
       get { return Citizens.FindAll(x => x.Age >= 18); }
     }
     internal float AdultsPercentage {
-      get { return ((float)Adults.Count / (float)Population) * maxTurnout; }
+      get { return ((float)Adults.Count / (float)Population) * 100f; }
     }
     internal List<_Citizen> Children {
       get { return Citizens.FindAll(x => x.Age < 18); }
     }
     internal float ChildrenPercentage {
-      get { return ((float)Children.Count / (float)Population) * maxTurnout; }
+      get { return ((float)Children.Count / (float)Population) * 100f; }
     }
     #endregion
 
@@ -1431,11 +1431,11 @@ namespace Politics {
 
       var amount = _Random.Range(2, 3);
       for (int i = 0; i < amount; i++) {
-        var temp = new _Person(null, Data);
-        temp.Degree = _Person._Degree.None;
-        temp.Initialize(0);
+        var person = new _Person(null, Data);
+        person.Degree = _Person._Degree.None;
+        person.Initialize(0);
 
-        AvailableCitizens.Add(temp);
+        AvailableCitizens.Add(person);
       }
     }
 
@@ -1926,7 +1926,7 @@ namespace Politics {
 
       #region PARTY - NEW
       private void set_parties_new(_Trend trend) {
-        if (Country.PartiesActive.Count < 7) {
+        if (Country.PartiesActive.Count < Politics.Parties.maxAllowed) {
           var list = new List<_Party>();
 
           var all = Politics.Parties.All
@@ -1976,8 +1976,8 @@ namespace Politics {
 
         float probability;
 
-        var temp = (Instance.Party.CompetitorsParliament as _Party[]).ToList();
-        if (temp == null) return;
+        var rivals = Instance.Party.CompetitorsParliament.ToList();
+        if (rivals == null) return;
 
         if (_Random.Probability(Instance.Party.Lawmakers.Count > 0 ? _Math.Linear(Country.Data.Activeness, 30, 90, 0.7f, 0.85f) : _Math.Linear(Country.Data.Activeness, 30, 90, 0.5f, 0.65f))) {
           switch (_Math.Switch(Country.Budget, -50, 0, 50)) {
@@ -2011,7 +2011,7 @@ namespace Politics {
 
               for (int i = 0; i < laws; i++) {
                 var party =
-                  temp.Where(x => x.Lawmakers.Count(y => y.Busy == 0) > 0)
+                  rivals.Where(x => x.Lawmakers.Count(y => y.Busy == 0) > 0)
                     .RandomOrDefault();
 
                 if (party == null) return;
@@ -2105,7 +2105,7 @@ namespace Politics {
                   turn += _Random.Range(3, 15);
                 }
 
-                if (turn <= Instance.Year * 52) {
+                if (turn <= Instance.Year * _Year.WeekNumber) {
                   if (Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift)) {
                     switch (mode) {
                       case _Law._Mode.Write:
@@ -2168,8 +2168,8 @@ namespace Politics {
         if (_Random.Probability(0.3f)) {
           _Mission.Add(6, true);
 
-          var min = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 25, 80, true));
-          var max = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 50, 300, true));
+          var min = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 25, 80, true));
+          var max = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 50, 300, true));
 
           trend.Cooldown = _Random.Range(min, max);
         }
@@ -2227,7 +2227,7 @@ namespace Politics {
 
           var vote = new _Referendum(mode, law, law.Lawmaker);
 
-          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * 52);
+          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * _Year.WeekNumber);
           Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift);
 
           trend.Cooldown = _Random.Range(25, 100);
@@ -2261,7 +2261,7 @@ namespace Politics {
           }
         }
 
-        presidentMan = (man / amount) * maxTurnout;
+        presidentMan = (man / amount) * 100f;
         presidentAge = _Random.Range(30, 60);
 
         trend.Cooldown = 100;
@@ -2290,7 +2290,7 @@ namespace Politics {
           a.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 1).Persons.Random();
           var vote = new _VoteLaw(mode, a, a.Lawmaker);
 
-          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * 52);
+          var turn = _Random.Range(Math.Max(15, Instance.Turn), Instance.Year * _Year.WeekNumber);
           Country.Calendar.Add(vote, turn, _Calendar.Mode.Shift);
 
           trend.Cooldown = _Random.Range(70, 120);
