@@ -42,8 +42,8 @@ return result;
 internal int Demand{get{
 var result = Country.Data.Demands.Count(x => x.ID == ID);
 switch(ID){
-case 8: result += _Math.Switch((float)Country.Population, 50, 120, 250, 400, 600); break;
-case 9: result += _Math.Switch((float)Country.Population, 70, 150, 300, 450, 700); break;
+case 8: result += _Math.Switch(Country.Population, 50, 120, 250, 400, 600); break;
+case 9: result += _Math.Switch(Country.Population, 70, 150, 300, 450, 700); break;
 }
 
 foreach(var e in Country.Ideologies)

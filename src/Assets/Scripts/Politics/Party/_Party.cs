@@ -949,7 +949,7 @@ namespace Politics
                                     case _Law._Mode.Remove: points -= 3; break;
                                 }
 
-                            switch (_Math.Switch((float)Party.Lawmakers.Count, 2.0f, 4.0f))
+                            switch (_Math.Switch(Party.Lawmakers.Count, 2.0f, 4.0f))
                             {
                                 case 0: points -= 2; break;
                                 case 1: points--; break;
@@ -957,7 +957,7 @@ namespace Politics
                             }
 
                             if (vote.Law.Lawmaker.Party != null)
-                                switch (_Math.Switch((float)Party.Country.RelationsParties.Value(Party, vote.Law.Lawmaker.Party), new float[] { -12, -9, -6, -3, 0, 3, 6, 9, 12 }))
+                                switch (_Math.Switch(Party.Country.RelationsParties.Value(Party, vote.Law.Lawmaker.Party), new float[] { -12, -9, -6, -3, 0, 3, 6, 9, 12 }))
                                 {
                                     case 0: points -= 8; break;
                                     case 1: points -= 5; break;
@@ -992,10 +992,10 @@ namespace Politics
                     if (vote.Law.Data.Dislike.Any(x => x.ID == Instance.Country.ID))
                         points -= 3;
 
-                    switch (_Math.Switch((float)Party.Country.BudgetBalance, -6, -4, -2, 0, 2, 4))
+                    switch (_Math.Switch(Party.Country.BudgetBalance, -6, -4, -2, 0, 2, 4))
                     {
                         case 0:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 5;
@@ -1012,7 +1012,7 @@ namespace Politics
                             }
                             break;
                         case 1:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 3;
@@ -1029,7 +1029,7 @@ namespace Politics
                             }
                             break;
                         case 2:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 2;
@@ -1046,7 +1046,7 @@ namespace Politics
                             }
                             break;
                         case 3:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 2;
@@ -1061,7 +1061,7 @@ namespace Politics
                             }
                             break;
                         case 4:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     break;
@@ -1074,7 +1074,7 @@ namespace Politics
                             }
                             break;
                         case 5:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points++;
@@ -1091,7 +1091,7 @@ namespace Politics
                             }
                             break;
                         case 6:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points += 2;
@@ -1109,10 +1109,10 @@ namespace Politics
                             break;
                     }
 
-                    switch (_Math.Switch((float)Party.Country.Budget, -50, 0, 100, 300))
+                    switch (_Math.Switch(Party.Country.Budget, -50, 0, 100, 300))
                     {
                         case 0:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 5;
@@ -1129,7 +1129,7 @@ namespace Politics
                             }
                             break;
                         case 1:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points -= 3;
@@ -1146,7 +1146,7 @@ namespace Politics
                             }
                             break;
                         case 2:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points--;
@@ -1161,7 +1161,7 @@ namespace Politics
                             }
                             break;
                         case 3:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points++;
@@ -1177,7 +1177,7 @@ namespace Politics
                             }
                             break;
                         case 4:
-                            switch (_Math.Switch((float)vote.Law.budget, -2, 0, 2))
+                            switch (_Math.Switch(vote.Law.budget, -2, 0, 2))
                             {
                                 case 0:
                                     points += 2;
@@ -1343,7 +1343,7 @@ namespace Politics
                     if (vote.Candidates[i].Party == Party)
                         return i;
 
-                    switch (_Math.Switch((float)Party.Country.RelationsParties.Value(vote.Candidates[i].Party, Party), -15, -10, -5, 0, 5, 10, 15))
+                    switch (_Math.Switch(Party.Country.RelationsParties.Value(vote.Candidates[i].Party, Party), -15, -10, -5, 0, 5, 10, 15))
                     {
                         case 0:
                             points[i][1] -= 7;
