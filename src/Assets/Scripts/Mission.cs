@@ -119,7 +119,7 @@ float v = 0;
 _Party p;
 switch(m.ID){
 
-case 13: v = (float)_Random.Range(2f, 3f); break;
+case 13: v = _Random.Range(2f, 3f); break;
 
 //Prosperity
 case 3:
@@ -198,7 +198,7 @@ var Interviews = Party.Country.Calendar.GetElements<_Interview>(Instance.Turn-50
 
 for(int i = 0; i < Interviews.Count(x => x.Status == _Status.Active); i++)v *= .85f;
 for(int i = 0; i < Interviews.Count(x => x.ID == m.ID); i++)v *= .85f;
-return (float)v;
+return v;
 }
 
 public enum _Plan{System, Interview, Optional}

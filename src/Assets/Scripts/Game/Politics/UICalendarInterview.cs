@@ -108,8 +108,8 @@ namespace Politics
 								prepareMission.Settings.Step = 20;
 								prepareMission.Settings.Min = prepareMission.Settings.Offset + 20;
 								prepareMission.Settings.Max = prepareMission.Settings.Offset + 100;
-								SliderSettings.minValue = (float)prepareMission.Settings.Min;
-								SliderSettings.maxValue = (float)prepareMission.Settings.Max;
+								SliderSettings.minValue = prepareMission.Settings.Min;
+								SliderSettings.maxValue = prepareMission.Settings.Max;
 								SliderSettings.value = SliderSettings.minValue;
 								RefreshSlider();
 								break;
@@ -122,8 +122,8 @@ namespace Politics
 								prepareMission.Settings.Step = 1;
 								prepareMission.Settings.Min = prepareMission.Settings.Offset + 1;
 								prepareMission.Settings.Max = prepareMission.Settings.Offset + 5;
-								SliderSettings.minValue = (float)prepareMission.Settings.Min;
-								SliderSettings.maxValue = (float)prepareMission.Settings.Max;
+								SliderSettings.minValue = prepareMission.Settings.Min;
+								SliderSettings.maxValue = prepareMission.Settings.Max;
 								SliderSettings.value = SliderSettings.minValue;
 								RefreshSlider();
 								break;
