@@ -210,21 +210,21 @@ namespace Politics
 			Window.Windows.Add(personList);
 			personList.Open(Window);
 			foreach(_Person x in Instance.Party.Members){
-				UIPersonElement list = Instantiate(Lib.Prefab.PersonBox, personList.Directory, false);
-				list.Person = x;
-				list.RefreshStart();
-				if(list.Person.Busy > 0){
-					list.Button.targetGraphic.color = UI.DisabledColor;
-					list.Button.interactable = false;
+				UIPersonElement element = Instantiate(Lib.Prefab.PersonBox, personList.Directory, false);
+				element.Person = x;
+				element.RefreshStart();
+				if(element.Person.Busy > 0){
+					element.Button.targetGraphic.color = UI.DisabledColor;
+					element.Button.interactable = false;
 				} else {
-					list.Action = () => {
+					element.Action = () => {
 						if(preparePerson != null)
 						{
 							Destroy(MemberBox.GetChild(0).gameObject);
 						}
-						preparePerson = list.Person;
-						list.transform.SetParent(MemberBox, false);
-						list.Button.targetGraphic.raycastTarget = false;
+						preparePerson = element.Person;
+						element.transform.SetParent(MemberBox, false);
+						element.Button.targetGraphic.raycastTarget = false;
 						Refresh();
 						personList.Close();
 					};
@@ -238,17 +238,17 @@ namespace Politics
 			mediaList.Open(Window);
 			foreach(_MediaData x in Instance.Country.Media.OrderByDescending(x => x.Money))
 			{
-				UIMediaBox list = Instantiate(Lib.Prefab.MediaBox, mediaList.Directory, false);
-				list.Media = x;
-				list.RefreshStart();
-				list.Action = () => {
+				UIMediaBox box = Instantiate(Lib.Prefab.MediaBox, mediaList.Directory, false);
+				box.Media = x;
+				box.RefreshStart();
+				box.Action = () => {
 					if(prepareMedia != null)
 					{
 						Destroy(MediaBox.GetChild(0).gameObject);
 					}
-					prepareMedia = list.Media;
-					list.transform.SetParent(MediaBox, false);
-					list.Button.targetGraphic.raycastTarget = false;
+					prepareMedia = box.Media;
+					box.transform.SetParent(MediaBox, false);
+					box.Button.targetGraphic.raycastTarget = false;
 					Refresh();
 					mediaList.Close();
 				};
@@ -261,16 +261,16 @@ namespace Politics
 			missionList.Open(Window);
 			foreach(_Mission x in _Mission.GetAvailable().OrderBy(x => x.Data.Type))
 			{
-				UIMissionBox list = Instantiate(Lib.Prefab.MissionBox, missionList.Directory, false);
-				list.Mission = x;
-				list.Mode = 1;
-				list.Mission.Settings = new _ElementSettings();
-				list.RefreshStart();
-				if(!list.Mission.Listed){
-					list.Button.targetGraphic.color = UI.DisabledColor;
-					list.Button.interactable = false;
+				UIMissionBox box = Instantiate(Lib.Prefab.MissionBox, missionList.Directory, false);
+				box.Mission = x;
+				box.Mode = 1;
+				box.Mission.Settings = new _ElementSettings();
+				box.RefreshStart();
+				if(!box.Mission.Listed){
+					box.Button.targetGraphic.color = UI.DisabledColor;
+					box.Button.interactable = false;
 				} else {
-					list.Action = () => {
+					box.Action = () => {
 						if(prepareMission != null)
 						{
 							Destroy(MissionBox.GetChild(0).gameObject);
@@ -285,9 +285,9 @@ namespace Politics
 								prepareIdeology = null;
 							}
 						}
-						prepareMission = list.Mission;
-						list.transform.SetParent(MissionBox, false);
-						list.Button.targetGraphic.raycastTarget = false;
+						prepareMission = box.Mission;
+						box.transform.SetParent(MissionBox, false);
+						box.Button.targetGraphic.raycastTarget = false;
 						Refresh();
 						missionList.Close();
 					};
