@@ -91,8 +91,8 @@ namespace Politics
 					ViewMediaName.text = Interview.Media.NameDisplay;
 					ViewMediaIcon.sprite = Interview.Media.Sprite;
 					Mission.SetActive(true);
-					Window.Calendar.SelectedRequirements = Requirements2;
-					Window.Calendar.SelectedConfirm = Confirm2;
+					Window.Calendar.SelectedRequirements = RequirementsMission;
+					Window.Calendar.SelectedConfirm = ConfirmMission;
 					if(prepareMission != null)
 					{
 						Party.SetActive(false);
@@ -352,7 +352,7 @@ namespace Politics
 			}
 			return(false);
 		}
-		internal bool Requirements2()
+		internal bool RequirementsMission()
 		{
 			if(prepareMission != null)
 			{
@@ -381,7 +381,7 @@ namespace Politics
 			Instance.Save(Instance._Type.Auto);
 			preparePerson.Refresh();
 		}
-		internal void Confirm2()
+		internal void ConfirmMission()
 		{
 			Interview.Checked = true;
 			Interview.Mission = prepareMission;
