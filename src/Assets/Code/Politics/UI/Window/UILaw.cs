@@ -70,9 +70,9 @@ namespace Politics
                     ideology.Icon.sprite = i.Data.Sprite;
                     ideology.Size(65);
 
-                    _Ideology ideology_i = Law.Data.Ideologies.First(x => x.Data.ID == i.ID);
+                    _Ideology lawIdeology = Law.Data.Ideologies.First(x => x.Data.ID == i.ID);
 
-                    switch (ideology_i.Number)
+                    switch (lawIdeology.Number)
                     {
                         case -3: { ideology.Vote.sprite = Against3; break; }
                         case -2: { ideology.Vote.sprite = Against2; break; }
@@ -91,9 +91,9 @@ namespace Politics
                 party.Icon.sprite = i.ColorData.Party;
                 party.Size(55);
 
-                _VoteLaw vote_i = new _VoteLaw(_Law._Mode.Write, Law, Instance.Party.Leader);
+                _VoteLaw vote = new _VoteLaw(_Law._Mode.Write, Law, Instance.Party.Leader);
 
-                switch (i.AI.VoteLaw(vote_i))
+                switch (i.AI.VoteLaw(vote))
                 {
                     case 0: { party.Vote.sprite = Against3; break; }
                     case 1: { party.Vote.sprite = For3; break; }
