@@ -62,12 +62,12 @@ namespace Politics
         {
             if (Window.Windows.Count > 0) { return; }
 
-            UIEvent UI = Instantiate(Lib.Prefab.Event, Window.Transform, false);
-            Window.Windows.Add(UI);
+            UIEvent window = Instantiate(Lib.Prefab.Event, Window.Transform, false);
+            Window.Windows.Add(window);
 
-            UI.Event = Event;
+            window.Event = Event;
 
-            UI.Open(Window);
+            window.Open(Window);
         }
         public void Select()
         {
