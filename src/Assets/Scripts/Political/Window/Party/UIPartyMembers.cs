@@ -52,11 +52,11 @@ namespace Politics
             {
                 President.gameObject.SetActive(true);
 
-                var Person = Instantiate(Lib.Prefab.PersonBox, President, false);
-                Person.Person = Window.Party.President;
-                Person.Initialize(Window);
+                var Element = Instantiate(Lib.Prefab.PersonBox, President, false);
+                Element.Person = Window.Party.President;
+                Element.Initialize(Window);
 
-                Elements.Add(Person);
+                Elements.Add(Element);
             }
             else President.gameObject.SetActive(false);
 
