@@ -444,7 +444,7 @@ namespace Politics
             switch (type)
             {
                 case _Type.Custom:
-                    x.ID = Parties.Data.Custom.Count > 0 ? Parties.Data.Custom.Max(y => y.ID) + 1 : 100000;
+                    x.ID = Parties.Data.Custom.Count > 0 ? Parties.Data.Custom.Max(y => y.ID) + 1 : Parties.offsetID;
                     x.AcronymOriginal = "CP";
                     x.AcronymInternational = "CP";
                     x.NameOriginal = "Custom Party";
