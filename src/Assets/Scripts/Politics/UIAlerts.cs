@@ -80,7 +80,7 @@ namespace Politics
             element.Initialize(alert);
 
             RectTransform transform = element.GetComponent<RectTransform>();
-            float width = 720f;
+            float width = UI.refWidth;
             float speed = width * 1.8f;
             float pos = transform.localPosition.x;
 
