@@ -33,80 +33,80 @@ namespace Politics
 			{
 				return;
 			}
-			float num = Media.Followers;
-			num += 0.01f * (float)Member.Party.Popularity;
-			num += 0.005f * (float)Member.Party.Lawmakers.Count;
+			float share = Media.Followers;
+			share += 0.01f * Member.Party.Popularity;
+			share += 0.005f * Member.Party.Lawmakers.Count;
 			switch (Member.Degree)
 			{
 			case _Person._Degree.Activist:
-				num += 0.01f * (float)Member.Popularity.Value;
+				share += 0.01f * Member.Popularity.Value;
 				break;
 			case _Person._Degree.Lawmaker:
-				num += 0.02f * (float)Member.Popularity.Value;
+				share += 0.02f * Member.Popularity.Value;
 				break;
 			case _Person._Degree.President:
-				num += 0.03f * (float)Member.Party.Popularity;
+				share += 0.03f * Member.Party.Popularity;
 				break;
 			}
-			List<_Week> list = Instance.Country.Calendar.Year.FindElements<_Election>();
-			if (list.Count > 0)
+			List<_Week> elections = Instance.Country.Calendar.Year.FindElements<_Election>();
+			if (elections.Count > 0)
 			{
-				switch (_Week.Distance(list.OrderBy((_Week x) => _Week.Distance(x, Instance.Country.Calendar.Week)).First(), Instance.Country.Calendar.Week))
+				switch (_Week.Distance(elections.OrderBy((_Week x) => _Week.Distance(x, Instance.Country.Calendar.Week)).First(), Instance.Country.Calendar.Week))
 				{
 				case 1:
-					num += 0.1f;
+					share += 0.1f;
 					break;
 				case 2:
-					num += 0.08f;
+					share += 0.08f;
 					break;
 				case 3:
-					num += 0.06f;
+					share += 0.06f;
 					break;
 				case 4:
-					num += 0.04f;
+					share += 0.04f;
 					break;
 				case 5:
-					num += 0.02f;
+					share += 0.02f;
 					break;
 				}
 			}
-			num = Mathf.Clamp(num, 0f, 1f);
-			List<_Citizen> list2 = Instance.Country.TurnoutinterviewCitizens.OrderRandom().ToList();
-			int num2 = _Math.RoundDown((float)Instance.Country.TurnoutinterviewCitizens.Count * num);
-			for (int i = 0; i < num2; i++)
+			share = Mathf.Clamp(share, 0f, 1f);
+			List<_Citizen> citizens = Instance.Country.TurnoutinterviewCitizens.OrderRandom().ToList();
+			int count = _Math.RoundDown(Instance.Country.TurnoutinterviewCitizens.Count * share);
+			for (int i = 0; i < count; i++)
 			{
-				Followers.Add(list2[i]);
+				Followers.Add(citizens[i]);
 			}
 			Openend = true;
 		}
 
 		internal static int Price(_MediaData d, _Person p, int turn)
 		{
-			int num = Math.Abs(turn - Instance.Turn);
-			int num2 = 7;
-			switch (num)
+			int distance = Math.Abs(turn - Instance.Turn);
+			int price = 7;
+			switch (distance)
 			{
 			case 0:
-				num2 += d.Money + 2;
+				price += d.Money + 2;
 				break;
 			case 1:
 			case 2:
-				num2 += d.Money;
+				price += d.Money;
 				break;
 			case 3:
 			case 4:
-				num2 += d.Money - 2;
+				price += d.Money - 2;
 				break;
 			case 5:
 			case 6:
-				num2 += d.Money - 4;
+				price += d.Money - 4;
 				break;
 			default:
-				num2 += d.Money - 7;
+				price += d.Money - 7;
 				break;
 			}
-			num2 -= p.Popularity.Value * 2;
-			return Math.Max(5, num2);
+			price -= p.Popularity.Value * 2;
+			return Math.Max(5, price);
 		}
 
 		internal _MediaData Media => Lib.Media.First((_MediaData x) => x.ID == ID);
