@@ -81,25 +81,25 @@ namespace Politics
 			{
 				Checked = true;
 				routine_begin();
-				int num = 0;
+				int interval = 0;
 				switch (Instance.Country.CheckAmendment(3))
 				{
 				case 5:
 				default:
-					num = 25;
+					interval = 25;
 					break;
 				case 6:
-					num = 30;
+					interval = 30;
 					break;
 				case 9:
-					num = 35;
+					interval = 35;
 					break;
 				case 19:
-					num = 40;
+					interval = 40;
 					break;
 				}
-				Instance.Country.Calendar.Add(new _Election(), Instance.Turn + num, _Calendar.Mode.Replace);
-				Instance.Country.Calendar.Add(new _VotePerson(), Instance.Turn + num + 2, _Calendar.Mode.Replace);
+				Instance.Country.Calendar.Add(new _Election(), Instance.Turn + interval, _Calendar.Mode.Replace);
+				Instance.Country.Calendar.Add(new _VotePerson(), Instance.Turn + interval + 2, _Calendar.Mode.Replace);
 				break;
 			}
 			case 4:
@@ -112,9 +112,9 @@ namespace Politics
 		{
 			if (votersPaid)
 			{
-				float num = _Random.Range(0.8f, 1.5f);
-				Instance.Party.AddVoters(num);
-				Instance.Party.RemoveVotersQueue(0.5f, 0f, num / 3f, num / 3f, num / 3f);
+				float voters = _Random.Range(0.8f, 1.5f);
+				Instance.Party.AddVoters(voters);
+				Instance.Party.RemoveVotersQueue(0.5f, 0f, voters / 3f, voters / 3f, voters / 3f);
 			}
 			Instance.Country.Parliament.currentRoutine = this;
 			if (Instance.Country.AmendmentSeats != Instance.Country.Constitution.Find((_Law x) => x.ID == 1).Amendments[0])
@@ -152,52 +152,52 @@ namespace Politics
 				threshold = 10;
 				break;
 			}
-			List<_Party> list = Instance.Country.PartiesActive.FindAll((_Party x) => x.Voters >= (float)threshold).OrderByDescending((_Party x) => x.Voters).ToList();
-			List<List<float>> list2 = new List<List<float>>();
+			List<_Party> parties = Instance.Country.PartiesActive.FindAll((_Party x) => x.Voters >= threshold).OrderByDescending((_Party x) => x.Voters).ToList();
+			List<List<float>> allocations = new List<List<float>>();
 			int seatNumber = Instance.Country.Parliament.Plenary.SeatNumber;
-			foreach (_Party item in list)
+			foreach (_Party party in parties)
 			{
-				int num2 = _Math.RoundDown((float)seatNumber / 100f * item.Voters);
-				List<List<float>> list3 = list2;
+				int seats = _Math.RoundDown(seatNumber / 100f * party.Voters);
+				List<List<float>> list3 = allocations;
 				List<float> obj = new List<float>
 				{
-					item.ID,
-					item.Voters,
-					num2
+					party.ID,
+					party.Voters,
+					seats
 				};
 				list3.Add(obj);
 			}
-			int num3 = seatNumber - Mathf.RoundToInt(list2.Sum((List<float> x) => x[2]));
-			float num4 = 100f / (float)seatNumber;
-			if (num3 > 0)
+			int remaining = seatNumber - Mathf.RoundToInt(allocations.Sum((List<float> x) => x[2]));
+			float seatShare = 100f / seatNumber;
+			if (remaining > 0)
 			{
-				list2 = list2.OrderByDescending((List<float> x) => x[1] % num4).ThenByDescending((List<float> x) => x[1]).ToList();
-				for (int i = 0; i < num3; i++)
+				allocations = allocations.OrderByDescending((List<float> x) => x[1] % seatShare).ThenByDescending((List<float> x) => x[1]).ToList();
+				for (int i = 0; i < remaining; i++)
 				{
-					list2[i % list2.Count][2] += 1f;
+					allocations[i % allocations.Count][2] += 1f;
 				}
 			}
-			else if (num3 < 0)
+			else if (remaining < 0)
 			{
-				list2 = list2.OrderBy((List<float> x) => x[1] % num4).ToList();
-				for (int j = 0; j < Mathf.Abs(num3); j++)
+				allocations = allocations.OrderBy((List<float> x) => x[1] % seatShare).ToList();
+				for (int j = 0; j < Mathf.Abs(remaining); j++)
 				{
-					list2[j % list2.Count][2] -= 1f;
+					allocations[j % allocations.Count][2] -= 1f;
 				}
 			}
-			foreach (List<float> item2 in list2)
+			foreach (List<float> allocation in allocations)
 			{
-				for (int k = 0; k < item2[2]; k++)
+				for (int k = 0; k < allocation[2]; k++)
 				{
-					list.Find((_Party x) => x.ID == item2[0]).AddLawmaker();
+					parties.Find((_Party x) => x.ID == allocation[0]).AddLawmaker();
 				}
 			}
-			foreach (_Party item3 in Instance.Country.PartiesActive)
+			foreach (_Party party in Instance.Country.PartiesActive)
 			{
-				Data.Add(new _Data(item3));
-				item3.VotersElection = item3.Voters;
-				item3.LawmakersElection = item3.Lawmakers.Count;
-				item3.ActivistsElection = item3.Activists.Count;
+				Data.Add(new _Data(party));
+				party.VotersElection = party.Voters;
+				party.LawmakersElection = party.Lawmakers.Count;
+				party.ActivistsElection = party.Activists.Count;
 			}
 			Data = Data.OrderBy((_Data x) => x.Party.Acronym).ToList();
 			Instance.Game.Refresh();
@@ -217,20 +217,20 @@ namespace Politics
 			yield return _Routine.Wait01;
 			while (count < max)
 			{
-				float num = Time.deltaTime * 10f;
+				float step = Time.deltaTime * 10f;
 				for (int j = 0; j < Data.Count; j++)
 				{
 					if (Data[j].Percent > displayVotes[j])
 					{
-						displayVotes[j] += num;
+						displayVotes[j] += step;
 					}
 					else
 					{
 						displayVotes[j] = Data[j].Percent;
 					}
 				}
-				displayTurnout = count / max * (float)Turnout;
-				count += num;
+				displayTurnout = count / max * Turnout;
+				count += step;
 				Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 				yield return null;
 			}
