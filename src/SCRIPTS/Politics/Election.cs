@@ -158,14 +158,12 @@ namespace Politics
 			foreach (_Party party in parties)
 			{
 				int seats = _Math.RoundDown(seatNumber / 100f * party.Voters);
-				List<List<float>> list3 = allocations;
-				List<float> obj = new List<float>
+				allocations.Add(new List<float>
 				{
 					party.ID,
 					party.Voters,
 					seats
-				};
-				list3.Add(obj);
+				});
 			}
 			int remaining = seatNumber - Mathf.RoundToInt(allocations.Sum((List<float> x) => x[2]));
 			float seatShare = 100f / seatNumber;
