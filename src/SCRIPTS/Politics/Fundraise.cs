@@ -88,18 +88,18 @@ namespace Politics
 				max = _Random.Range(6.5f, 8.5f);
 				break;
 			}
-			foreach (_Party item in Instance.Country.PartiesActive)
+			foreach (_Party party in Instance.Country.PartiesActive)
 			{
-				_Data obj = new _Data(item);
-				float num = item.Voters * _Math.Linear(item.Voters, 5f, 100f, max, max * 0.5f, false);
-				num += (float)_Random.Range(-5, 5);
-				if (item == Instance.Party && washPaid)
+				_Data entry = new _Data(party);
+				float money = party.Voters * _Math.Linear(party.Voters, 5f, 100f, max, max * 0.5f, false);
+				money += _Random.Range(-5, 5);
+				if (party == Instance.Party && washPaid)
 				{
-					num += _Random.Range((float)washCost * 0.5f, (float)washCost * 0.8f);
+					money += _Random.Range(washCost * 0.5f, washCost * 0.8f);
 				}
-				obj.Value = (int)Mathf.Max(_Random.Range(30, 60), num);
-				item.MoneyFundraise = obj.Value;
-				Data.Add(obj);
+				entry.Value = (int)Mathf.Max(_Random.Range(30, 60), money);
+				party.MoneyFundraise = entry.Value;
+				Data.Add(entry);
 			}
 			Instance.Country.Parliament.currentRoutine = this;
 			Main.Engine.StartCoroutine(routine_data = routine_run());
@@ -115,21 +115,21 @@ namespace Politics
 			}
 			float count = 0f;
 			int max = Data.OrderByDescending((_Data x) => x.Value).ToList()[0].Value;
-			while (count < (float)max)
+			while (count < max)
 			{
-				float num = Time.deltaTime * 30f * (float)max / 100f;
+				float step = Time.deltaTime * 30f * max / 100f;
 				for (int j = 0; j < Data.Count; j++)
 				{
-					if ((float)Data[j].Value > displayMoney[j])
+					if (Data[j].Value > displayMoney[j])
 					{
-						displayMoney[j] += num;
+						displayMoney[j] += step;
 					}
 					else
 					{
 						displayMoney[j] = Data[j].Value;
 					}
 				}
-				count += num;
+				count += step;
 				Instance.Game.Calendar.currentWindow.currentPage.Refresh();
 				yield return null;
 			}
