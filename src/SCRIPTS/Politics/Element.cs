@@ -52,15 +52,15 @@ namespace Politics
 			case 0:
 				return 0;
 			case 1:
-				return (int)((float)Expenditure * 0.3f);
+				return (int)(Expenditure * 0.3f);
 			case 2:
-				return (int)((float)Expenditure * 0.4f);
+				return (int)(Expenditure * 0.4f);
 			case 3:
-				return (int)((float)Expenditure * 0.5f);
+				return (int)(Expenditure * 0.5f);
 			case 4:
-				return (int)((float)Expenditure * 0.6f);
+				return (int)(Expenditure * 0.6f);
 			default:
-				return (int)((float)Expenditure * 0.7f);
+				return (int)(Expenditure * 0.7f);
 			}
 		}
 
