@@ -91,7 +91,7 @@ namespace Politics
 				}
 				if (Advertisements.Advertisement.IsReady(placementId))
 				{
-					Advertisements.ShowOptions options2 = new Advertisements.ShowOptions
+					Advertisements.ShowOptions options = new Advertisements.ShowOptions
 					{
 						resultCallback = delegate(Advertisements.ShowResult result)
 						{
@@ -108,7 +108,7 @@ namespace Politics
 							action();
 						}
 					};
-					Advertisements.Advertisement.Show(placementId, options2);
+					Advertisements.Advertisement.Show(placementId, options);
 				}
 				else
 				{
