@@ -88,7 +88,7 @@ namespace Politics
 			//Índice de la semana actual
 			int pos = Instance.Week - 1;
             //Si los elementos caben antes del final del año
-			if (Instance.Week + Number - 1 <= 52)
+			if (Instance.Week + Number - 1 <= _Year.WeekNumber)
 			{
 				//Desde la semana actual se instancian tantos elementos como Number
 				for (int i = pos; i < Instance.Week + Number - 1; i++)
@@ -104,7 +104,7 @@ namespace Politics
 			}
 			else
 			{
-				for (int i = 52 - Number; i < 52; i++)
+				for (int i = _Year.WeekNumber - Number; i < _Year.WeekNumber; i++)
 				{
 					uiElement = Instantiate(Element, Directory, false);
 					uiElement.Week = Weeks[i];
@@ -150,7 +150,7 @@ namespace Politics
 				yield break;
 			}
 			progress = 0f;
-			if (Instance.Week + Number - 1 <= 52)
+			if (Instance.Week + Number - 1 <= _Year.WeekNumber)
 			{
 				Elements[0].Refresh();
 				poolElement.transform.SetParent(Directory);
@@ -174,7 +174,7 @@ namespace Politics
 			}
 			else
 			{
-				int pos = Instance.Week - (52 - Number + 1);
+				int pos = Instance.Week - (_Year.WeekNumber - Number + 1);
 				Elements[pos - 1].Refresh();
 				while (progress < 0.3333f)
 				{

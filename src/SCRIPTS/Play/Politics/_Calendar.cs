@@ -99,7 +99,7 @@ public class _Calendar
     /** Plan random elements during one year. */
     internal void PlanYear()
     {
-        int index = (Year.ID - 1) * 52;
+        int index = (Year.ID - 1) * _Year.WeekNumber;
 
         // Fundraising
         if (_Random.Probability(0.8f))
@@ -111,12 +111,12 @@ public class _Calendar
             Add(new _Fundraise(), index + _Random.Range(2, 25), Mode.Shift);
 
             if (_Random.Probability(0.1f))
-                Add(new _Fundraise(), index + _Random.Range(26, 52), Mode.Shift);
+                Add(new _Fundraise(), index + _Random.Range(26, _Year.WeekNumber), Mode.Shift);
         }
 
         // Polls
         if (_Random.Probability(0.7f))
-            Add(new _Poll(Instance.Country.Polls.Random <_PollData>()), index + _Random.Range(3, 52), Mode.Shift);
+            Add(new _Poll(Instance.Country.Polls.Random <_PollData>()), index + _Random.Range(3, _Year.WeekNumber), Mode.Shift);
     }
 
     /** Add an element at the turn scheduled. 'Force' can replace current element, 'Shift' can shift element to the next free turn, 'Eventually' doesn't add element if the week is already taken. */
@@ -135,7 +135,7 @@ public class _Calendar
             return false;
         }
 
-        if (turn > Years.Count * 52)
+        if (turn > Years.Count * _Year.WeekNumber)
         {
             Log.ERROR("insert element is exceeding possible time: " + turn);
             return false;
@@ -242,8 +242,8 @@ public class _Calendar
             Log.ERROR("turn parameter can't be less or equal to 0: " + turn);
             return null;
         }
-        int yearIndex = (turn - 1) / 52;
-        int weekIndex = turn - (yearIndex) * 52 - 1;
+        int yearIndex = (turn - 1) / _Year.WeekNumber;
+        int weekIndex = turn - (yearIndex) * _Year.WeekNumber - 1;
 
         return Years[yearIndex].Weeks[weekIndex];
     }
@@ -345,7 +345,7 @@ public class _Week
     {
         get
         {
-            return (yearID - 1) * 52 + ID;
+            return (yearID - 1) * _Year.WeekNumber + ID;
         }
     }
 
