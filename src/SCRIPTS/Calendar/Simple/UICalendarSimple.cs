@@ -58,7 +58,7 @@ namespace Politics
 		/// </summary>
 		static float referenceSize
 		{
-			get{return Mathf.Max(720, UI.wh * 1280);}
+			get{return Mathf.Max(UI.refWidth, UI.wh * UI.refHeight);}
 		}
 		/// <summary>
 		/// Tamaño de elemento activado.
