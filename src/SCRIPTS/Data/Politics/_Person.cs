@@ -274,7 +274,7 @@ namespace Politics
                     break;
             }
 
-            BehaviourID = _Random.Range(0, 8);
+            BehaviourID = _Random.Range(0, _Behaviour.Length);
         }
 
         internal void SetLeader()
