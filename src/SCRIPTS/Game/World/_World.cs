@@ -114,9 +114,9 @@ namespace Politics
             Countries = new List<_Country>();
             foreach (_CountryData cd in Lib.Countries.Values)
             {
-                _Country obj = new _Country(cd);
-                Countries.Add(obj);
-                obj.Initialize();
+                _Country country = new _Country(cd);
+                Countries.Add(country);
+                country.Initialize();
             }
             parameterID = Instance.Country.ParametersActive.RandomOrDefault().ID;
             Yearbooks = new List<_Yearbook>();
