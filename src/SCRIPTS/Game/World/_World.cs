@@ -204,8 +204,8 @@ namespace Politics
                 }
                 MainIdeology.Add(Lib.Ideologies.Where(x => x.ID != MainIdeology.Last()).RandomOrDefault().ID);
                 RankPopulationChange[0].Points++;
-                int second = _Math.RoundDown(Countries.Count / 2f);
-                for (int i = 0; i < second; i++) RankPopulationChange[i].Points++;
+                int half = _Math.RoundDown(Countries.Count / 2f);
+                for (int i = 0; i < half; i++) RankPopulationChange[i].Points++;
                 int parameterReference = RankParametersValue[0];
                 for (int i = 0; i < Countries.Count; i++) if (RankParametersValue[i] == parameterReference) RankParameters[parameterID - 1][i].Points++;
                 parameterID = Instance.Country.ParametersActive.RandomOrDefault().ID;
