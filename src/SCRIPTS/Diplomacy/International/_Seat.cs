@@ -29,7 +29,7 @@ namespace Politics
             }
         }
 
-        internal void Hoi()
+        internal void LogPerson()
         {
             Log.A(personID, Instance.Week, Instance.Year);
         }
