@@ -68,8 +68,7 @@ namespace Politics
 					}
 					else
 					{
-						_PartyData[] parties = Lib.Parties;
-						foreach (_PartyData partyData in parties)
+						foreach (_PartyData partyData in Lib.Parties)
 						{
 							if (!Data.Parties.Any((_Party x) => x.ID == partyData.ID))
 							{
@@ -105,8 +104,7 @@ namespace Politics
 			Data.Build = Main.Build;
 			Data.Custom = new List<_Party>();
 			Data.Parties = new List<_Party>();
-			_PartyData[] parties = Lib.Parties;
-			foreach (_PartyData partyData in parties)
+			foreach (_PartyData partyData in Lib.Parties)
 			{
 				Data.Parties.Add(new _Party(partyData));
 			}
