@@ -39,9 +39,9 @@ namespace Politics
                     Insert("Black: " + Instance.Party.Black.ToString());
                 }
                 Space();
-                foreach (_Party item in Instance.Country.Parties.OrderByDescending(x => x.Voters))
+                foreach (_Party party in Instance.Country.Parties.OrderByDescending(x => x.Voters))
                 {
-                    Insert(item.Name + ": " + item.Voters.ToString("F2") + "% (" + item.Activists.Count + ", " + item.Lawmakers.Count + ") Relation: " + Instance.Country.RelationsParties.Value(Instance.Party, item));
+                    Insert(party.Name + ": " + party.Voters.ToString("F2") + "% (" + party.Activists.Count + ", " + party.Lawmakers.Count + ") Relation: " + Instance.Country.RelationsParties.Value(Instance.Party, party));
                 }
                 Insert("Sum: " + Instance.Country.Parties.Sum(x => x.Voters).ToString("F2") + "%");
                 Space();
