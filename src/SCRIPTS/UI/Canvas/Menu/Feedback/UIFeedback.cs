@@ -31,11 +31,11 @@ namespace Politics
         }
         public void ButtonSend()
         {
-            string subject = Uri.EscapeDataString("Laws of Civilization " + Main.Version + "\n");
-            subject += Uri.EscapeDataString(SystemInfo.deviceModel + " " + SystemInfo.operatingSystem + " " + Screen.width + "x" + Screen.height + "  " + Language.Current.Name + "\n");
-            subject += Uri.EscapeDataString("Turns: " + Statistics.Data.Turns + "\n\n");
-            subject += Uri.EscapeDataString(InputText.text);
-            Application.OpenURL("mailto:support@studio.example?subject=Feedback&body=" + subject);
+            string body = Uri.EscapeDataString("Laws of Civilization " + Main.Version + "\n");
+            body += Uri.EscapeDataString(SystemInfo.deviceModel + " " + SystemInfo.operatingSystem + " " + Screen.width + "x" + Screen.height + "  " + Language.Current.Name + "\n");
+            body += Uri.EscapeDataString("Turns: " + Statistics.Data.Turns + "\n\n");
+            body += Uri.EscapeDataString(InputText.text);
+            Application.OpenURL("mailto:support@studio.example?subject=Feedback&body=" + body);
         }
         public void Back()
         {
