@@ -143,8 +143,8 @@ namespace Politics
                             }
                         case "$f":
                             {
-                                UINewsAdded changed = Instantiate(Fixed, Directory, false);
-                                changed.Text.text = entries[i].Remove(0, 3);
+                                UINewsAdded fix = Instantiate(Fixed, Directory, false);
+                                fix.Text.text = entries[i].Remove(0, 3);
                                 break;
                             }
                         case "$h":
