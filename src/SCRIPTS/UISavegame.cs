@@ -40,11 +40,11 @@ namespace Politics
                 switch (Data.completeType)
                 {
                     case Instance._CompleteType.Victory:
-                        Complete.sprite = UI.Sprite(19, 1);
+                        Complete.sprite = UI.Sprite(Atlas._Icon.Victory, (int)_Icon.Menu.TurnVictory);
                         break;
                     case Instance._CompleteType.Failure:
                     case Instance._CompleteType.Defeat:
-                        Complete.sprite = UI.Sprite(20, 1);
+                        Complete.sprite = UI.Sprite(Atlas._Icon.Menu, (int)_Icon.Menu.TurnFailure);
                         break;
                 }
             }
