@@ -182,7 +182,7 @@ namespace Politics
                 {
                     case _AutoType.Benchmark:
                         yield return _Routine.Wait05;
-                        if (Instance.Turn == 52)
+                        if (Instance.Turn == _Year.WeekNumber)
                         {
                             Lib.UI.MenuCanvas.gameObject.SetActive(true);
                             UI.Navigation.Move(Lib.UI.Game, UI.Direction.FORWARD, Lib.UI.Benchmark);
