@@ -110,8 +110,7 @@ namespace Politics
                 var list = new List<_Ideology>();
                 foreach (var element in Lib.Ideologies)
                 {
-                    var ideology = new _Ideology(0, element);
-                    list.Add(ideology);
+                    list.Add(new _Ideology(0, element));
                 }
                 Party.Ideologies = list.ToList();
             }
