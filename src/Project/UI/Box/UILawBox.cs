@@ -42,10 +42,10 @@ namespace Politics {
 						TimeValue.text = Law.Time.ToString();
 					}
 					break;
-				case 2: if(Instance.Country.VotesCooldown.Any((List<int> x) => x[0] == Law.ID) || Instance.Country.NextVotes.Any((_Law x) => x.ID == Law.ID)) Button.targetGraphic.color = UI.DisabledColor; break;
+				case 2: if(Instance.Country.VotesCooldown.Any(x => x[0] == Law.ID) || Instance.Country.NextVotes.Any(x => x.ID == Law.ID)) Button.targetGraphic.color = UI.DisabledColor; break;
 			}
 			var changes = UILaw.Changes(Law);
-			changes = changes.OrderBy((UILaw._Element x) => x.value < 0).ToList();
+			changes = changes.OrderBy(x => x.value < 0).ToList();
 			for(var i = 0; i < Mathf.Min(changes.Count, Sprites.Length); i++) {
 				Sprites[i].sprite = changes[i].sprite;
 				Sprites[i].gameObject.SetActive(true);
