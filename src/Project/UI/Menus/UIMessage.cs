@@ -86,7 +86,7 @@ namespace Politics {
 				case 4:
 					Subject.text = Language.Messages[Message.ID].Elements[0];
 					FormatObject.SetActive(true);
-					Format.Set(("$i9.0 " + Language.Banks[Message.Data[0]]));
+					Format.Set("$i9.0 " + Language.Banks[Message.Data[0]]);
 					break;
 				case 5:
 					Subject.text = Language.Messages[Message.ID].Elements[0];
