@@ -61,7 +61,7 @@ namespace Politics
 				{
 					fileStream = File.Open(Path, FileMode.Open);
 					Data = (Parties._Data)Engine.Formatter.Deserialize(fileStream);
-					if (7 > Data.Version)
+					if (Main.partiesVersion > Data.Version)
 					{
 						Log.WARNING("PARTIES TRIGGER RESET");
 						Create();
@@ -100,7 +100,7 @@ namespace Politics
 		internal static void Create()
 		{
 			Data = new Parties._Data();
-			Data.Version = 7;
+			Data.Version = Main.partiesVersion;
 			Data.Build = Main.Build;
 			Data.Custom = new List<_Party>();
 			Data.Parties = new List<_Party>();
