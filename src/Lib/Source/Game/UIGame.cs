@@ -167,7 +167,7 @@ namespace Politics
                     lawmaker.Move(_RandomExtension.Random(lawmaker.Party.Competitors));
                 }
             },
-            { "48", () => Instance.Country.Calendar.Add(new _Fundraise(), _Random.Range(26, 52), _Calendar.Mode.Shift) },
+            { "48", () => Instance.Country.Calendar.Add(new _Fundraise(), _Random.Range(26, _Year.WeekNumber), _Calendar.Mode.Shift) },
             { "49", () => _RandomExtension.Random(_RandomExtension.Random(Instance.Party.Competitors).Members).Die(_Person._DeathType.Natural) },
             { "50", () => UI.Navigation.Move(Lib.UI.Game, UI.Direction.FORWARD, Lib.UI.Rate) },
             { "51", () =>
