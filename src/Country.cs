@@ -80,7 +80,7 @@ namespace Politics {
             Parameters.Add(new List<int> { id.ID, _Random.Range(0, 2) });
         }
 
-        BehaviourID = _Random.Range(0, 3);
+        BehaviourID = _Random.Range(0, _Behaviour.Length);
       }
 
       internal void EndWeek() {
