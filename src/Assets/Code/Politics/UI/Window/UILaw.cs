@@ -86,7 +86,7 @@ namespace Politics
             }
             foreach (_Party i in Instance.Party.Competitors.OrderBy(x => x.ID))
             {
-                UILawVote party = Instantiate(UILawVote, PartyDirectory, false).GetComponent<UILawVote>();
+                UILawVote party = Instantiate(UILawVote, PartyDirectory, false);
 
                 party.Icon.sprite = i.ColorData.Party;
                 party.Size(55);
